@@ -133,11 +133,11 @@ public class BossAISufferer : MonoBehaviour
 		// seconds earlier.
 		if (!RuntimeServices.EqualityOperator(gos, null) && bufferDestroy == 0)
 		{
-			if (((Array)gos).Length > 0)
+			if (((System.Array)gos).Length > 0)
 			{
 				// Regeneration grows with the player count: with 3 players and regenAmount 6 it is
 				// 6 * (3 / 1.5) = 12 per five-second tick, kept between 1 and 50.
-				regenTotal = (int)((float)regenAmount * ((float)((Array)gos).Length / 1.5f));
+				regenTotal = (int)((float)regenAmount * ((float)((System.Array)gos).Length / 1.5f));
 				if (regenTotal > 50)
 				{
 					regenTotal = 50;
@@ -164,7 +164,7 @@ public class BossAISufferer : MonoBehaviour
 			Vector3 position = transform.position;
 			int num2 = 0;
 			GameObject[] array = gos;
-			int num3 = ((Array)array).Length;
+			int num3 = ((System.Array)array).Length;
 			while (num2 < num3)
 			{
 				GameObject gameObject = array[num2];

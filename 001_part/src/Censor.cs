@@ -16,7 +16,14 @@ public class Censor : MonoBehaviour {
 	int characterLimit = 14;
 	
 /// <summary>
-/// This must run before checkWords, because the word arrays it fills are empty until then.
+/// Fills the word lists as the component wakes, so checkWords never finds them empty.
+/// </summary>
+public virtual void  Awake (){
+		censor();
+	}
+	
+/// <summary>
+/// Splits the word strings into the lists checkWords reads.
 /// </summary>
 public virtual void  censor (){
 		string[] censor1ToArray = censor1String.Split(","[0]);

@@ -116,7 +116,7 @@ public class Chat : MonoBehaviour
 			staticV.colour = "green";
 		
 		PlayerPrefs.SetString("COLOUR", staticV.colour);
-		optionsMenu.playerScript.NC.colourSetup(staticV.colour);
+		optionsMenu.playerScript.Customisation.colourSetup(staticV.colour);
 		PlayerPrefs.Save();
 	}
 	
@@ -293,22 +293,22 @@ public class Chat : MonoBehaviour
 					ApplyGlobalChatText(" - Chats cleared - ", 2, staticV.colour);
 				}	
 				else if(e.text.Contains("/device"))
-					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + deviceModel + " - " + staticV.RaptorName + " - " + optionsMenu.playerScript.NC.text3dPN, 3, "");
+					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + deviceModel + " - " + staticV.RaptorName + " - " + optionsMenu.playerScript.Customisation.text3dPN, 3, "");
 				else if(e.text.Contains("/ip"))
-					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + Network.player.externalIP + " - " + staticV.RaptorName + " - " + optionsMenu.playerScript.NC.text3dPN, 3, "");
+					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + Network.player.externalIP + " - " + staticV.RaptorName + " - " + optionsMenu.playerScript.Customisation.text3dPN, 3, "");
 				else if(e.text.Contains("/rank"))
-					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + staticV.rank + " - " + staticV.RaptorName + " - " + optionsMenu.playerScript.NC.text3dPN, 3, "");
+					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + staticV.rank + " - " + staticV.RaptorName + " - " + optionsMenu.playerScript.Customisation.text3dPN, 3, "");
 				else if(e.text.Contains("/ismuted"))
 				{
 					if(staticV.tempMute == 1)
-						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Temp muted - " + staticV.RaptorName + " - " + optionsMenu.playerScript.NC.text3dPN, 3, "");
+						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Temp muted - " + staticV.RaptorName + " - " + optionsMenu.playerScript.Customisation.text3dPN, 3, "");
 					else if(staticV.fullMute != 0)
-						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Fully muted - " + staticV.RaptorName + " - " + optionsMenu.playerScript.NC.text3dPN, 3, "");					
+						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Fully muted - " + staticV.RaptorName + " - " + optionsMenu.playerScript.Customisation.text3dPN, 3, "");					
 				}
 				else if(e.text.Contains("/allrank"))
 					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + staticV.RaptorName + " is rank " + staticV.rank + " - ", 2, "");					
 				else if(e.text.Contains("/version"))
-					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + staticV.thisVersion + " - " + staticV.RaptorName + " - " + optionsMenu.playerScript.NC.text3dPN, 3, "");
+					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - " + staticV.thisVersion + " - " + staticV.RaptorName + " - " + optionsMenu.playerScript.Customisation.text3dPN, 3, "");
 				else if(e.text.Contains("/name"))
 				{
 					e.text = e.text.Replace("/name ", "");
@@ -318,7 +318,7 @@ public class Chat : MonoBehaviour
 					{
 						tempArray[0] = tempArray[0].Replace("|", "");
 						tempArray[1] = tempArray[1].Replace("|", "");
-						if(tempArray[0] == staticV.RaptorName || tempArray[0] == optionsMenu.playerScript.NC.text3dPN)
+						if(tempArray[0] == staticV.RaptorName || tempArray[0] == optionsMenu.playerScript.Customisation.text3dPN)
 						{
 							GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Changed " + staticV.RaptorName + "'s name to " + tempArray[1] + " - ", 2, "");
 							staticV.RaptorName = tempArray[1];
@@ -329,7 +329,7 @@ public class Chat : MonoBehaviour
 				else if(e.text.Contains("/mute"))
 				{
 					e.text = e.text.Replace("/mute ", "");
-					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.NC.text3dPN)
+					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.Customisation.text3dPN)
 					{
 						staticV.tempMute = 1;
 						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Temporary muted " + staticV.RaptorName + " - ", 2, "");
@@ -338,7 +338,7 @@ public class Chat : MonoBehaviour
 				else if(e.text.Contains("/unmute"))
 				{
 					e.text = e.text.Replace("/unmute ", "");
-					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.NC.text3dPN)
+					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.Customisation.text3dPN)
 					{
 						staticV.tempMute = 0;
 						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Un muted " + staticV.RaptorName + " - ", 2, "");
@@ -347,7 +347,7 @@ public class Chat : MonoBehaviour
 				else if(e.text.Contains("/fullmute"))
 				{
 					e.text = e.text.Replace("/fullmute ", "");
-					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.NC.text3dPN)
+					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.Customisation.text3dPN)
 					{
 						staticV.fullMute = Random.Range(1, 101);
 						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Permanently muted " + staticV.RaptorName + " - ", 2, "");
@@ -357,7 +357,7 @@ public class Chat : MonoBehaviour
 				else if(e.text.Contains("/unfullmute"))
 				{
 					e.text = e.text.Replace("/unfullmute ", "");
-					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.NC.text3dPN)
+					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.Customisation.text3dPN)
 					{
 						staticV.fullMute = 0;
 						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Removed permanent mute on " + staticV.RaptorName + " - ", 2, "");
@@ -367,7 +367,7 @@ public class Chat : MonoBehaviour
 				else if(e.text.Contains("/ban"))
 				{
 					e.text = e.text.Replace("/ban ", "");
-					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.NC.text3dPN)
+					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.Customisation.text3dPN)
 					{
 						staticV.tempBan = 1;
 						GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, " - Temporary banned " + staticV.RaptorName + " - ", 2, "");
@@ -378,7 +378,7 @@ public class Chat : MonoBehaviour
 				else if(e.text.Contains("/fullban"))
 				{
 					e.text = e.text.Replace("/fullban ", "");
-					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.NC.text3dPN)
+					if(e.text == staticV.RaptorName || e.text == optionsMenu.playerScript.Customisation.text3dPN)
 					{
 						StartCoroutine(CheatSubmitter.sendCheat());
 						staticV.fullBan = Random.Range(1, 101);
@@ -442,5 +442,46 @@ public class Chat : MonoBehaviour
 		}
 		
 		scrollPosition.y = 100000;
+	}
+
+	// The chat window OptionsMenu draws: the lines, the text field and the send button.
+	public void GlobalChatWindow(int id)
+	{
+		scrollPosition = GUI.BeginScrollView(new Rect(0, 0, 480*widthScale, 195*heightScale), scrollPosition, new Rect(0, 0, 440*widthScale, 20*heightScale*entries.Count));
+		int line = 0;
+		foreach(ChatEntry entry in entries)
+		{
+			GUI.Label(new Rect(5*widthScale, line*20*heightScale, 435*widthScale, 20*heightScale), entry.text, entry.colour);
+			line++;
+		}
+		GUI.EndScrollView();
+
+		inputField = GUI.TextField(new Rect(5*widthScale, 200*heightScale, 380*widthScale, 35*heightScale), inputField, charLimit);
+
+		if(GUI.Button(new Rect(390*widthScale, 197*heightScale, 85*widthScale, 40*heightScale), "", "send"))
+		{
+			// A line goes out at most once every 3 s, never twice the same, never while muted.
+			if(buttonWaited && waited && inputField != previousInput && staticV.tempMute == 0 && staticV.fullMute == 0)
+			{
+				StartCoroutine(ButtonWait());
+				StartCoroutine(pleaseWait());
+				previousInput = inputField;
+
+				censor.inputField = inputField;
+				inputField = censor.checkWords(0);
+
+				if(staticV.isDev || staticV.isAdmin)
+					StartCoroutine(commands(2));
+				else
+					StartCoroutine(commands(0));
+
+				// A command clears inputField when it has answered.
+				if(inputField != "")
+				{
+					GetComponent<NetworkView>().RPC ("ApplyGlobalChatText", RPCMode.All, staticV.RaptorName + ": " + inputField, 0, staticV.colour);
+					inputField = "";
+				}
+			}
+		}
 	}
 }

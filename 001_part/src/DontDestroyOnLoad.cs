@@ -9,6 +9,6 @@ public class DontDestroyOnLoad : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		Object.DontDestroyOnLoad(gameObject);
+		UnityEngine.Object.DontDestroyOnLoad(gameObject);
 	}
 }

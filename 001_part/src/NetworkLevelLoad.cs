@@ -38,7 +38,7 @@ public class NetworkLevelLoad : MonoBehaviour {
 
 
 	//level select
-	void LevelLoad(){
+	public void LevelLoad(){
 		if(Network.isServer)
 		{
 			//Network Clean
@@ -96,7 +96,7 @@ public class NetworkLevelLoad : MonoBehaviour {
 		Network.DestroyPlayerObjects(player);
 	}
 
-	void levels(){
+	public void levels(){
 		if(Network.isServer)
 		{
 			//Network Clean

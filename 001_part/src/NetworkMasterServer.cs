@@ -96,7 +96,7 @@ public class NetworkMasterServer : MonoBehaviour
                 }
                 else
                 {
-                    Application.LoadLevel("menu");
+                    Application.LoadLevel("Menu");
                 }
             }
             else

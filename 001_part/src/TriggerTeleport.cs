@@ -6,7 +6,7 @@ public class TriggerTeleport : MonoBehaviour
 {
 	public GameObject teleportEnd;
 	public OptionsMenu optionsMenu;
-	int maxBonus = 5;
+	int maxBonus = 0;
 
 
 	public virtual void Start ()

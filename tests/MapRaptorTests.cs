@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// A map and my raptor (J29, J30, J31, J39, J75), run through the map scene host/ builds.
+public class MapRaptorTests : GameFixture {
+	static GameObject Mine => GameObject.Find("raptorbonedMine");
+	static GameObject Copy => GameObject.Find("raptorboned(Clone)");
+	static bool Playing(GameObject go, string clip) => go.GetComponent<Animation>().IsPlaying(clip);
+	static T Private<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+	// Lava Pit played directly: ConnectGui hosts, the raptor spawns after 2 s.
+	List<string> Play(params string[] steps) => Run(new[] { "load:Lava Pit", "wait:3" }.Concat(steps).ToArray());
+
+	// Later frames, run directly (the runner restarts at Startup unless its first step is a load).
+	static List<string> Then(Action act) {
+		var lines = new List<string>();
+		Action<string> take = lines.Add;
+		Engine.Output += take;
+		try { act(); } finally { Engine.Output -= take; }
+		return lines;
+	}
+
+	[Fact]
+	public void J29_LoadLevelRpcLoadsTheMapAndQuitReturnsToServerList() {
+		// What the lobby's Play does: the level loader, then the server.
+		staticV.MapType = "Lava Pit";
+		UnityEngine.Object.Instantiate(Maps.LevelLoaderPrefab());
+		Network.InitializeServer(8, 25000, false);
+		var lines = Run("load:Lava Pit", "wait:3", "rpc:NetworkLevelLoad(Clone):LoadLevel:Bone Yard,2", "wait:3");
+		Assert.Contains("[scene] loaded Bone Yard (index 8)", lines);
+		Assert.False(GameObject.Find("ConnectGui").GetComponent<ConnectGui>().enabled);
+		Assert.DoesNotContain(lines, l => l.StartsWith("[net] server started"));
+		Assert.NotNull(Mine);
+		lines = Run("load:Bone Yard", "wait:3", "click:settings", "click:Quit", "frames:2");
+		Assert.Contains("[net] disconnected", lines);
+		Assert.Equal("ServerListAndHost", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J30_SpawnsAtASpawnPointWithItsWeaponAndRestartRespawns() {
+		staticV.wepNumber = 7;
+		Play();
+		Assert.Contains(Maps.SpawnPoints, p => Vector3.Distance(p, Mine.transform.position) < 0.01f);
+		Assert.Equal("Player", Mine.tag);
+		var weapons = Mine.transform.Find("weaponPivot");
+		Assert.True(weapons.Find("ak47").gameObject.activeSelf);
+		Assert.False(weapons.Find("pistol").gameObject.activeSelf);
+
+		var first = Mine;
+		Then(() => {
+			first.GetComponent<NetworkPlayers>().Detonate();
+			Engine.RunFor(6);
+			Assert.True(GUI.LastPass.Exists(c => c.Text == "Defeated!"));
+			GUI.RequestClick("restart", 1);
+			Engine.RunFor(3);
+		});
+		Assert.False(staticV.defeated);
+		Assert.NotNull(Mine);
+		Assert.NotSame(first, Mine);
+	}
+
+	[Fact]
+	public void J31_MovesWalksStopsJumpsAndLandsAndTheMovePadMovesIt() {
+		var lines = Play("join:Bob", "axis:Vertical=1", "wait:2");
+		Assert.True(Mine.transform.position.z > 15);
+		Assert.True(Playing(Mine, "walk"));
+		Assert.Contains("[rpc] raptorbonedMine.AnimationSync(\"walk\") -> Others", lines);
+
+		Then(() => { Input.HostAxis("Vertical", 0); Engine.RunFor(1); });
+		Assert.True(Playing(Mine, "defaultRap"));
+		Then(() => { Input.HostPress(KeyCode.Space); Engine.RunFrames(10); });
+		Assert.True(Playing(Mine, "jump"));
+		Assert.True(Mine.transform.position.y > 0.5f);
+		Then(() => Engine.RunFor(2));
+		Assert.Equal(0, Mine.transform.position.y, 3);
+
+		float z = Mine.transform.position.z;
+		Then(() => { Input.HostTouch(new Vector2(60, 100), 1); Engine.RunFor(1); });
+		Assert.True(Mine.transform.position.z > z + 5);
+	}
+
+	[Fact]
+	public void J39_CopyWearsTheJoinersLookAndMyTagGoesToOthers() {
+		staticV.RaptorName = "Ann";
+		var lines = Play("join:Bob", "wait:1");
+		Assert.Equal("", string.Join("\n", lines.Where(l => l.StartsWith("[error]"))));
+		var look = Copy.GetComponent<NetworkCustomisation>();
+		Assert.Equal("Bob - Rank: 1", look.textMesh.text);
+		Assert.True(look.weapons[1].activeSelf);
+		Assert.True(look.hats[1].activeSelf);
+		Assert.Equal("lightbrown", look.meshBody.GetComponent<Renderer>().material.name);
+		// The host sees the player id under a copy's name, not under its own.
+		Assert.True(look.textMeshPN.gameObject.activeSelf);
+		Assert.Equal("1", look.textMeshPN.text);
+		Assert.False(Mine.GetComponent<NetworkCustomisation>().textMeshPN.gameObject.activeSelf);
+		Assert.Contains(lines, l => l.StartsWith("[rpc] raptorbonedMine.networkSetup(1, 1, 1, \"Ann - Rank: 1\"") && l.EndsWith("-> OthersBuffered"));
+	}
+
+	[Fact]
+	public void J75_AMapPlayedDirectlyHostsAServerAndSpawnsMe() {
+		var lines = Play();
+		Assert.Contains("[net] server started on port 25000 (max 32)", lines);
+		Assert.True(Network.isServer);
+		Assert.Equal("0", Mine.GetComponent<NetworkPlayers>().PlayerName);
+		Assert.Same(Mine.GetComponent<NetworkPlayers>(), GameObject.Find("OptionsMenu").GetComponent<OptionsMenu>().playerScript);
+	}
+
+	[Fact]
+	public void CopyReadsNoInputButTakesRpcs() {
+		Play("join:Bob", "axis:Vertical=1", "wait:1");
+		Assert.False(Copy.GetComponent<NetworkPlayers>().enabled);
+		Assert.Equal("1", Copy.GetComponent<NetworkPlayers>().PlayerName);
+		Assert.Equal(new Vector3(-3, 0, -3), Copy.transform.position);
+		Copy.GetComponent<NetworkView>().HostReceiveRPC("AnimationSync", new object[] { "RaptorDance" });
+		Assert.True(Playing(Copy, "RaptorDance"));
+	}
+
+	[Fact]
+	public void PetPerksSixSevenEightAndNoneForOthers() {
+		NetworkPlayers With(int pet) {
+			Runner.Reset();
+			staticV.petNumber = pet;
+			Play();
+			return Mine.GetComponent<NetworkPlayers>();
+		}
+		Assert.Equal(40f, Private<float>(With(6), "foodRestoreHunger"));
+		Assert.Equal(new Vector2(110, 75), Private<Vector2>(With(7), "rotationSpeed"));
+		Assert.Equal(150f, With(8).hitPoints);
+		var plain = With(5);
+		Assert.Equal(100f, plain.hitPoints);
+		Assert.Equal(30f, Private<float>(plain, "foodRestoreHunger"));
+		Assert.Equal(new Vector2(95, 65), Private<Vector2>(plain, "rotationSpeed"));
+	}
+}

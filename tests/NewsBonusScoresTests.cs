@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+// J17-J22: terms, version check, ban notice and news (newsVersion), Bonus, Highscores.
+public class NewsBonusScoresTests : GameFixture, IDisposable {
+	// A device of its own, so a cheat report here marks no other test's device.
+	readonly string device = "test-" + Guid.NewGuid().ToString("N");
+
+	public NewsBonusScoresTests() { Environment.SetEnvironmentVariable("DEVICE_ID", device); staticV.thisVersion = 4.2f; /*TEMP*/ }
+
+	void IDisposable.Dispose() {
+		Environment.SetEnvironmentVariable("DEVICE_ID", null);
+		Dispose();
+	}
+
+	static bool Loaded(List<string> lines, string scene) => lines.Any(l => l.StartsWith("[scene] loaded " + scene + " "));
+
+	static string LastScene(List<string> lines) => lines.Last(l => l.StartsWith("[scene] loaded "));
+
+	// Text of the controls drawn in the last pass, with that style.
+	static List<string> Drawn(string style) => GUI.LastPass.Where(c => c.Style == style).Select(c => c.Text).ToList();
+
+	static string Buttons() => string.Join(",", GUI.LastPass.Where(c => c.Kind == "Button").Select(c => c.Style));
+
+	// POSTs a form to a web script of the GameServer the fixture's http_proxy names.
+	static string Post(string script, params (string, string)[] fields) {
+		string server = Environment.GetEnvironmentVariable("http_proxy");
+		using var client = new HttpClient();
+		var content = new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)));
+		return client.PostAsync(server + "/" + script, content).Result.Content.ReadAsStringAsync().Result;
+	}
+
+	// Boots from a file with a customised, named raptor and walks on to the menu.
+	void BootToMenu(params (string, string)[] more) {
+		Prefs(new[] { ("FIRSTCUSTOMIZED", "1"), ("RaptorsName", "Rex") }.Concat(more).ToArray());
+	}
+
+	[Fact]
+	public void J17_DenyingTheTermsGoesBackToMenu() {
+		var lines = Run("load:newsVersion", "click:deny");
+		Assert.StartsWith("[scene] loaded Menu ", LastScene(lines));
+		Assert.False(staticV.readTerms);
+		Assert.DoesNotContain(lines, l => l.Contains("checksRO.php"));
+	}
+
+	[Fact]
+	public void J18_AcceptedCheckWithTheSameVersionLetsPlayOnline() {
+		BootToMenu();
+		var lines = Run("wait:4", "touch", "click:Play", "click:accept", "wait:3");
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.gamestudio.example/gameScripts/checksRO.php? game=roa&"));
+		Assert.Contains("Version okay, welcome to Raptors Online!\n\nYour version: 4.2\nLatest Version: 4.2", Drawn("label2")[0]);
+		Assert.Equal("arrowL,arrowR", Buttons());
+		// the reply's fields
+		Assert.Equal(4.2f, staticV.remoteVersion);
+		Assert.Equal("127.0.0.1", staticV.serverIP);
+		Assert.Equal("127.0.0.1", staticV.bossIP);
+		Assert.True(staticV.doneVersionCheck);
+
+		// terms read once a session; checked, Play skips newsVersion
+		lines = Run("load:newsVersion", "wait:3", "click:arrowR", "load:Menu", "click:Play");
+		Assert.Equal(2, lines.Count(l => l.StartsWith("[scene] loaded ServerListAndHost ")));
+		Assert.False(staticV.playOffline);
+	}
+
+	[Fact]
+	public void J18_OlderVersionThanTheServersOnlyGoesBack() {
+		WithServer("5.0", () => Run("load:newsVersion", "click:accept", "wait:3"));
+		Assert.Contains("Old version, please update. ^_^\n\nYour version: 4.2\nLatest Version: 5", Drawn("label2")[0]);
+		Assert.Equal("arrowL", Buttons());
+		Assert.False(staticV.doneVersionCheck);
+	}
+
+	[Fact]
+	public void J18_NewerVersionThanTheServersPlaysOnline() {
+		WithServer("4.1", () => Run("load:newsVersion", "click:accept", "wait:3"));
+		Assert.Contains("Newer version, welcome! ^_^", Drawn("label2")[0]);
+		Assert.Equal("arrowL,arrowR", Buttons());
+		Assert.True(staticV.doneVersionCheck);
+	}
+
+	[Fact]
+	public void J18_ServerDownOffersRetryAtTheBackupAndPlayOffline() {
+		ServerDown();
+		var lines = Run("load:newsVersion", "click:accept", "wait:3");
+		Assert.Contains("Error - Check your connection.", Drawn("label2")[0]);
+		Assert.Contains("Latest Version: ...", Drawn("label2")[0]);
+		Assert.Equal(new[] { "Retry?", "Play Offline?" }, Drawn("label2").Skip(1));
+		Assert.Equal("arrowL,restart,arrowR", Buttons());
+
+		lines = Run("load:newsVersion", "wait:3", "click:restart", "wait:0.5");
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://203.0.113.10/checks2.php? "));
+		// the retry group is hidden for 4 s
+		Assert.Equal("arrowL", Buttons());
+
+		lines = Run("load:newsVersion", "wait:3", "click:arrowR");
+		Assert.StartsWith("[scene] loaded ServerListAndHost ", LastScene(lines));
+		Assert.True(staticV.playOffline);
+		Assert.False(staticV.doneVersionCheck);
+	}
+
+	[Fact]
+	public void J19_FullBanInTheSavedFileShowsTheNoticeWithPlayOfflineOnly() {
+		BootToMenu(("hug8ui02i3", "7"));
+		var lines = Run("wait:4", "touch", "click:Play", "click:accept", "wait:0.2");
+		Assert.StartsWith("Permanently banned", Drawn("label2")[0]);
+		Assert.Equal("Play Offline?", Drawn("label2")[1]);
+		Assert.Equal("arrowL,arrowR", Buttons());
+		Assert.DoesNotContain(lines, l => l.Contains("checksRO.php"));
+
+		lines = Run("load:newsVersion", "click:accept", "wait:0.2", "click:arrowR");
+		Assert.StartsWith("[scene] loaded ServerListAndHost ", LastScene(lines));
+		Assert.True(staticV.playOffline);
+	}
+
+	[Fact]
+	public void J19_DeviceReportedBeforeIsBannedByTheCheck() {
+		Assert.Equal("done", Post("cheatsubmit2.php", ("game", "roa"), ("uniqueID", device)));
+		var lines = Run("load:newsVersion", "click:accept", "wait:3");
+		Assert.Contains(lines, l => l.Contains("checksRO.php?: 4.2|127.0.0.1|yes|"));
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.game-reports.example/gameScripts/cheatsubmit2.php? "));
+		Assert.StartsWith("Permanently banned", Drawn("label2")[0]);
+		Assert.Equal("arrowL,arrowR", Buttons());
+		Assert.InRange(int.Parse(Saved("hug8ui02i3")), 1, 100);
+	}
+
+	[Fact]
+	public void J20_NewsPictureAndNewsLineComeFromTheServer() {
+		var lines = Run("load:newsVersion", "click:accept", "wait:3");
+		Assert.Contains(lines, l => l.StartsWith("[http] GET http://news.example/news/newsRO.jpg"));
+		var picture = GameObject.Find("News").GetComponent<GUITexture>();
+		// the blank 2x2 placeholder now holds the server's 128x128 picture
+		Assert.Equal(128, picture.texture.width);
+		Assert.Equal(GameServer.GameServerHost.DefaultNews, staticV.news);
+	}
+
+	[Fact]
+	public void J20_DevBuildsSkipThePicture() {
+		staticV.isDev = true;
+		var lines = Run("load:newsVersion", "wait:1");
+		Assert.DoesNotContain(lines, l => l.Contains("newsRO.jpg"));
+		Assert.Equal(2, GameObject.Find("News").GetComponent<GUITexture>().texture.width);
+	}
+
+	[Fact]
+	public void J21_BonusShowsOwnStatsAndOpensTheSixLinks() {
+		BootToMenu(("GAMESPLAYED", "12"), ("TIMESDIED", "7"), ("EXP", "3000"), ("BOSSESKILLEDTREX", "1"), ("BOSSESKILLEDTRI", "2"),
+			("BOSSESKILLED", "3"), ("BOSSESKILLEDSUFF", "4"), ("BOSSESKILLEDSPINO", "5"), ("BOSSESKILLEDCAR", "6"), ("BOSSESKILLEDANK", "8"));
+		Run("wait:4", "touch", "click:Bonus", "wait:0.1");
+		string stats = GUI.LastPass.Single(c => c.Text.StartsWith("Games played")).Text;
+		Assert.Equal("Games played : 12\nPages viewed : 3\nTimes died : 7\nExp : 3000\nT-Rex defeated : 1\nTriceratops : 2\nTankceratops : 3\nSufferers : 4\nSpinosaurus : 5\nCarnotaurus : 6\nAnkylosaurus : 8", stats);
+
+		var lines = Run("load:Bonus", "click:empty", "click:empty#2", "click:empty#3", "click:empty#4", "click:empty#5", "click:empty#6", "click:arrowL");
+		Assert.Equal(new[] {
+			"[url] https://www.facebook.com/ExampleStudio", "[url] https://twitter.com/ExampleStudio", "[url] http://www.youtube.com/examplestudio",
+			"[url] http://www.studio.example/games.php", "[url] http://studio.example/add_message.php", "[url] http://studio.example/fanart/rorrpg.php" },
+			lines.Where(l => l.StartsWith("[url] ")));
+		Assert.StartsWith("[scene] loaded Menu ", LastScene(lines));
+	}
+
+	[Fact]
+	public void J22_HighscoresListsThePostedPlayersByRank() {
+		Post("highscores/ScoresROd.php", ("name", "Ann"), ("rank", "90003"), ("bosskills", "150"), ("uniqueID", device + "a"));
+		Post("highscores/ScoresROd.php", ("name", "Bob"), ("rank", "90001"), ("bosskills", "101"), ("uniqueID", device + "b"));
+		Post("highscores/ScoresROd.php", ("name", "Cid"), ("rank", "90002"), ("bosskills", "130"), ("uniqueID", device + "c"));
+		BootToMenu(("EXP", "1500"), ("BOSSESKILLEDTREX", "2"));
+		var lines = Run("wait:4", "touch", "click:Scores", "wait:2.1");
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.scores.example/highscores/ScoresROd.php? limit=100"));
+		var labels = GUI.LastPass.Where(c => c.Kind == "Label").Select(c => c.Text).ToList();
+		Assert.Equal(string.Concat(Enumerable.Range(1, 100).Select(i => i + "\n")), labels[2]);
+		Assert.Contains("Ann - 90003 - 150\nCid - 90002 - 130\nBob - 90001 - 101", labels[3]);
+		// rank 15 (<= 20): the help overlay is up at once
+		Assert.Contains("Name: rex\nRank: 15   Boss Kills: 2", GUI.LastPass.Where(c => c.Kind == "Box").Select(c => c.Text));
+
+		lines = Run("load:Highscores", "click:arrowL");
+		Assert.StartsWith("[scene] loaded Menu ", LastScene(lines));
+	}
+
+	[Fact]
+	public void J22_BannedOrOfflinePlayersGetNoList() {
+		BootToMenu(("hug8ui02i3", "7"));
+		var lines = Run("wait:4", "touch", "click:Scores", "wait:1");
+		Assert.Contains("You are banned or muted", GUI.LastPass.Select(c => c.Text));
+		Assert.DoesNotContain(lines, l => l.Contains("ScoresROd.php"));
+
+		Runner.Reset();
+		ServerDown();
+		lines = Run("load:newsVersion", "click:accept", "wait:3", "click:arrowR", "load:Highscores", "wait:1");
+		Assert.Contains("You are offline", GUI.LastPass.Select(c => c.Text));
+		Assert.DoesNotContain(lines, l => l.Contains("ScoresROd.php"));
+	}
+
+	// Runs steps against a GameServer of its own that reports that version.
+	static void WithServer(string version, Action run) {
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		var server = GameServer.GameServerHost.Start(port, version);
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+		try { run(); } finally { server.StopAsync().Wait(); }
+	}
+}

@@ -1,0 +1,127 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Issue 2: boot, progress, adverts, music and the main menu (J1-J7), and the rules they rest on.
+public class StartAndMenuTests : GameFixture {
+	static readonly (string, string)[] rex = {
+		("RaptorsName", "Rex"), ("BOSSESKILLEDTREX", "5"), ("GAMESPLAYED", "3"), ("PAGESVIEWED", "10"), ("EXP", "400"), ("FIRSTCUSTOMIZED", "1") };
+
+	[Fact]
+	public void J1_BootReadsProgressAndTouchLoadsMenu() {
+		Prefs(rex);
+		var lines = Run("wait:3", "show:touchObj", "wait:1", "show:touchObj", "touch", "wait:1");
+		Assert.Equal(new[] { "[show] touchObj active=False", "[show] touchObj active=True" },
+			lines.Where(l => l.StartsWith("[show] touchObj")).Select(l => l.Substring(0, l.IndexOf(" position"))));
+		Assert.Equal(4, staticV.rank);
+		Assert.Equal("rex", staticV.RaptorName);
+		Assert.Contains("[scene] loaded Menu (index 1)", lines);
+	}
+
+	[Fact]
+	public void J2_TamperedValueReportsCheatAndBans() {
+		Prefs(("RaptorsName", "Rex"), ("ISDEVELOPER", "1"));
+		var lines = Run("wait:5", "show:touchObj");
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.game-reports.example/gameScripts/cheatsubmit2.php? game=roa&deviceModel=") && l.EndsWith("&name=Rex"));
+		Assert.InRange(int.Parse(Saved("hug8ui02i3")), 1, 100);
+		Assert.Contains(lines, l => l.StartsWith("[show] touchObj active=True"));
+	}
+
+	[Fact]
+	public void J2_ServerDownTriesBackupAndWritesNoBan() {
+		ServerDown();
+		Prefs(("RaptorsName", "Rex"), ("ISDEVELOPER", "1"));
+		var lines = Run("wait:5", "show:touchObj");
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://203.0.113.10/cheatsubmit2.php?"));
+		Assert.Equal("", Saved("hug8ui02i3"));
+		Assert.Contains(lines, l => l.StartsWith("[show] touchObj active=False"));
+	}
+
+	[Theory]
+	[InlineData("PETNUMBER", "10")]
+	[InlineData("COLOUR", "black")]
+	[InlineData("NOADVERTS", "1")]
+	[InlineData("RANK ", "3")]
+	public void TamperChecks(string key, string value) {
+		Prefs(("RaptorsName", "Rex"), (key, value));
+		Assert.Contains(Run("wait:1"), l => l.Contains("cheatsubmit2.php"));
+	}
+
+	[Fact]
+	public void CleanFileReportsNothing() {
+		Prefs(rex);
+		Assert.DoesNotContain(Run("wait:1"), l => l.Contains("cheatsubmit2.php"));
+	}
+
+	[Fact]
+	public void J3_CountersSavedAndReadBack() {
+		Prefs(rex);
+		Run("wait:4", "touch", "wait:1");
+		Assert.Equal("11", Saved("PAGESVIEWED"));
+		Runner.Reset();
+		Run("wait:1");
+		Assert.Equal(12, staticV.PagesViewed);
+		Assert.Equal(3, staticV.GamesPlayed);
+	}
+
+	[Fact]
+	public void J4_TopScoreSubmittedAndListed() {
+		Prefs(("RaptorsName", "BigRex"), ("FIRSTCUSTOMIZED", "1"), ("EXP", "10000"), ("BOSSESKILLEDTREX", "100"));
+		var lines = Run("wait:1", "load:Highscores", "wait:3", "screen");
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.scores.example/highscores/ScoresROd.php? name=bigrex&rank=101&bosskills=100&"));
+		Assert.Contains("[screen] Label \"bigrex - 101 - 100\" (label)", lines);
+	}
+
+	[Theory]
+	[InlineData("300", 1)]
+	[InlineData("200", 0)]
+	public void J5_AdvertEveryFifthMenuVisitFromRank3(string exp, int adverts) {
+		Prefs(("RaptorsName", "Rex"), ("EXP", exp));
+		var lines = Run("wait:4", "touch", "wait:1", "load:Menu", "frames:1", "load:Menu", "frames:1", "load:Menu", "frames:1", "load:Menu", "frames:1");
+		Assert.Equal(adverts, lines.Count(l => l == "[advert] advert shown"));
+	}
+
+	[Fact]
+	public void J6_MusicStopsInMapsAndComesBack() {
+		Prefs(rex);
+		var lines = Run("wait:1", "show:Music", "load:Aftiki Beach", "frames:1", "show:Music", "load:Menu", "frames:1", "show:Music")
+			.Where(l => l.Contains("AudioSource")).ToList();
+		Assert.Equal(3, lines.Count);
+		Assert.Contains("playing=True", lines[0]);
+		Assert.Contains("playing=False", lines[1]);
+		Assert.Contains("playing=True", lines[2]);
+	}
+
+	[Theory]
+	[InlineData("Play", "Customise")]
+	[InlineData("Create", "Customise")]
+	[InlineData("Bonus", "Bonus")]
+	[InlineData("Scores", "Highscores")]
+	public void J7_MenuButtons(string button, string scene) {
+		Assert.Contains(Run("load:Menu", "click:" + button), l => l.StartsWith("[scene] loaded " + scene + " "));
+	}
+
+	[Fact]
+	public void J7_PlayWithNameGoesToNewsAndNameIsCensoredAndSaved() {
+		Prefs(("RaptorsName", "Sh1t"), ("FIRSTCUSTOMIZED", "1"));
+		var lines = Run("wait:4", "touch", "show:Menu", "click:Play");
+		Assert.Contains("[scene] loaded newsVersion (index 3)", lines);
+		Assert.Equal("rawr", Saved("RaptorsName"));
+		var lit = lines.Where(l => l.Contains("child event") && l.EndsWith("active=True")).ToList();
+		Assert.Single(lit);
+		Assert.DoesNotContain("event 0", lit[0]);
+	}
+
+	[Theory]
+	[InlineData("5h1t", "rawr")]
+	[InlineData("admin", "imposter")]
+	[InlineData("a d m i n", "imposter")]
+	[InlineData("fuck", "rawwrr")]
+	[InlineData("ABCDEFGHIJKLMNOPQ", "abcdefghijklmn")]
+	[InlineData("Rex", "rex")]
+	public void CensorNames(string name, string expected) {
+		var censor = new GameObject("c").AddComponent<Censor>();
+		censor.inputField = name;
+		Assert.Equal(expected, censor.checkWords(1));
+	}
+}
