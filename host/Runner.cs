@@ -11,16 +11,22 @@ public static class Runner {
 	static bool registered;
 
 	public static List<string> Run(params string[] steps) {
+		return More(steps.Length == 0 || !steps[0].StartsWith("load:") ? steps.Prepend("load:Startup").ToArray() : steps);
+	}
+
+	// Goes on with the running game: the steps without the boot.
+	public static List<string> More(params string[] steps) {
 		var lines = new List<string>();
 		Action<string> take = lines.Add;
 		Engine.Output += take;
 		try {
 			if (!registered) { Scenes.Register(); registered = true; }
-			if (steps.Length == 0 || !steps[0].StartsWith("load:")) Engine.LoadLevel("Startup");
 			foreach (var step in steps) {
 				try { Step(step); }
 				catch (Exception e) { Engine.Log("[error] " + step + ": " + e.GetType().Name + ": " + e.Message); }
 			}
+			// as the engine does when the game quits
+			PlayerPrefs.Save();
 		} finally {
 			Engine.Output -= take;
 		}
@@ -28,15 +34,21 @@ public static class Runner {
 	}
 
 	// Engine state, and the game's static classes, as at process start.
+	static List<(FieldInfo, object)> statics;
+
 	public static void Reset() {
 		Engine.Reset();
-		foreach (var t in typeof(staticV).Assembly.GetTypes()) {
-			if (t.Name.StartsWith("<") || t.IsGenericTypeDefinition) continue;
-			var fields = t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToList();
-			if (fields.Count == 0) continue;
-			foreach (var f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			t.TypeInitializer?.Invoke(null, null);
+		// The game's statics go back to the values they had before the first run.
+		if (statics == null) {
+			statics = new List<(FieldInfo, object)>();
+			foreach (var t in typeof(staticV).Assembly.GetTypes()) {
+				if (t.Name.StartsWith("<") || t.IsGenericTypeDefinition) continue;
+				foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly) statics.Add((f, f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)));
+			}
 		}
+		foreach (var (f, v) in statics) f.SetValue(null, v is Array a ? a.Clone() : v);
+		UnityEngine.Random.HostSeed(1);
 		Scenes.Register();
 		registered = true;
 	}
@@ -79,7 +91,7 @@ public static class Runner {
 
 	// Runs frames until a button with that text (else style) is drawn, then clicks it once.
 	static void Click(string arg) {
-		string key = arg;
+		string key = arg = arg.Replace("\\n", "\n");
 		int n = 1;
 		int hash = arg.LastIndexOf('#');
 		if (hash > 0 && int.TryParse(arg.Substring(hash + 1), out var k)) { key = arg.Substring(0, hash); n = k; }
@@ -118,13 +130,15 @@ public static class Runner {
 			string s = c.GetType().Name;
 			if (c is Behaviour b) s += " enabled=" + b.enabled;
 			switch (c) {
-				case Animation a: s += " playing=" + (a.isPlaying ? a.clip?.name ?? "yes" : "none"); break;
+				case Animation a: s += " playing=" + (string.Join(",", a.Cast<AnimationState>().Where(st => st.enabled).Select(st => st.name)) is var p && p != "" ? p : "none"); break;
 				case AudioSource au: s += " playing=" + au.isPlaying + " clip=" + au.clip?.name; break;
-				case GUITexture gt: s += " pixelInset=" + gt.pixelInset; break;
+				case GUITexture gt: s += " pixelInset=" + gt.pixelInset + (gt.texture != null ? " texture=" + gt.texture.width + "x" + gt.texture.height : ""); break;
 				case GUIText t: s += " text=\"" + t.text + "\""; break;
 				case TextMesh tm: s += " text=\"" + tm.text + "\""; break;
 				case Collider col: s += " enabled=" + col.enabled; break;
 				case Renderer r: s += " enabled=" + r.enabled + " material=" + r.material?.name; break;
+				case Light l: s += " color=" + l.color + " shadows=" + l.shadows; break;
+				case Camera cam: s += " fieldOfView=" + cam.fieldOfView + " farClipPlane=" + cam.farClipPlane; break;
 			}
 			Engine.Log("[show]   " + s);
 		}

@@ -69,7 +69,7 @@ public class LobbyTests : GameFixture, IDisposable {
 	public void J24_JoiningMakesTheLoaderConnectsAndTheHostsRpcLoadsItsMap() {
 		Listed("Rex", " Bone Yard", 1, 10);
 		var lines = Run("load:ServerListAndHost", "wait:3", "click:pixelBox", "click:pixelBoxEmpty", "frames:1", "screen",
-			"rpc:NetworkLevelLoad(Clone):LoadLevel:Bone Yard,1");
+			"rpc:NetworkLevelLoad(Clone):LoadLevel:Bone Yard,1", "frames:1");
 		Assert.Contains("[net] connect 127.0.0.1:26000", lines);
 		Assert.Equal("Connecting to Rex..", Shown(lines, 0, "label2")[0]);
 		Assert.Contains("[scene] loaded Bone Yard (index 8)", lines);
@@ -118,7 +118,7 @@ public class LobbyTests : GameFixture, IDisposable {
 	[Fact]
 	public void J27_UnreachableMasterServerSwitchesToTheBackup() {
 		ServerDown();
-		var lines = Run("load:ServerListAndHost", "wait:3", "screen", "wait:3");
+		var lines = Run("load:ServerListAndHost", "wait:3", "screen", "wait:4");
 		Assert.Equal("Switched to backup server.", Shown(lines, 0, "label2")[0]);
 		Assert.Contains(lines, l => l.StartsWith("[master] unreachable 203.0.113.20:23466"));
 	}

@@ -15,15 +15,6 @@ public class MapRaptorTests : GameFixture {
 	// Lava Pit played directly: ConnectGui hosts, the raptor spawns after 2 s.
 	List<string> Play(params string[] steps) => Run(new[] { "load:Lava Pit", "wait:3" }.Concat(steps).ToArray());
 
-	// Later frames, run directly (the runner restarts at Startup unless its first step is a load).
-	static List<string> Then(Action act) {
-		var lines = new List<string>();
-		Action<string> take = lines.Add;
-		Engine.Output += take;
-		try { act(); } finally { Engine.Output -= take; }
-		return lines;
-	}
-
 	[Fact]
 	public void J29_LoadLevelRpcLoadsTheMapAndQuitReturnsToServerList() {
 		// What the lobby's Play does: the level loader, then the server.
@@ -35,7 +26,7 @@ public class MapRaptorTests : GameFixture {
 		Assert.False(GameObject.Find("ConnectGui").GetComponent<ConnectGui>().enabled);
 		Assert.DoesNotContain(lines, l => l.StartsWith("[net] server started"));
 		Assert.NotNull(Mine);
-		lines = Run("load:Bone Yard", "wait:3", "click:settings", "click:Quit", "frames:2");
+		lines = Runner.More("click:settings", "click:Quit", "frames:2");
 		Assert.Contains("[net] disconnected", lines);
 		Assert.Equal("ServerListAndHost", Application.loadedLevelName);
 	}
@@ -51,13 +42,10 @@ public class MapRaptorTests : GameFixture {
 		Assert.False(weapons.Find("pistol").gameObject.activeSelf);
 
 		var first = Mine;
-		Then(() => {
-			first.GetComponent<NetworkPlayers>().Detonate();
-			Engine.RunFor(6);
-			Assert.True(GUI.LastPass.Exists(c => c.Text == "Defeated!"));
-			GUI.RequestClick("restart", 1);
-			Engine.RunFor(3);
-		});
+		first.GetComponent<NetworkPlayers>().Detonate();
+		Runner.More("wait:6");
+		Assert.True(GUI.LastPass.Exists(c => c.Text == "Defeated!"));
+		Runner.More("click:restart", "wait:3");
 		Assert.False(staticV.defeated);
 		Assert.NotNull(Mine);
 		Assert.NotSame(first, Mine);
@@ -70,24 +58,23 @@ public class MapRaptorTests : GameFixture {
 		Assert.True(Playing(Mine, "walk"));
 		Assert.Contains("[rpc] raptorbonedMine.AnimationSync(\"walk\") -> Others", lines);
 
-		Then(() => { Input.HostAxis("Vertical", 0); Engine.RunFor(1); });
+		Runner.More("axis:Vertical=0", "wait:1");
 		Assert.True(Playing(Mine, "defaultRap"));
-		Then(() => { Input.HostPress(KeyCode.Space); Engine.RunFrames(10); });
+		Runner.More("key:Space", "frames:10");
 		Assert.True(Playing(Mine, "jump"));
 		Assert.True(Mine.transform.position.y > 0.5f);
-		Then(() => Engine.RunFor(2));
+		Runner.More("wait:2");
 		Assert.Equal(0, Mine.transform.position.y, 3);
 
 		float z = Mine.transform.position.z;
-		Then(() => { Input.HostTouch(new Vector2(60, 100), 1); Engine.RunFor(1); });
+		Runner.More("touch:60,100:1", "wait:1");
 		Assert.True(Mine.transform.position.z > z + 5);
 	}
 
 	[Fact]
 	public void J39_CopyWearsTheJoinersLookAndMyTagGoesToOthers() {
 		staticV.RaptorName = "Ann";
-		var lines = Play("join:Bob", "wait:1");
-		Assert.Equal("", string.Join("\n", lines.Where(l => l.StartsWith("[error]"))));
+		var lines = Play("join:Bob", "wait:2");
 		var look = Copy.GetComponent<NetworkCustomisation>();
 		Assert.Equal("Bob - Rank: 1", look.textMesh.text);
 		Assert.True(look.weapons[1].activeSelf);

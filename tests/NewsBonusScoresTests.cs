@@ -12,14 +12,12 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 	// A device of its own, so a cheat report here marks no other test's device.
 	readonly string device = "test-" + Guid.NewGuid().ToString("N");
 
-	public NewsBonusScoresTests() { Environment.SetEnvironmentVariable("DEVICE_ID", device); staticV.thisVersion = 4.2f; /*TEMP*/ }
+	public NewsBonusScoresTests() => Environment.SetEnvironmentVariable("DEVICE_ID", device);
 
 	void IDisposable.Dispose() {
 		Environment.SetEnvironmentVariable("DEVICE_ID", null);
 		Dispose();
 	}
-
-	static bool Loaded(List<string> lines, string scene) => lines.Any(l => l.StartsWith("[scene] loaded " + scene + " "));
 
 	static string LastScene(List<string> lines) => lines.Last(l => l.StartsWith("[scene] loaded "));
 
@@ -36,8 +34,8 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 		return client.PostAsync(server + "/" + script, content).Result.Content.ReadAsStringAsync().Result;
 	}
 
-	// Boots from a file with a customised, named raptor and walks on to the menu.
-	void BootToMenu(params (string, string)[] more) {
+	// A saved, customised and named raptor for a boot from Startup.
+	void SavedRaptor(params (string, string)[] more) {
 		Prefs(new[] { ("FIRSTCUSTOMIZED", "1"), ("RaptorsName", "Rex") }.Concat(more).ToArray());
 	}
 
@@ -51,7 +49,7 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 
 	[Fact]
 	public void J18_AcceptedCheckWithTheSameVersionLetsPlayOnline() {
-		BootToMenu();
+		SavedRaptor();
 		var lines = Run("wait:4", "touch", "click:Play", "click:accept", "wait:3");
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.gamestudio.example/gameScripts/checksRO.php? game=roa&"));
 		Assert.Contains("Version okay, welcome to Raptors Online!\n\nYour version: 4.2\nLatest Version: 4.2", Drawn("label2")[0]);
@@ -87,13 +85,13 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 	[Fact]
 	public void J18_ServerDownOffersRetryAtTheBackupAndPlayOffline() {
 		ServerDown();
-		var lines = Run("load:newsVersion", "click:accept", "wait:3");
+		Run("load:newsVersion", "click:accept", "wait:3");
 		Assert.Contains("Error - Check your connection.", Drawn("label2")[0]);
 		Assert.Contains("Latest Version: ...", Drawn("label2")[0]);
 		Assert.Equal(new[] { "Retry?", "Play Offline?" }, Drawn("label2").Skip(1));
 		Assert.Equal("arrowL,restart,arrowR", Buttons());
 
-		lines = Run("load:newsVersion", "wait:3", "click:restart", "wait:0.5");
+		var lines = Run("load:newsVersion", "wait:3", "click:restart", "wait:0.5");
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://203.0.113.10/checks2.php? "));
 		// the retry group is hidden for 4 s
 		Assert.Equal("arrowL", Buttons());
@@ -106,7 +104,7 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 
 	[Fact]
 	public void J19_FullBanInTheSavedFileShowsTheNoticeWithPlayOfflineOnly() {
-		BootToMenu(("hug8ui02i3", "7"));
+		SavedRaptor(("hug8ui02i3", "7"));
 		var lines = Run("wait:4", "touch", "click:Play", "click:accept", "wait:0.2");
 		Assert.StartsWith("Permanently banned", Drawn("label2")[0]);
 		Assert.Equal("Play Offline?", Drawn("label2")[1]);
@@ -149,7 +147,7 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 
 	[Fact]
 	public void J21_BonusShowsOwnStatsAndOpensTheSixLinks() {
-		BootToMenu(("GAMESPLAYED", "12"), ("TIMESDIED", "7"), ("EXP", "3000"), ("BOSSESKILLEDTREX", "1"), ("BOSSESKILLEDTRI", "2"),
+		SavedRaptor(("GAMESPLAYED", "12"), ("TIMESDIED", "7"), ("EXP", "3000"), ("BOSSESKILLEDTREX", "1"), ("BOSSESKILLEDTRI", "2"),
 			("BOSSESKILLED", "3"), ("BOSSESKILLEDSUFF", "4"), ("BOSSESKILLEDSPINO", "5"), ("BOSSESKILLEDCAR", "6"), ("BOSSESKILLEDANK", "8"));
 		Run("wait:4", "touch", "click:Bonus", "wait:0.1");
 		string stats = GUI.LastPass.Single(c => c.Text.StartsWith("Games played")).Text;
@@ -168,7 +166,7 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 		Post("highscores/ScoresROd.php", ("name", "Ann"), ("rank", "90003"), ("bosskills", "150"), ("uniqueID", device + "a"));
 		Post("highscores/ScoresROd.php", ("name", "Bob"), ("rank", "90001"), ("bosskills", "101"), ("uniqueID", device + "b"));
 		Post("highscores/ScoresROd.php", ("name", "Cid"), ("rank", "90002"), ("bosskills", "130"), ("uniqueID", device + "c"));
-		BootToMenu(("EXP", "1500"), ("BOSSESKILLEDTREX", "2"));
+		SavedRaptor(("EXP", "1500"), ("BOSSESKILLEDTREX", "2"));
 		var lines = Run("wait:4", "touch", "click:Scores", "wait:2.1");
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.scores.example/highscores/ScoresROd.php? limit=100"));
 		var labels = GUI.LastPass.Where(c => c.Kind == "Label").Select(c => c.Text).ToList();
@@ -183,7 +181,7 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 
 	[Fact]
 	public void J22_BannedOrOfflinePlayersGetNoList() {
-		BootToMenu(("hug8ui02i3", "7"));
+		SavedRaptor(("hug8ui02i3", "7"));
 		var lines = Run("wait:4", "touch", "click:Scores", "wait:1");
 		Assert.Contains("You are banned or muted", GUI.LastPass.Select(c => c.Text));
 		Assert.DoesNotContain(lines, l => l.Contains("ScoresROd.php"));

@@ -122,9 +122,7 @@ public class OptionsMenu : MonoBehaviour
 		this.buttonThud = GameObject.Find("ButtonThud");
 		this.networkSpawnBosses = (NetworkSpawnBosses)this.GetComponent(typeof(NetworkSpawnBosses));
 		this.networkPlayerSpawn = (NetworkPlayerSpawn)GameObject.Find("MasterSpawn").GetComponent(typeof(NetworkPlayerSpawn));
-		GameObject tLevelLoad = GameObject.Find("NetworkLevelLoad(Clone)");
-		if (tLevelLoad)
-			this.networkLL = (NetworkLevelLoad)tLevelLoad.GetComponent(typeof(NetworkLevelLoad));
+		this.networkLL = (NetworkLevelLoad)GameObject.Find("NetworkLevelLoad(Clone)").GetComponent(typeof(NetworkLevelLoad));
 
 		if (staticV.isDev)
 			this.StartCoroutine(this.autoLevel());

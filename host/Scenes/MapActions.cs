@@ -5,13 +5,13 @@ using static Build;
 // and its bullet, explosion and blood prefabs. Spawn points are at (+-3, 0, +-3) and the camera looks
 // along +z, so axis:Vertical=1 walks +z and axis:Horizontal=1 walks +x. Each lane starts 4.5 m from the
 // origin and holds 8 m long slabs 10 m apart (segment k from 5 + 10k to 13 + 10k), so walking
-// 0.9 + k seconds (about 10 m/s) ends inside segment k from any of the four spawn points.
+// 1 + k seconds (about 9.6 m/s) ends inside segment k from any of the four spawn points.
 //   +z: TriggerEat (two, one per spawn column), TriggerReach (lever + light), EggHeadTrigger, EggCamoTrigger
-//   +x: TriggerDance, Jetpack
+//   +x: TriggerDance, Jetpack (thin, at x = 13.5..14.5)
 //   -x: Pickup 7 ak47, Pickup 18 grenade L, Pickup 4 Kunai, Pickup 8 potato, Pickup 6 CrossBow (thin, at the segment starts)
 //   -z: electric, damage5, damage10, death
 // The other weapon pickups stand in a row off the lanes (z = -20, x = 10..38). Shots fly toward the
-// camera's target (+z); two walls at z = 20..24 (|x| >= 4.5) stop them outside the spawn columns.
+// camera's target (+z); a wall at z = 7..11, x = -60..-4.5 stops those fired from the -x lane.
 public static partial class Maps {
 	// Pickup names as NetworkPlayers matches them, by weapon number.
 	static readonly string[] pickupNames = {
@@ -44,8 +44,9 @@ public static partial class Maps {
 
 		// +x lane.
 		Slab(Obj("TriggerDance", pos: Lane(1, 0, 0, 1)), 1, 0);
-		var jet = Obj("Jetpack", pos: Lane(1, 0, 1, 1), tag: "Jetpack");
-		Slab(jet, 1, 0);
+		// Thin, before segment 1, so a raptor does not stand in it and take it again when it comes back.
+		var jet = Obj("Jetpack", pos: new Vector3(14, 0, 0), tag: "Jetpack");
+		Add<BoxCollider>(jet, b => { b.isTrigger = true; b.center = new Vector3(0, 1, 0); b.size = new Vector3(1, 2, 8.4f); });
 		PickupParts(jet, "jetpackModel");
 
 		// -x lane: thin pickups at the segment starts; the last one walked through is the weapon.
@@ -66,9 +67,9 @@ public static partial class Maps {
 		string[] hazards = { "electric", "damage5", "damage10", "death" };
 		for (int k = 0; k < hazards.Length; k++) Slab(Obj(hazards[k], pos: Lane(0, -1, k, 1), tag: hazards[k]), 0, 1);
 
-		// Solid walls 17-21 m ahead of the lanes beside the spawn columns, so shots from there hit something.
-		foreach (float x in new[] { -32.25f, 22.25f })
-			Add<BoxCollider>(Obj("Wall", pos: new Vector3(x, 0, 22)), b => { b.center = new Vector3(0, 10, 0); b.size = new Vector3(x < 0 ? 55.5f : 35.5f, 20, 4); });
+		// A solid wall 4-8 m ahead of the -x lane (shots fly +z, toward the camera's target): rounds fired from
+		// the pickups stop, explode, stick or bounce there; from the spawn columns they fly free.
+		Add<BoxCollider>(Obj("Wall", pos: new Vector3(-32.25f, 0, 9)), b => { b.center = new Vector3(0, 10, 0); b.size = new Vector3(55.5f, 20, 4); });
 
 		if (raptorPrefab == null) return;
 		var players = raptorPrefab.GetComponent<NetworkPlayers>();
@@ -142,28 +143,27 @@ public static partial class Maps {
 // contact response, so on touching a solid collider the velocity into it is reflected and damped.
 public class Bouncy : MonoBehaviour {
 	public float bounciness = 0.6f;
+	public float radius = 0.15f;
 
 	void OnCollisionEnter(Collision c) {
 		var rb = GetComponent<Rigidbody>();
-		Vector3 v = rb.velocity;
 		Vector3 p = transform.position;
-		Vector3 n;
+		Vector3 n = (p - c.collider.transform.position).normalized;
+		Vector3 surface = p;
 		if (c.collider is BoxCollider box) {
-			// The face of the box nearest to the ball.
+			// The face of the box nearest to the ball; the ball is put just outside it, so a slow ball
+			// touches it again instead of sinking through.
 			Vector3 min = box.transform.position + box.center - box.size / 2, max = min + box.size;
 			float best = float.MaxValue;
-			n = Vector3.up;
 			for (int i = 0; i < 3; i++) {
-				float lo = p[i] - min[i], hi = max[i] - p[i];
 				Vector3 axis = Vector3.zero;
 				axis[i] = 1;
-				if (lo < best) { best = lo; n = -axis; }
-				if (hi < best) { best = hi; n = axis; }
+				if (p[i] - min[i] < best) { best = p[i] - min[i]; n = -axis; surface = p; surface[i] = min[i] - radius - 0.01f; }
+				if (max[i] - p[i] < best) { best = max[i] - p[i]; n = axis; surface = p; surface[i] = max[i] + radius + 0.01f; }
 			}
-		} else {
-			n = (p - c.collider.transform.position).normalized;
 		}
-		float into = Vector3.Dot(v, n);
-		if (into < 0) rb.velocity = v - n * into * (1 + bounciness);
+		float into = Vector3.Dot(rb.velocity, n);
+		if (into < 0) rb.velocity -= n * into * (1 + bounciness);
+		transform.position = surface;
 	}
 }

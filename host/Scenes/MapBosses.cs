@@ -3,10 +3,10 @@ using static Build;
 
 // Issue 9: the boss prefabs NetworkSpawnBosses spawns, their waypoints and blockers, the health-only enemy and the dummy.
 public static partial class Maps {
-	// The bosses' patrol ring around their spawn points (z = 15, ahead of the players' spawn).
+	// The bosses' patrol ring around their spawn points (z = 15, ahead of the players' spawn), just above the ground.
 	static readonly Vector3[] wayPoints = {
-		new Vector3(-10, 1, 10), new Vector3(10, 1, 10), new Vector3(16, 1, 20),
-		new Vector3(8, 1, 30), new Vector3(-8, 1, 30), new Vector3(-16, 1, 20),
+		new Vector3(-10, 0.3f, 10), new Vector3(10, 0.3f, 10), new Vector3(16, 0.3f, 20),
+		new Vector3(8, 0.3f, 30), new Vector3(-8, 0.3f, 30), new Vector3(-16, 0.3f, 20),
 	};
 
 	static partial void AddBosses(string map, GameObject raptorPrefab) {
@@ -118,8 +118,9 @@ public static partial class Maps {
 		b.sync = Add<NetworkSyncAnimationBoss>(b.root);
 		// Inside the body's capsule, so its sight lines do not hit the boss itself.
 		b.eye = Obj("Eye", b.root, new Vector3(0, height * 0.6f, radius * 0.6f));
-		b.jaws = Obj("Jaws", b.root, new Vector3(0, height * 0.3f, radius + 1f), "damage10");
-		Add<SphereCollider>(b.jaws, c => { c.isTrigger = true; c.radius = 1.5f * scale; });
+		// Reaches a player standing at the boss's attack distance.
+		b.jaws = Obj("Jaws", b.root, new Vector3(0, height * 0.3f, radius + 2.5f * scale), "damage10");
+		Add<SphereCollider>(b.jaws, c => { c.isTrigger = true; c.radius = 2f * scale; });
 		b.bar = Obj("HealthBar", b.root);
 		Add<GUITexture>(b.bar, g => { g.texture = Tex(); g.enabled = false; });
 		return b;

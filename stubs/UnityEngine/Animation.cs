@@ -25,7 +25,7 @@ namespace UnityEngine {
 		public bool enabled;	// playing
 	}
 
-	public class Animation : Behaviour {
+	public class Animation : Behaviour, System.Collections.IEnumerable {
 		public AnimationClip clip;	// the default clip, played by Play()
 		public bool playAutomatically = true;	// plays the default clip when enabled
 		List<AnimationState> states = new List<AnimationState>();
@@ -35,6 +35,11 @@ namespace UnityEngine {
 				foreach (AnimationState s in states) if (s.name == name) return s;
 				return null;
 			}
+		}
+
+		// Its states, as Unity's Animation enumerates them.
+		public System.Collections.IEnumerator GetEnumerator() {
+			return states.GetEnumerator();
 		}
 
 		public bool isPlaying {

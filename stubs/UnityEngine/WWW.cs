@@ -139,9 +139,12 @@ namespace UnityEngine
 			string proxy = Environment.GetEnvironmentVariable("http_proxy");
 			if (string.IsNullOrEmpty(proxy))
 				proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
+			// no proxy, no request: the addresses the scripts name are never called
+			if (string.IsNullOrEmpty(proxy))
+				throw new InvalidOperationException("http_proxy is not set");
 			var handler = new HttpClientHandler {
-				Proxy = string.IsNullOrEmpty(proxy) ? null : new WebProxy(proxy) { BypassProxyOnLocal = false },
-				UseProxy = !string.IsNullOrEmpty(proxy)
+				Proxy = new WebProxy(proxy) { BypassProxyOnLocal = false },
+				UseProxy = true
 			};
 			return new HttpClient(handler) { Timeout = timeout };
 		}
