@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the game through host/: bash host/start.sh STEP...   (bash host/start.sh --stop-server stops the GameServer)
 # Builds if needed, starts the GameServer on 127.0.0.1:$GAMESERVER_PORT (default 8642) unless it already answers
-# (GAMESERVER_VERSION / GAMESERVER_NEWS set its version and news), and leaves it running for later runs.
+# (GAMESERVER_VERSION / GAMESERVER_NEWS / GAMESERVER_TESTER set its version, news and connection tester), and leaves it running for later runs.
 set -euo pipefail
 prefs=$(realpath -m "${PLAYERPREFS_FILE:-./playerprefs.txt}")
 cd "$(dirname "$0")/.."
@@ -22,6 +22,7 @@ if ! answers; then
 	args=(--port "$port")
 	[[ -n ${GAMESERVER_VERSION:-} ]] && args+=(--version "$GAMESERVER_VERSION")
 	[[ -n ${GAMESERVER_NEWS:-} ]] && args+=(--news "$GAMESERVER_NEWS")
+	[[ -n ${GAMESERVER_TESTER:-} ]] && args+=(--tester "$GAMESERVER_TESTER")
 	nohup dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "${args[@]}" >.gameserver.log 2>&1 &
 	echo $! >"$pidfile"
 	for _ in $(seq 50); do answers && break; sleep 0.2; done

@@ -2,17 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the bosses, the health-only enemy and the dummy (J43, J54-J63), and the damage, regeneration and reward rules.
+// Issue 9: the bosses, the health-only enemy and the dummy (J54-J63), and the damage, regeneration and reward rules.
 public class BossTests : GameFixture {
-	// The first live object carrying T.
-	static T Find<T>() where T : Component =>
-		Engine.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
-
 	static NetworkSpawnBosses Spawner => GameObject.Find("OptionsMenu").GetComponent<NetworkSpawnBosses>();
 
-	static GameObject Me => GameObject.Find("raptorbonedMine");
-
-	static float MyHealth => (float)typeof(NetworkPlayers).GetField("hitPoints", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(Me.GetComponent<NetworkPlayers>());
+	static float MyHealth => Mine.GetComponent<NetworkPlayers>().hitPoints;
 
 	// A trigger named (and tagged) as the boss scripts read, touching the target for that long, then gone.
 	static void Hit(Component target, string name, string tag = "Untagged", float seconds = 0.1f) {
@@ -32,52 +26,32 @@ public class BossTests : GameFixture {
 	// My raptor (after its spawn protection) a few metres from the boss; remote copies far away.
 	static void Meet(Component boss, float distance) {
 		foreach (var p in GameObject.FindGameObjectsWithTag("Player")) p.transform.position = new Vector3(0, 0, -200);
-		Me.transform.position = boss.transform.position + new Vector3(0, 0, -distance);
+		Mine.transform.position = boss.transform.position + new Vector3(0, 0, -distance);
 	}
 
-	static bool Said(string text) => GUI.LastPass.Any(c => c.Text == text);
-
-	// Runs on and returns what was printed meanwhile.
-	static System.Collections.Generic.List<string> Wait(float seconds) {
-		var lines = new System.Collections.Generic.List<string>();
-		System.Action<string> take = lines.Add;
-		Engine.Output += take;
-		Engine.RunFor(seconds);
-		Engine.Output -= take;
-		return lines;
-	}
-
-	[Fact]
-	public void J43_MapStartSpawnsItsBoss() {
-		Run("load:T-Rex City", "wait:2");
-		var rex = Find<BossAI>();
-		Assert.NotNull(rex);
-		Assert.Equal(1, Engine.AllObjects().Count(g => g.GetComponent<BossAI>() != null));
-		Run("load:Lava Pit", "wait:2");
-		Assert.NotNull(Find<CarnoBoss>());
-		Assert.NotNull(Find<BossController2>());
-	}
+	static bool Said(string text) => IsDrawn(null, text);
 
 	[Fact]
 	public void J54_TRexPatrolsChasesBitesAndGivesUp() {
 		UnityEngine.Random.HostSeed(3);
 		var lines = Run("load:T-Rex City", "join:Bob", "wait:10");
-		Meet(Find<BossAI>(), 20);
-		lines.AddRange(Wait(7));
+		Meet(FindComponent<BossAI>(), 20);
+		lines.AddRange(Runner.More("wait:7"));
 		Assert.Contains("[rpc] TRex(Clone).AnimationSync(\"walk\") -> Others", lines);
 		Assert.Contains("[rpc] TRex(Clone).AnimationSync(\"run\") -> Others", lines);
 		Assert.Contains("[rpc] TRex(Clone).AnimationSync(\"attack\") -> Others", lines);
 		Assert.True(MyHealth < 100);
 		foreach (var p in GameObject.FindGameObjectsWithTag("Player")) p.transform.position = new Vector3(0, 0, -200);
 		Engine.RunFor(6);
-		Assert.True(Find<BossAI>().GetComponent<Animation>().IsPlaying("walk"));
+		Assert.True(FindComponent<BossAI>().GetComponent<Animation>().IsPlaying("walk"));
 	}
 
 	[Fact]
 	public void J54_ShotTRexDiesRewardsAndGoes() {
 		UnityEngine.Random.HostSeed(3);
 		var lines = Run("load:T-Rex City", "join:Bob", "wait:2");
-		var rex = Find<BossAI>();
+		var rex = FindComponent<BossAI>();
+		Assert.Equal(1, Engine.AllObjects().Count(g => g.GetComponent<BossAI>() != null));	// T-Rex City's one boss
 		int exp = staticV.exp;
 		rex.healthAmount = 5;
 		Hit(rex, "pistol");
@@ -102,7 +76,7 @@ public class BossTests : GameFixture {
 		var lines = Run("load:T-Rex City", "join:Bob", "wait:1");
 		var mecha = Spawn<BossAI>(Spawner.trexM);
 		int exp = staticV.exp;
-		lines.AddRange(Wait(15));
+		lines.AddRange(Runner.More("wait:15"));
 		Assert.Contains(lines, l => l.StartsWith("[rpc] MechaTRex(Clone).networkFireProjectileBoss("));
 		Assert.Contains(lines, l => l.StartsWith("[rpc] MechaTRex(Clone).networkFireProjectileCannonsBoss("));
 		mecha.healthAmount = 5;
@@ -117,7 +91,7 @@ public class BossTests : GameFixture {
 	public void J56_SuffererLosesHeadAndRagesAtAQuarter() {
 		var lines = Run("load:Spaced Out", "join:Bob", "wait:2");
 		Assert.Equal(2, Engine.AllObjects().Count(g => g.GetComponent<BossAISufferer>() != null));
-		var suf = Find<BossAISufferer>();
+		var suf = FindComponent<BossAISufferer>();
 		suf.healthAmount = 105;
 		Hit(suf, "pistol");
 		Engine.RunFor(0.5f);
@@ -135,11 +109,11 @@ public class BossTests : GameFixture {
 	public void J57_SpinoChasesAttacksAndGivesUp() {
 		UnityEngine.Random.HostSeed(3);
 		Run("load:Spino Storm", "wait:4");
-		var spino = Find<BossController>();
+		var spino = FindComponent<BossController>();
 		Meet(spino, 10);
 		Engine.RunFor(3);
 		Assert.True(spino.GetComponent<Animation>().IsPlaying("attack"));
-		Me.transform.position = new Vector3(0, 0, -200);
+		Mine.transform.position = new Vector3(0, 0, -200);
 		Engine.RunFor(6);
 		Assert.False(spino.GetComponent<Animation>().IsPlaying("attack"));
 		spino.hitPoints = 5;
@@ -152,12 +126,12 @@ public class BossTests : GameFixture {
 	[Fact]
 	public void J58_AnkyloIgnoresMeUntilHitThenAlternatesAttacks() {
 		var lines = Run("load:Lava Pit", "join:Bob", "wait:4");
-		var ankylo = Find<BossController2>();
+		var ankylo = FindComponent<BossController2>();
 		Meet(ankylo, 8);
-		lines.AddRange(Wait(3));
+		lines.AddRange(Runner.More("wait:3"));
 		Assert.DoesNotContain(lines, l => l.StartsWith("[rpc] Ankylo(Clone).AnimationSync(\"attack"));
 		Hit(ankylo, "colt");
-		lines.AddRange(Wait(4));
+		lines.AddRange(Runner.More("wait:4"));
 		Assert.Contains("[rpc] Ankylo(Clone).AnimationSync(\"attack\") -> Others", lines);
 		Assert.Contains("[rpc] Ankylo(Clone).AnimationSync(\"attack2\") -> Others", lines);
 	}
@@ -165,7 +139,7 @@ public class BossTests : GameFixture {
 	[Fact]
 	public void J59_TriceratopsDiesAtOnceInADeathTrigger() {
 		Run("load:Snow where to Hide", "wait:2");
-		var tri = Find<BossController3>();
+		var tri = FindComponent<BossController3>();
 		Hit(tri, "Lava", "death");
 		Engine.RunFor(0.5f);
 		Assert.True(tri.GetComponent<Animation>().IsPlaying("die"));
@@ -176,11 +150,11 @@ public class BossTests : GameFixture {
 	[Fact]
 	public void J60_CarnoChasesAttacksAndGivesUp() {
 		Run("load:Lava Pit", "wait:4");
-		var carno = Find<CarnoBoss>();
+		var carno = FindComponent<CarnoBoss>();
 		Meet(carno, 10);
 		Engine.RunFor(3);
 		Assert.True(carno.GetComponent<Animation>().IsPlaying("attack"));
-		Me.transform.position = new Vector3(0, 0, -200);
+		Mine.transform.position = new Vector3(0, 0, -200);
 		Engine.RunFor(6);
 		Assert.False(carno.GetComponent<Animation>().IsPlaying("attack"));
 		carno.hitPoints = 5;
@@ -241,7 +215,7 @@ public class BossTests : GameFixture {
 		UnityEngine.Random.HostSeed(3);
 		Run("load:T-Rex City", "wait:2");
 		int exp = staticV.exp;
-		var rex = Find<BossAI>();
+		var rex = FindComponent<BossAI>();
 		var view = rex.GetComponent<NetworkView>();
 		view.HostReceiveRPC("PlaySound", new object[] { 7 });
 		view.HostReceiveRPC("NetworkDefeated", new object[] { 1 });
@@ -258,7 +232,7 @@ public class BossTests : GameFixture {
 	public void DamageChainWeaponsExplosionsAndHazards() {
 		UnityEngine.Random.HostSeed(3);
 		Run("load:T-Rex City", "wait:2");
-		var rex = Find<BossAI>();
+		var rex = FindComponent<BossAI>();
 		float hp = rex.healthAmount, width = rex.healthGUI.pixelInset.width;
 		Hit(rex, "ak");
 		Assert.Equal(hp -= staticC.ak47Damage, rex.healthAmount);
@@ -275,7 +249,7 @@ public class BossTests : GameFixture {
 	public void RegenerationGrowsWithPlayersUpToFullHealth() {
 		UnityEngine.Random.HostSeed(3);
 		Run("load:T-Rex City", "wait:1.5");
-		var rex = Find<BossAI>();
+		var rex = FindComponent<BossAI>();
 		rex.healthAmount = 1000;
 		Engine.RunFor(11);
 		Assert.Equal(1000 + (int)(9 * (1 / 1.5f)), rex.healthAmount);
@@ -288,7 +262,7 @@ public class BossTests : GameFixture {
 	public void DefeatedPlayerGetsNoRewardAndCountsAreCapped() {
 		UnityEngine.Random.HostSeed(3);
 		Run("load:T-Rex City", "wait:2");
-		var rex = Find<BossAI>();
+		var rex = FindComponent<BossAI>();
 		int exp = staticV.exp;
 		staticV.defeated = true;
 		rex.healthAmount = 5;

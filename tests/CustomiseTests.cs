@@ -116,20 +116,17 @@ public class CustomiseTests : GameFixture {
 
 	[Fact]
 	public void J15_JetpackPreviewHidesAndShows() {
-		var lines = Enter(1, "wait:2", "click:Hide jetpack", "frames:1", "show:Jetpack", "show:JetpackHolder", "wait:1.6", "show:Jetpack",
-			"wait:0.3", "click:Show jetpack", "frames:1", "show:Jetpack");
+		var lines = Enter(1, "wait:2", "click:Hide jetpack", "frames:1");
+		// hiding plays the clip backward
+		var state = GameObject.Find("Jetpack").GetComponent<Animation>()["JetpackStart"];
+		Assert.Equal(-1f, state.speed);
+		Assert.InRange(state.time, 1.4f, 1.5f);
+		lines.AddRange(Runner.More("show:Jetpack", "show:JetpackHolder", "wait:1.6", "show:Jetpack",
+			"wait:0.3", "click:Show jetpack", "frames:1", "show:Jetpack"));
 		var shown = lines.Select((l, i) => (l, i)).Where(p => p.l.StartsWith("[show] Jetpack ")).Select(p => p.l.Split(' ')[2] + " " + lines[p.i + 1].Split(' ').Last());
 		Assert.Equal(new[] { "active=True playing=JetpackStart", "active=False playing=none", "active=True playing=JetpackStart" }, shown);
 		Assert.Contains("[show]   AudioSource enabled=True playing=True clip=jetpack", lines);
 		Assert.Equal(1f, GameObject.Find("Jetpack").GetComponent<Animation>()["JetpackStart"].speed);
-	}
-
-	[Fact]
-	public void J15_HideJetpackPlaysTheClipBackward() {
-		Enter(1, "wait:2", "click:Hide jetpack", "frames:1");
-		var state = GameObject.Find("Jetpack").GetComponent<Animation>()["JetpackStart"];
-		Assert.Equal(-1f, state.speed);
-		Assert.InRange(state.time, 1.4f, 1.5f);
 	}
 
 	[Fact]

@@ -2,25 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // J23-J28: the lobby (ServerListAndHost): browse, join, host, play offline, backup master server, help.
-public class LobbyTests : GameFixture, IDisposable {
+public class LobbyTests : GameFixture {
 	// A game type of its own, so hosts other tests register on the shared GameServer stay out of this list.
 	readonly string gameType = "lobby-" + Guid.NewGuid().ToString("N");
 	int hosts;
 
-	public LobbyTests() {
-		staticV.gameName = gameType;
-		Environment.SetEnvironmentVariable("DEVICE_ID", gameType);
-	}
-
-	void IDisposable.Dispose() {
-		Environment.SetEnvironmentVariable("DEVICE_ID", null);
-		Dispose();
-	}
+	public LobbyTests() => staticV.gameName = gameType;
 
 	// Another player's game on the master server.
 	void Listed(string name, string comment, int players, int limit) {
@@ -29,10 +20,6 @@ public class LobbyTests : GameFixture, IDisposable {
 		using var client = new HttpClient();
 		Assert.Equal("ok", client.GetStringAsync(Environment.GetEnvironmentVariable("http_proxy") + "/master/register?" + q).Result);
 	}
-
-	static List<string> Drawn(string style) => GUI.LastPass.Where(c => c.Style == style).Select(c => c.Text).ToList();
-
-	static string Buttons() => string.Join(",", GUI.LastPass.Where(c => c.Kind == "Button").Select(c => c.Style));
 
 	// The lines of the n-th `screen` print (0-based) of a run.
 	static List<string> Print(List<string> lines, int n) {
@@ -51,18 +38,13 @@ public class LobbyTests : GameFixture, IDisposable {
 		return Print(lines, n).Where(l => l.EndsWith(end)).Select(l => l.Substring(l.IndexOf('"') + 1, l.Length - end.Length - l.IndexOf('"') - 1)).ToList();
 	}
 
-	static string Status() {
-		var list = UnityEngine.Object.FindObjectOfType(typeof(NetworkMasterServer));
-		return (string)typeof(NetworkMasterServer).GetField("textStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
-	}
-
-	static bool Enabled<T>() where T : Behaviour => ((T)UnityEngine.Object.FindObjectOfType(typeof(T))).enabled;
+	static string Status() => PrivateField<string>(FindComponent<NetworkMasterServer>(), "textStatus");
 
 	[Fact]
 	public void J23_ListShowsEachGameWithItsMapAndPlayers() {
 		Listed("Rex", " Lava Pit", 3, 10);
 		Run("load:ServerListAndHost", "wait:5");
-		Assert.Equal(new[] { "Games: 1   Players: 3", "Rex", " Lava Pit", "3/9" }, Drawn("label2").Take(4));
+		Assert.Equal(new[] { "Games: 1   Players: 3", "Rex", " Lava Pit", "3/9" }, TextsDrawnWithStyle("label2").Take(4));
 	}
 
 	[Fact]
@@ -99,17 +81,17 @@ public class LobbyTests : GameFixture, IDisposable {
 		Runner.Reset();
 		staticV.gameName = gameType;
 		Run("load:ServerListAndHost", "wait:5");
-		Assert.Equal(new[] { "enter name", " " + map, "1/" + (count - 1) }, Drawn("label2").Skip(1).Take(3));
+		Assert.Equal(new[] { "enter name", " " + map, "1/" + (count - 1) }, TextsDrawnWithStyle("label2").Skip(1).Take(3));
 	}
 
 	[Fact]
 	public void J26_BannedPlayerOnlyHostsUnlisted() {
-		Prefs(("FIRSTCUSTOMIZED", "1"), ("RaptorsName", "Rex"), ("hug8ui02i3", "5"));
+		SavedRaptor(("hug8ui02i3", "5"));
 		var lines = Run("wait:5", "touch:240,160", "wait:1", "click:Play", "click:accept", "wait:2", "click:arrowR", "wait:1");
 		Assert.Contains("[scene] loaded ServerListAndHost (index 4)", lines);
 		Assert.Equal("You are banned", Status());
-		Assert.False(Enabled<NetworkMasterServer>());
-		Assert.Equal("You are in Offline mode", Drawn("label2")[3]);
+		Assert.False(FindComponent<NetworkMasterServer>().enabled);
+		Assert.Equal("You are in Offline mode", TextsDrawnWithStyle("label2")[3]);
 		lines = Run("load:ServerListAndHost", "click:arrowR#3", "wait:1");
 		Assert.Contains(lines, l => l.StartsWith("[net] server started"));
 		Assert.DoesNotContain(lines, l => l.StartsWith("[master]"));
@@ -149,7 +131,7 @@ public class LobbyTests : GameFixture, IDisposable {
 	public void FullHostGivesServerFullAndNoConnection() {
 		Listed("Rex", " Bone Yard", 9, 10);
 		var lines = Run("load:ServerListAndHost", "wait:3", "click:pixelBox", "click:pixelBoxEmpty", "frames:1");
-		Assert.Equal("Server full", Drawn("label2")[0]);
+		Assert.Equal("Server full", TextsDrawnWithStyle("label2")[0]);
 		Assert.DoesNotContain(lines, l => l.StartsWith("[net] connect"));
 		Assert.Null(GameObject.Find("NetworkLevelLoad(Clone)"));
 	}
@@ -160,7 +142,7 @@ public class LobbyTests : GameFixture, IDisposable {
 		Listed("Rex", " Bone Yard", 10, 10);
 		var lines = Run("load:ServerListAndHost", "wait:3", "click:pixelBox", "click:pixelBoxEmpty", "frames:1");
 		Assert.Contains("[net] connection failed: TooManyConnectedPlayers", lines);
-		Assert.Equal("Server full", Drawn("label2")[0]);
+		Assert.Equal("Server full", TextsDrawnWithStyle("label2")[0]);
 		Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
 	}
 
@@ -168,7 +150,7 @@ public class LobbyTests : GameFixture, IDisposable {
 	public void RowClicksWaitForTheListAndTheHelpPanel() {
 		Listed("Rex", " Bone Yard", 1, 10);
 		Run("load:ServerListAndHost", "wait:3");
-		Assert.DoesNotContain("pixelBoxEmpty", Buttons());
+		Assert.DoesNotContain("pixelBoxEmpty", ButtonStyles());
 		// past rank 10 no help panel: a click before the list is ready does nothing, one after joins
 		staticV.rank = 11;
 		var lines = Run("load:ServerListAndHost", "click:pixelBoxEmpty", "frames:1");
@@ -192,7 +174,7 @@ public class LobbyTests : GameFixture, IDisposable {
 		staticV.playOffline = true;
 		var lines = Run("load:ServerListAndHost", "frames:1");
 		Assert.Equal("You are offline", Status());
-		Assert.True(Enabled<NetworkHostGame>());
+		Assert.True(FindComponent<NetworkHostGame>().enabled);
 		Assert.DoesNotContain(lines, l => l.StartsWith("[master]"));
 		lines = Run("load:ServerListAndHost", "click:arrowL", "frames:1");
 		Assert.Contains("[scene] loaded Menu (index 1)", lines);

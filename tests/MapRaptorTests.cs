@@ -1,27 +1,17 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// A map and my raptor (J29, J30, J31, J39, J75), run through the map scene host/ builds.
+// A map and my raptor (J29, J30, J31, J39, J75), run through the map scene host/ builds: Lava Pit played
+// directly, ConnectGui hosts, the raptor spawns after 2 s.
 public class MapRaptorTests : GameFixture {
-	static GameObject Mine => GameObject.Find("raptorbonedMine");
 	static GameObject Copy => GameObject.Find("raptorboned(Clone)");
 	static bool Playing(GameObject go, string clip) => go.GetComponent<Animation>().IsPlaying(clip);
-	static T Private<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-
-	// Lava Pit played directly: ConnectGui hosts, the raptor spawns after 2 s.
-	List<string> Play(params string[] steps) => Run(new[] { "load:Lava Pit", "wait:3" }.Concat(steps).ToArray());
 
 	[Fact]
 	public void J29_LoadLevelRpcLoadsTheMapAndQuitReturnsToServerList() {
-		// What the lobby's Play does: the level loader, then the server.
-		staticV.MapType = "Lava Pit";
-		UnityEngine.Object.Instantiate(Maps.LevelLoaderPrefab());
-		Network.InitializeServer(8, 25000, false);
-		var lines = Run("load:Lava Pit", "wait:3", "rpc:NetworkLevelLoad(Clone):LoadLevel:Bone Yard,2", "wait:3");
+		FromLobby("Lava Pit");
+		var lines = PlayMap("Lava Pit", "rpc:NetworkLevelLoad(Clone):LoadLevel:Bone Yard,2", "wait:3");
 		Assert.Contains("[scene] loaded Bone Yard (index 8)", lines);
 		Assert.False(GameObject.Find("ConnectGui").GetComponent<ConnectGui>().enabled);
 		Assert.DoesNotContain(lines, l => l.StartsWith("[net] server started"));
@@ -34,7 +24,7 @@ public class MapRaptorTests : GameFixture {
 	[Fact]
 	public void J30_SpawnsAtASpawnPointWithItsWeaponAndRestartRespawns() {
 		staticV.wepNumber = 7;
-		Play();
+		PlayMap("Lava Pit");
 		Assert.Contains(Maps.SpawnPoints, p => Vector3.Distance(p, Mine.transform.position) < 0.01f);
 		Assert.Equal("Player", Mine.tag);
 		var weapons = Mine.transform.Find("weaponPivot");
@@ -53,7 +43,7 @@ public class MapRaptorTests : GameFixture {
 
 	[Fact]
 	public void J31_MovesWalksStopsJumpsAndLandsAndTheMovePadMovesIt() {
-		var lines = Play("join:Bob", "axis:Vertical=1", "wait:2");
+		var lines = PlayMap("Lava Pit", "join:Bob", "axis:Vertical=1", "wait:2");
 		Assert.True(Mine.transform.position.z > 15);
 		Assert.True(Playing(Mine, "walk"));
 		Assert.Contains("[rpc] raptorbonedMine.AnimationSync(\"walk\") -> Others", lines);
@@ -74,7 +64,7 @@ public class MapRaptorTests : GameFixture {
 	[Fact]
 	public void J39_CopyWearsTheJoinersLookAndMyTagGoesToOthers() {
 		staticV.RaptorName = "Ann";
-		var lines = Play("join:Bob", "wait:2");
+		var lines = PlayMap("Lava Pit", "join:Bob", "wait:2");
 		var look = Copy.GetComponent<NetworkCustomisation>();
 		Assert.Equal("Bob - Rank: 1", look.textMesh.text);
 		Assert.True(look.weapons[1].activeSelf);
@@ -89,7 +79,7 @@ public class MapRaptorTests : GameFixture {
 
 	[Fact]
 	public void J75_AMapPlayedDirectlyHostsAServerAndSpawnsMe() {
-		var lines = Play();
+		var lines = PlayMap("Lava Pit");
 		Assert.Contains("[net] server started on port 25000 (max 32)", lines);
 		Assert.True(Network.isServer);
 		Assert.Equal("0", Mine.GetComponent<NetworkPlayers>().PlayerName);
@@ -98,7 +88,7 @@ public class MapRaptorTests : GameFixture {
 
 	[Fact]
 	public void CopyReadsNoInputButTakesRpcs() {
-		Play("join:Bob", "axis:Vertical=1", "wait:1");
+		PlayMap("Lava Pit", "join:Bob", "axis:Vertical=1", "wait:1");
 		Assert.False(Copy.GetComponent<NetworkPlayers>().enabled);
 		Assert.Equal("1", Copy.GetComponent<NetworkPlayers>().PlayerName);
 		Assert.Equal(new Vector3(-3, 0, -3), Copy.transform.position);
@@ -111,15 +101,15 @@ public class MapRaptorTests : GameFixture {
 		NetworkPlayers With(int pet) {
 			Runner.Reset();
 			staticV.petNumber = pet;
-			Play();
+			PlayMap("Lava Pit");
 			return Mine.GetComponent<NetworkPlayers>();
 		}
-		Assert.Equal(40f, Private<float>(With(6), "foodRestoreHunger"));
-		Assert.Equal(new Vector2(110, 75), Private<Vector2>(With(7), "rotationSpeed"));
+		Assert.Equal(40f, PrivateField<float>(With(6), "foodRestoreHunger"));
+		Assert.Equal(new Vector2(110, 75), PrivateField<Vector2>(With(7), "rotationSpeed"));
 		Assert.Equal(150f, With(8).hitPoints);
 		var plain = With(5);
 		Assert.Equal(100f, plain.hitPoints);
-		Assert.Equal(30f, Private<float>(plain, "foodRestoreHunger"));
-		Assert.Equal(new Vector2(95, 65), Private<Vector2>(plain, "rotationSpeed"));
+		Assert.Equal(30f, PrivateField<float>(plain, "foodRestoreHunger"));
+		Assert.Equal(new Vector2(95, 65), PrivateField<Vector2>(plain, "rotationSpeed"));
 	}
 }

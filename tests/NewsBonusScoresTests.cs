@@ -1,30 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 // J17-J22: terms, version check, ban notice and news (newsVersion), Bonus, Highscores.
-public class NewsBonusScoresTests : GameFixture, IDisposable {
-	// A device of its own, so a cheat report here marks no other test's device.
-	readonly string device = "test-" + Guid.NewGuid().ToString("N");
-
-	public NewsBonusScoresTests() => Environment.SetEnvironmentVariable("DEVICE_ID", device);
-
-	void IDisposable.Dispose() {
-		Environment.SetEnvironmentVariable("DEVICE_ID", null);
-		Dispose();
-	}
-
+public class NewsBonusScoresTests : GameFixture {
 	static string LastScene(List<string> lines) => lines.Last(l => l.StartsWith("[scene] loaded "));
-
-	// Text of the controls drawn in the last pass, with that style.
-	static List<string> Drawn(string style) => GUI.LastPass.Where(c => c.Style == style).Select(c => c.Text).ToList();
-
-	static string Buttons() => string.Join(",", GUI.LastPass.Where(c => c.Kind == "Button").Select(c => c.Style));
 
 	// POSTs a form to a web script of the GameServer the fixture's http_proxy names.
 	static string Post(string script, params (string, string)[] fields) {
@@ -32,11 +15,6 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 		using var client = new HttpClient();
 		var content = new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)));
 		return client.PostAsync(server + "/" + script, content).Result.Content.ReadAsStringAsync().Result;
-	}
-
-	// A saved, customised and named raptor for a boot from Startup.
-	void SavedRaptor(params (string, string)[] more) {
-		Prefs(new[] { ("FIRSTCUSTOMIZED", "1"), ("RaptorsName", "Rex") }.Concat(more).ToArray());
 	}
 
 	[Fact]
@@ -52,8 +30,8 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 		SavedRaptor();
 		var lines = Run("wait:4", "touch", "click:Play", "click:accept", "wait:3");
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.gamestudio.example/gameScripts/checksRO.php? game=roa&"));
-		Assert.Contains("Version okay, welcome to Raptors Online!\n\nYour version: 4.2\nLatest Version: 4.2", Drawn("label2")[0]);
-		Assert.Equal("arrowL,arrowR", Buttons());
+		Assert.Contains("Version okay, welcome to Raptors Online!\n\nYour version: 4.2\nLatest Version: 4.2", TextsDrawnWithStyle("label2")[0]);
+		Assert.Equal("arrowL,arrowR", ButtonStyles());
 		// the reply's fields
 		Assert.Equal(4.2f, staticV.remoteVersion);
 		Assert.Equal("127.0.0.1", staticV.serverIP);
@@ -68,17 +46,17 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 
 	[Fact]
 	public void J18_OlderVersionThanTheServersOnlyGoesBack() {
-		WithServer("5.0", () => Run("load:newsVersion", "click:accept", "wait:3"));
-		Assert.Contains("Old version, please update. ^_^\n\nYour version: 4.2\nLatest Version: 5", Drawn("label2")[0]);
-		Assert.Equal("arrowL", Buttons());
+		WithOwnServer("5.0", () => Run("load:newsVersion", "click:accept", "wait:3"));
+		Assert.Contains("Old version, please update. ^_^\n\nYour version: 4.2\nLatest Version: 5", TextsDrawnWithStyle("label2")[0]);
+		Assert.Equal("arrowL", ButtonStyles());
 		Assert.False(staticV.doneVersionCheck);
 	}
 
 	[Fact]
 	public void J18_NewerVersionThanTheServersPlaysOnline() {
-		WithServer("4.1", () => Run("load:newsVersion", "click:accept", "wait:3"));
-		Assert.Contains("Newer version, welcome! ^_^", Drawn("label2")[0]);
-		Assert.Equal("arrowL,arrowR", Buttons());
+		WithOwnServer("4.1", () => Run("load:newsVersion", "click:accept", "wait:3"));
+		Assert.Contains("Newer version, welcome! ^_^", TextsDrawnWithStyle("label2")[0]);
+		Assert.Equal("arrowL,arrowR", ButtonStyles());
 		Assert.True(staticV.doneVersionCheck);
 	}
 
@@ -86,15 +64,15 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 	public void J18_ServerDownOffersRetryAtTheBackupAndPlayOffline() {
 		ServerDown();
 		Run("load:newsVersion", "click:accept", "wait:3");
-		Assert.Contains("Error - Check your connection.", Drawn("label2")[0]);
-		Assert.Contains("Latest Version: ...", Drawn("label2")[0]);
-		Assert.Equal(new[] { "Retry?", "Play Offline?" }, Drawn("label2").Skip(1));
-		Assert.Equal("arrowL,restart,arrowR", Buttons());
+		Assert.Contains("Error - Check your connection.", TextsDrawnWithStyle("label2")[0]);
+		Assert.Contains("Latest Version: ...", TextsDrawnWithStyle("label2")[0]);
+		Assert.Equal(new[] { "Retry?", "Play Offline?" }, TextsDrawnWithStyle("label2").Skip(1));
+		Assert.Equal("arrowL,restart,arrowR", ButtonStyles());
 
 		var lines = Run("load:newsVersion", "wait:3", "click:restart", "wait:0.5");
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://203.0.113.10/checks2.php? "));
 		// the retry group is hidden for 4 s
-		Assert.Equal("arrowL", Buttons());
+		Assert.Equal("arrowL", ButtonStyles());
 
 		lines = Run("load:newsVersion", "wait:3", "click:arrowR");
 		Assert.StartsWith("[scene] loaded ServerListAndHost ", LastScene(lines));
@@ -106,9 +84,9 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 	public void J19_FullBanInTheSavedFileShowsTheNoticeWithPlayOfflineOnly() {
 		SavedRaptor(("hug8ui02i3", "7"));
 		var lines = Run("wait:4", "touch", "click:Play", "click:accept", "wait:0.2");
-		Assert.StartsWith("Permanently banned", Drawn("label2")[0]);
-		Assert.Equal("Play Offline?", Drawn("label2")[1]);
-		Assert.Equal("arrowL,arrowR", Buttons());
+		Assert.StartsWith("Permanently banned", TextsDrawnWithStyle("label2")[0]);
+		Assert.Equal("Play Offline?", TextsDrawnWithStyle("label2")[1]);
+		Assert.Equal("arrowL,arrowR", ButtonStyles());
 		Assert.DoesNotContain(lines, l => l.Contains("checksRO.php"));
 
 		lines = Run("load:newsVersion", "click:accept", "wait:0.2", "click:arrowR");
@@ -118,12 +96,12 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 
 	[Fact]
 	public void J19_DeviceReportedBeforeIsBannedByTheCheck() {
-		Assert.Equal("done", Post("cheatsubmit2.php", ("game", "roa"), ("uniqueID", device)));
+		Assert.Equal("done", Post("cheatsubmit2.php", ("game", "roa"), ("uniqueID", Device)));
 		var lines = Run("load:newsVersion", "click:accept", "wait:3");
 		Assert.Contains(lines, l => l.Contains("checksRO.php?: 4.2|127.0.0.1|yes|"));
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.game-reports.example/gameScripts/cheatsubmit2.php? "));
-		Assert.StartsWith("Permanently banned", Drawn("label2")[0]);
-		Assert.Equal("arrowL,arrowR", Buttons());
+		Assert.StartsWith("Permanently banned", TextsDrawnWithStyle("label2")[0]);
+		Assert.Equal("arrowL,arrowR", ButtonStyles());
 		Assert.InRange(int.Parse(Saved("hug8ui02i3")), 1, 100);
 	}
 
@@ -163,9 +141,9 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 
 	[Fact]
 	public void J22_HighscoresListsThePostedPlayersByRank() {
-		Post("highscores/ScoresROd.php", ("name", "Ann"), ("rank", "90003"), ("bosskills", "150"), ("uniqueID", device + "a"));
-		Post("highscores/ScoresROd.php", ("name", "Bob"), ("rank", "90001"), ("bosskills", "101"), ("uniqueID", device + "b"));
-		Post("highscores/ScoresROd.php", ("name", "Cid"), ("rank", "90002"), ("bosskills", "130"), ("uniqueID", device + "c"));
+		Post("highscores/ScoresROd.php", ("name", "Ann"), ("rank", "90003"), ("bosskills", "150"), ("uniqueID", Device + "a"));
+		Post("highscores/ScoresROd.php", ("name", "Bob"), ("rank", "90001"), ("bosskills", "101"), ("uniqueID", Device + "b"));
+		Post("highscores/ScoresROd.php", ("name", "Cid"), ("rank", "90002"), ("bosskills", "130"), ("uniqueID", Device + "c"));
 		SavedRaptor(("EXP", "1500"), ("BOSSESKILLEDTREX", "2"));
 		var lines = Run("wait:4", "touch", "click:Scores", "wait:2.1");
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.scores.example/highscores/ScoresROd.php? limit=100"));
@@ -191,16 +169,5 @@ public class NewsBonusScoresTests : GameFixture, IDisposable {
 		lines = Run("load:newsVersion", "click:accept", "wait:3", "click:arrowR", "load:Highscores", "wait:1");
 		Assert.Contains("You are offline", GUI.LastPass.Select(c => c.Text));
 		Assert.DoesNotContain(lines, l => l.Contains("ScoresROd.php"));
-	}
-
-	// Runs steps against a GameServer of its own that reports that version.
-	static void WithServer(string version, Action run) {
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		var server = GameServer.GameServerHost.Start(port, version);
-		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-		try { run(); } finally { server.StopAsync().Wait(); }
 	}
 }

@@ -1,8 +1,6 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +8,7 @@ using Xunit;
 public class OptionsChatTests : GameFixture {
 	static OptionsMenu Menu => GameObject.Find("OptionsMenu").GetComponent<OptionsMenu>();
 	static Chat ChatScript => GameObject.Find("Chat").GetComponent<Chat>();
-	static GameObject Mine => GameObject.Find("raptorbonedMine");
-	static bool Drawn(string kind, string text, string style = null) =>
-		GUI.LastPass.Exists(c => c.Kind == kind && c.Text == text && (style == null || c.Style == style));
-	static List<string> ChatLines => ((ArrayList)typeof(Chat).GetField("entries", BindingFlags.NonPublic | BindingFlags.Instance)
-		.GetValue(ChatScript)).Cast<ChatEntry>().Select(e => e.text + " (" + e.colour + ")").ToList();
+	static List<string> ChatLines => PrivateField<ArrayList>(ChatScript, "entries").Cast<ChatEntry>().Select(e => e.text + " (" + e.colour + ")").ToList();
 
 	// Lava Pit played directly (ConnectGui hosts), Bob connected so what goes to others is printed, the chat open.
 	List<string> Chat(params string[] steps) {
@@ -22,42 +16,21 @@ public class OptionsChatTests : GameFixture {
 		return Run(new[] { "load:Lava Pit", "join:Bob", "wait:3", "click:closed" }.Concat(steps).ToArray());
 	}
 
-	// Later frames, run directly (the runner restarts at Startup unless its first step is a load).
-	static List<string> Then(Action act) {
-		var lines = new List<string>();
-		Action<string> take = lines.Add;
-		Engine.Output += take;
-		try { act(); } finally { Engine.Output -= take; }
-		return lines;
-	}
-
-	// More steps in the same run.
-	static List<string> More(params string[] steps) => Then(() => {
-		foreach (var step in steps) typeof(Runner).GetMethod("Step", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { step });
-	});
-
-	// What the lobby's Play does: the level loader (which loads MapType), then the server.
-	static void FromLobby(string map) {
-		staticV.MapType = map;
-		UnityEngine.Object.Instantiate(Maps.LevelLoaderPrefab());
-		Network.InitializeServer(8, 25000, false);
-	}
-
 	[Fact]
 	public void J29_HostsMapArrowsAndGoReloadEveryoneIntoTheNamedMap() {
 		FromLobby("Lava Pit");
-		Run("load:Lava Pit", "wait:3", "click:settings", "click:Other", "click:arrowR", "frames:1");
-		Assert.True(Drawn("Label", "Sandy Castle", "label2"));
-		var lines = More("click:pixelBox#2", "wait:1");
+		PlayMap("Lava Pit", "click:settings", "click:Other", "click:arrowR", "frames:1");
+		Assert.True(IsDrawn("Label", "Sandy Castle", "label2"));
+		var lines = Runner.More("click:pixelBox#2", "wait:1");
 		Assert.Contains("[scene] loaded Sandy Castle (index 13)", lines);
 		Assert.Equal("Sandy Castle", staticV.MapType);
 	}
 
 	[Fact]
 	public void J42_SettingsChangeAndActAtOnceAreSavedOnCloseAndReadBackAtBoot() {
-		Run("load:Lava Pit", "wait:3", "click:settings", "click:arrowR", "click:pixelBox#1", "click:pixelBox#3", "click:pixelBox#4",
+		PlayMap("Lava Pit", "click:settings", "click:arrowR", "click:pixelBox#1", "click:pixelBox#3", "click:pixelBox#4",
 			"click:pixelBox#5", "click:pixelBox#7", "click:pixelBox#8", "frames:1");
-		Assert.True(Drawn("Box", "graphics: High"));
+		Assert.True(IsDrawn("Box", "graphics: High"));
 		var cam = GameObject.Find("Main Camera").GetComponent<Camera>();
 		Assert.Equal(110f, cam.farClipPlane);
 		Assert.True(RenderSettings.fog);
@@ -65,7 +38,7 @@ public class OptionsChatTests : GameFixture {
 		Assert.Equal((40, 40), (Menu.fov, Menu.defaultFov));
 		Assert.Equal(("Off", "On", "Yes", "Yes"), (staticV.blood, staticV.basicAim, staticV.invertx, staticV.inverty));
 
-		More("click:settingsClose");
+		Runner.More("click:settingsClose");
 		Assert.Equal(40, Menu.fov);
 		PlayerPrefs.Save();	// as the application quits
 		Assert.Equal(("High", "On", "On", "Off", "Up close", "On", "Yes", "Yes"), (Saved("QUALITY"), Saved("SHADOWS"), Saved("LIGHTS"),
@@ -78,14 +51,14 @@ public class OptionsChatTests : GameFixture {
 
 	[Fact]
 	public void J42_VolumeArrowsSetTheListenerVolume() {
-		Run("load:Lava Pit", "wait:3", "click:settings", "click:Other", "click:arrowL#2", "click:arrowL#2", "frames:1");
+		PlayMap("Lava Pit", "click:settings", "click:Other", "click:arrowL#2", "click:arrowL#2", "frames:1");
 		Assert.Equal(0.8f, AudioListener.volume, 3);
-		Assert.True(Drawn("Label", "8", "label2"));
+		Assert.True(IsDrawn("Label", "8", "label2"));
 	}
 
 	[Fact]
 	public void J43_ABossSpawnsAtStartAndTheHostsButtonsWaitOutTheirCooldown() {
-		Run("load:Lava Pit", "wait:3");
+		PlayMap("Lava Pit");
 		var bosses = Menu.GetComponent<NetworkSpawnBosses>();
 		// The bosses spawned since the last look, taken away so they do not attack the raptor.
 		var names = new[] { bosses.carnoN, bosses.anklyN, bosses.trexM }.Select(t => t.name + "(Clone)").ToList();
@@ -95,13 +68,13 @@ public class OptionsChatTests : GameFixture {
 			return live.Select(o => o.name).OrderBy(n => n).ToList();
 		}
 		Assert.Equal(new[] { names[1], names[0] }, Spawned());	// Lava Pit: carno and ankylo at start
-		More("click:settings", "click:Other", "click:pixelBox#3", "frames:1");	// random boss: cooling down for 30 s
+		Runner.More("click:settings", "click:Other", "click:pixelBox#3", "frames:1");	// random boss: cooling down for 30 s
 		Assert.Empty(Spawned());
-		More("wait:27", "click:pixelBox#3", "frames:1");
+		Runner.More("wait:27", "click:pixelBox#3", "frames:1");
 		Assert.Equal(2, Spawned().Count);
-		More("click:pixelBox#4", "frames:1");	// mecha t-rex: cooling down again
+		Runner.More("click:pixelBox#4", "frames:1");	// mecha t-rex: cooling down again
 		Assert.Empty(Spawned());
-		More("wait:30", "click:pixelBox#4", "frames:1");
+		Runner.More("wait:30", "click:pixelBox#4", "frames:1");
 		Assert.Equal(new[] { names[2] }, Spawned());
 		Assert.False(bosses.showButton);
 	}
@@ -109,34 +82,34 @@ public class OptionsChatTests : GameFixture {
 	[Fact]
 	public void J44_HostSeesPlayersWithPingAndKicksAndAClientSeesItsOwnPing() {
 		var lines = Run("load:Lava Pit", "join:Bob", "wait:3", "click:settings", "click:Players", "frames:1");
-		Assert.True(Drawn("Label", "1: Bob - Rank: 1 - Ping: 25ms", "pixelBox"));
-		lines = More("click:close");
+		Assert.True(IsDrawn("Label", "1: Bob - Rank: 1 - Ping: 25ms", "pixelBox"));
+		lines = Runner.More("click:close");
 		Assert.Contains("[net] close connection 1", lines);
 		Assert.Empty(Network.connections);
 
 		Runner.Reset();
 		Network.Connect(new HostData { gameName = "Ann", ip = new[] { "127.0.0.1" }, port = 25000, playerLimit = 8 });
-		Run("load:Lava Pit", "wait:3", "click:settings", "click:Players", "frames:1");
-		Assert.True(Drawn("Box", "your ping: 20 ms"));
-		Assert.True(Drawn("Label", "only host can see player list\n(player that started server)"));
+		PlayMap("Lava Pit", "click:settings", "click:Players", "frames:1");
+		Assert.True(IsDrawn("Box", "your ping: 20 ms"));
+		Assert.True(IsDrawn("Label", "only host can see player list\n(player that started server)"));
 	}
 
 	[Fact]
 	public void J45_QuitDisconnectsToTheServerList() {
 		FromLobby("Lava Pit");
-		var lines = Run("load:Lava Pit", "wait:3", "click:settings", "click:Quit", "frames:2");
+		var lines = PlayMap("Lava Pit", "click:settings", "click:Quit", "frames:2");
 		Assert.Contains("[net] disconnected", lines);
 		Assert.Equal("ServerListAndHost", Application.loadedLevelName);
 	}
 
 	[Fact]
 	public void J46_DefeatedScreenRestartsOrLeaves() {
-		Run("load:Lava Pit", "wait:3");
-		var lines = Then(() => {
+		PlayMap("Lava Pit");
+		var lines = PrintedDuring(() => {
 			Mine.GetComponent<NetworkPlayers>().Detonate();
 			Engine.RunFor(1);
-			Assert.True(Drawn("Label", "Defeated!", "labelRed"));
-			Assert.False(Drawn("Button", "", "restart"));
+			Assert.True(IsDrawn("Label", "Defeated!", "labelRed"));
+			Assert.False(IsDrawn("Button", "", "restart"));
 			Engine.RunFor(4.5f);
 			GUI.RequestClick("restart", 1);
 			Engine.RunFor(3);
@@ -152,11 +125,11 @@ public class OptionsChatTests : GameFixture {
 
 	[Fact]
 	public void J47_AdventureTextRotatesThroughThreeLines() {
-		Run("load:Lava Pit", "wait:3", "rpc:OptionsMenu:networkAT:Hello", "rpc:OptionsMenu:networkAT:Two", "rpc:OptionsMenu:networkAT:Three",
+		PlayMap("Lava Pit", "rpc:OptionsMenu:networkAT:Hello", "rpc:OptionsMenu:networkAT:Two", "rpc:OptionsMenu:networkAT:Three",
 			"wait:0.5");
 		var lines = GUI.LastPass.Where(c => c.Kind == "Label" && c.Style == "green").Select(c => c.Text).ToList();
 		Assert.Equal(new[] { "Hello", "Two", "Three" }, lines);
-		More("wait:5");
+		Runner.More("wait:5");
 		Assert.DoesNotContain(GUI.LastPass, c => c.Kind == "Label" && c.Style == "green" && c.Text != "");
 	}
 
@@ -168,7 +141,7 @@ public class OptionsChatTests : GameFixture {
 		Assert.Contains("[rpc] Chat.ApplyGlobalChatText(\"Rex: hello\", 0, \"green\") -> All", lines);
 		Assert.Contains("[rpc] Chat.ApplyGlobalChatText(\"Rex: rawr\", 0, \"green\") -> All", lines);
 		Assert.Equal(new[] { "News of the day (Dev)", "Rex: hello (green)", "Rex: rawr (green)", "hi (blue)" }, ChatLines);
-		Assert.True(Drawn("Label", "hi", "blue"));
+		Assert.True(IsDrawn("Label", "hi", "blue"));
 
 		staticV.tempMute = 1;
 		lines = Chat("type:quiet", "click:send", "frames:1");
@@ -187,7 +160,7 @@ public class OptionsChatTests : GameFixture {
 		Assert.Contains("[rpc] Chat.ApplyGlobalChatText(\" - Jump by double pressing the touch screens right paw button - \", 0, \"green\") -> Others", lines);
 		Assert.Contains("[rpc] raptorbonedMine.AnimationSync(\"RaptorDance\") -> Others", lines);
 
-		lines = More("wait:3.1", "type:fps", "click:send", "wait:3.1", "type:clear", "click:send", "frames:1");
+		lines = Runner.More("wait:3.1", "type:fps", "click:send", "wait:3.1", "type:clear", "click:send", "frames:1");
 		Assert.False(ChatScript.fps.activeSelf);
 		Assert.Equal(new[] { " - Chat cleared -  (green)" }, ChatLines);
 	}
@@ -201,7 +174,7 @@ public class OptionsChatTests : GameFixture {
 		Assert.Equal(1, objs.Count(o => o.activeSelf));
 		Assert.Contains(" - Christmas boss hat event activated -  (green)", ChatLines);
 
-		lines = More("wait:3.1", "type:boss hat off", "click:send", "wait:0.5");
+		lines = Runner.More("wait:3.1", "type:boss hat off", "click:send", "wait:0.5");
 		Assert.Contains("[rpc] OptionsMenu.findEvents(7) -> Others", lines);
 		Assert.DoesNotContain(objs, o => o.activeSelf);
 		Assert.Equal(0, staticV.@event);
@@ -211,9 +184,9 @@ public class OptionsChatTests : GameFixture {
 	public void J51_ColourStepsIsSavedAndRecolorsMyNameTagForOthers() {
 		var lines = Chat("click:colour", "click:colour", "frames:1");
 		Assert.Equal("blue", Saved("COLOUR"));
-		Assert.True(Drawn("Label", "123\nABC", "blue"));
+		Assert.True(IsDrawn("Label", "123\nABC", "blue"));
 		Assert.Equal("blue", Mine.transform.Find("nameTag").GetComponent<Renderer>().material.name);
-		lines = More("click:opened");
+		lines = Runner.More("click:opened");
 		Assert.Contains("[rpc] raptorbonedMine.colourSetup(\"blue\") -> Others", lines);
 	}
 
@@ -240,7 +213,7 @@ public class OptionsChatTests : GameFixture {
 		var light = GameObject.Find("Light").GetComponent<Light>();
 		var sign = GameObject.Find("AlertSign 1").GetComponent<Renderer>();
 		Assert.Equal((-5.81f, Color.red, "AlertSignWarn"), (Physics.gravity.y, light.color, sign.material.name));
-		More("wait:30");
+		Runner.More("wait:30");
 		Assert.Equal((-9.81f, Color.grey, "AlertSignOn"), (Physics.gravity.y, light.color, sign.material.name));
 	}
 
@@ -258,7 +231,7 @@ public class OptionsChatTests : GameFixture {
 	[Fact]
 	public void LinesFromOthersAreCutShortInTheAdventureText() {
 		Chat("rpc:Chat:ApplyGlobalChatText:abcdefghijklmnopqrstuvwxyz0123,0,white", "click:opened", "wait:0.5");
-		Assert.True(Drawn("Label", "Chat: abcdefghijklmnopqrstuvwxy..."));
+		Assert.True(IsDrawn("Label", "Chat: abcdefghijklmnopqrstuvwxy..."));
 	}
 
 	[Fact]
@@ -272,24 +245,24 @@ public class OptionsChatTests : GameFixture {
 
 	[Fact]
 	public void ShadowsNeedTheLight() {
-		Run("load:Lava Pit", "wait:3", "click:settings", "click:pixelBox#1", "frames:1");
+		PlayMap("Lava Pit", "click:settings", "click:pixelBox#1", "frames:1");
 		var light = GameObject.Find("Light").GetComponent<Light>();
 		Assert.Equal(("On", "On", true, LightShadows.Hard), (staticV.lights, staticV.shadows, light.enabled, light.shadows));
-		More("click:pixelBox#2", "click:pixelBox#1", "frames:1");
+		Runner.More("click:pixelBox#2", "click:pixelBox#1", "frames:1");
 		Assert.Equal(("Off", "Off", false, LightShadows.None), (staticV.lights, staticV.shadows, light.enabled, light.shadows));
 	}
 
 	[Fact]
 	public void LowQualityShowsTheLowObjectsWithoutFogAndAClientSeesNoHostControls() {
 		staticV.quality = "Low";
-		Run("load:Lava Pit", "wait:3");
+		PlayMap("Lava Pit");
 		Assert.Equal((true, false, false, 50f), (GameObject.Find("LowOBJ") != null, GameObject.Find("NormalOBJ") != null, RenderSettings.fog,
 			GameObject.Find("Main Camera").GetComponent<Camera>().farClipPlane));
 
 		Runner.Reset();
 		Network.Connect(new HostData { gameName = "Ann", ip = new[] { "127.0.0.1" }, port = 25000, playerLimit = 8 });
-		Run("load:Lava Pit", "wait:3", "click:settings", "click:Other", "frames:1");
-		Assert.True(Drawn("Box", "map: Lava Pit"));
-		Assert.False(Drawn("Box", "go !"));
+		PlayMap("Lava Pit", "click:settings", "click:Other", "frames:1");
+		Assert.True(IsDrawn("Box", "map: Lava Pit"));
+		Assert.False(IsDrawn("Box", "go !"));
 	}
 }

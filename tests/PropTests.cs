@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -6,11 +5,9 @@ using Xunit;
 
 // The maps' props and helpers (J64-J74), run through the maps host/ builds; then the XP and cooldown rules.
 public class PropTests : GameFixture {
-	static GameObject Mine => GameObject.Find("raptorbonedMine");
-
 	// The map played directly, my raptor spawned, XP counted from 0 (the boot gives 150 otherwise).
-	static List<string> Play(string map, params string[] steps) {
-		var lines = Runner.Run(new[] { "load:" + map, "wait:3" }.Concat(steps).ToArray());
+	List<string> Play(string map, params string[] steps) {
+		var lines = PlayMap(map, steps);
 		staticV.exp = 0;
 		return lines;
 	}
@@ -19,17 +16,8 @@ public class PropTests : GameFixture {
 	static GameObject At(string name, float x, float z) =>
 		Engine.AllObjects().Where(o => o.name == name).OrderBy(o => Vector3.Distance(o.transform.position, new Vector3(x, 0, z))).First();
 
-	// Frames run directly, their printed lines returned.
-	static List<string> Then(Action act) {
-		var lines = new List<string>();
-		Action<string> take = lines.Add;
-		Engine.Output += take;
-		try { act(); } finally { Engine.Output -= take; }
-		return lines;
-	}
-
 	// My raptor stands at (x, z) for a moment (the triggers see it), optionally pressing E there.
-	static List<string> Stand(float x, float z, bool reach = false, float wait = 0.1f) => Then(() => {
+	static List<string> Stand(float x, float z, bool reach = false, float wait = 0.1f) => PrintedDuring(() => {
 		Mine.transform.position = new Vector3(x, 0, z);
 		Engine.RunFrames(2);
 		if (reach) { Input.HostPress(KeyCode.E); Engine.Frame(); }
@@ -41,7 +29,7 @@ public class PropTests : GameFixture {
 		for (int i = 0; i < n; i++) { Stand(x, z, wait: 0.6f); Stand(0, 0, wait: 0.1f); }
 	}
 
-	static bool Shown(string text) => GUI.LastPass.Exists(c => c.Kind == "Label" && c.Text == text);
+	static bool Shown(string text) => IsDrawn("Label", text);
 	static bool Active(string name) => Engine.AllObjects().First(o => o.name == name).activeSelf;
 	static bool Playing(string name, string clip) => Engine.AllObjects().First(o => o.name == name).GetComponent<Animation>().IsPlaying(clip);
 	static bool Sounding(string name) => Engine.AllObjects().First(o => o.name == name).GetComponent<AudioSource>().isPlaying;
@@ -52,13 +40,13 @@ public class PropTests : GameFixture {
 		Play("Aftiki Beach");
 		Stand(16, 16, reach: true);
 		Assert.True(At("LeverHandle", 16, 19.5f).GetComponent<Animation>().IsPlaying("leaver"));
-		Then(() => Engine.RunFor(0.4f));
+		Runner.More("wait:0.4");
 		Assert.True(Ball.transform.position.x > 26);
 		Assert.True(Shown("Tennis Ball Caught +5 xp"));
 		Assert.Equal(5, staticV.exp);
 		Assert.Equal(5, PlayerPrefs.GetInt("EXP"));
 		Assert.False(GameObject.Find("TennisCatcher").GetComponent<Collider>().enabled);
-		Then(() => Engine.RunFor(10));
+		Runner.More("wait:10");
 		Assert.Null(Ball);
 		Assert.True(GameObject.Find("TennisCatcher").GetComponent<Collider>().enabled);
 	}
@@ -78,14 +66,14 @@ public class PropTests : GameFixture {
 		Visit(48, 32, 3);
 		Assert.True(Active("Fact 1"));
 		Assert.Equal(1 + 3, staticV.exp);
-		Then(() => Engine.RunFor(11.5f));
+		Runner.More("wait:11.5");
 		Assert.False(Active("JetpackDisplay"));
 	}
 
 	[Fact]
 	public void J66_TheStereoStepsTheTrackForEveryone() {
 		var lines = Play("Lava Pit", "join:Bob");
-		lines.AddRange(Then(() => Visit(16, 32, 1)));
+		lines.AddRange(PrintedDuring(() => Visit(16, 32, 1)));
 		Assert.Contains("[rpc] Stereo.PlaySound(1) -> AllBuffered", lines);
 		Assert.True(Sounding("Track 1"));
 		Visit(16, 32, 3);
@@ -98,11 +86,13 @@ public class PropTests : GameFixture {
 	public void J67_InTheSpaABallABossAndAPlayerComeOutAtTheEnd() {
 		Play("Chill out Spa");
 		var end = GameObject.Find("TeleportEnd").transform.position;
-		var launcher = (FireballLauncher)UnityEngine.Object.FindObjectOfType(typeof(FireballLauncher));
-		Then(() => { UnityEngine.Object.Instantiate(launcher.projectile, new Vector3(64, 1, 48), Quaternion.identity); Engine.RunFrames(2); });
+		var launcher = FindComponent<FireballLauncher>();
+		UnityEngine.Object.Instantiate(launcher.projectile, new Vector3(64, 1, 48), Quaternion.identity);
+		Engine.RunFrames(2);
 		Assert.True(Vector3.Distance(Ball.transform.position, end) < 2);
 		var dummy = GameObject.Find("RaptorDummy");
-		Then(() => { dummy.transform.position = new Vector3(64, 0, 48); Engine.RunFrames(2); });
+		dummy.transform.position = new Vector3(64, 0, 48);
+		Engine.RunFrames(2);
 		Assert.True(Vector3.Distance(dummy.transform.position, end) < 0.5f);
 		Assert.Equal(4, staticV.exp);
 		Stand(64, 48);
@@ -191,32 +181,32 @@ public class PropTests : GameFixture {
 		Run("load:Lava Pit", "frames:1");
 		Assert.True(Active("mapTitle"));
 		Assert.False(Active("touchHint"));
-		Then(() => Engine.RunFor(2.6f));
+		Runner.More("wait:2.6");
 		Assert.False(Active("mapTitle"));
 		Assert.True(Active("touchHint"));
-		Then(() => Engine.RunFor(2.5f));
+		Runner.More("wait:2.5");
 		Assert.False(Active("touchHint"));
 		Assert.Null(GameObject.Find("WelcomeSign"));
 		var egg = GameObject.Find("HUD").transform.Find("easterEggInfo").gameObject;
-		Then(() => { egg.SetActiveRecursively(true); Engine.RunFor(2.9f); });
+		egg.SetActiveRecursively(true);
+		Engine.RunFor(2.9f);
 		Assert.True(egg.activeSelf);
-		Then(() => Engine.RunFor(0.2f));
+		Runner.More("wait:0.2");
 		Assert.False(egg.activeSelf);
 		// The blood effect (Autodestruct, 1 s) and a ball nothing catches (TimedObjectDestructor, 15 s).
 		var blood = Mine.GetComponent<NetworkPlayers>().effects[0];
-		var ball = ((FireballLauncher)UnityEngine.Object.FindObjectOfType(typeof(FireballLauncher))).projectile;
-		Then(() => {
-			UnityEngine.Object.Instantiate(blood, Vector3.zero, Quaternion.identity);
-			UnityEngine.Object.Instantiate(ball, new Vector3(0, 5, 100), Quaternion.identity);
-			Engine.RunFor(0.9f);
-		});
+		var ball = FindComponent<FireballLauncher>().projectile;
+		UnityEngine.Object.Instantiate(blood, Vector3.zero, Quaternion.identity);
+		UnityEngine.Object.Instantiate(ball, new Vector3(0, 5, 100), Quaternion.identity);
+		Engine.RunFor(0.9f);
 		Assert.NotNull(GameObject.Find("bloodEffect(Clone)"));
-		Then(() => Engine.RunFor(14));
+		Runner.More("wait:14");
 		Assert.Null(GameObject.Find("bloodEffect(Clone)"));
 		Assert.NotNull(Ball);
-		Then(() => Engine.RunFor(0.2f));
+		Runner.More("wait:0.2");
 		Assert.Null(Ball);
-		Then(() => { At("LeaveTimer", 0, 0).SetActive(true); Engine.RunFor(2.1f); });
+		At("LeaveTimer", 0, 0).SetActive(true);
+		Engine.RunFor(2.1f);
 		Assert.Equal("ServerListAndHost", Application.loadedLevelName);
 	}
 
@@ -231,7 +221,7 @@ public class PropTests : GameFixture {
 		Assert.True(Vector3.Angle(tag.forward, cam - tag.position) < 1);
 		var mesh = GameObject.Find("JellyBlob").GetComponent<MeshFilter>().mesh;
 		var before = mesh.vertices;
-		Then(() => Engine.Frame());
+		Engine.Frame();
 		Assert.NotEqual(before[0], mesh.vertices[0]);
 		Assert.True(Vector3.Distance(before[0], new Vector3(-0.5f, -0.5f, -0.5f)) < 0.2f);
 		var liquid = GameObject.Find("LiquidPool").GetComponent<Renderer>().material.mainTextureOffset;
@@ -241,7 +231,8 @@ public class PropTests : GameFixture {
 		Assert.Equal(new Vector3(0.013f, 0.949f, 1), At("mapTitle", 0, 0).transform.position);
 		Assert.True(GameObject.Find("JellyBlob").GetComponent<Renderer>().enabled);
 		// The easter-egg panel draws its white frame.
-		Then(() => { GameObject.Find("HUD").transform.Find("easterEggInfo").gameObject.SetActiveRecursively(true); Engine.Frame(); });
+		GameObject.Find("HUD").transform.Find("easterEggInfo").gameObject.SetActiveRecursively(true);
+		Engine.Frame();
 		Assert.Contains(GUI.LastPass, c => c.Style == "white" && c.Rect.width == 8 && c.Rect.height == Screen.height);
 		Assert.Equal(26, GameObject.Find("eggLine2").GetComponent<GUIText>().fontSize);
 	}
@@ -286,7 +277,9 @@ public class PropTests : GameFixture {
 	public void LeversAndWalkInPropsIgnoreRepeatsWithinHalfASecond() {
 		Play("Aftiki Beach");
 		var lever = At("TriggerReach", 32, 32);
-		Then(() => { lever.SendMessage("Action", SendMessageOptions.DontRequireReceiver); lever.SendMessage("Action", SendMessageOptions.DontRequireReceiver); Engine.Frame(); });
+		lever.SendMessage("Action", SendMessageOptions.DontRequireReceiver);
+		lever.SendMessage("Action", SendMessageOptions.DontRequireReceiver);
+		Engine.Frame();
 		Assert.True(Active("WeaponDisplay 2"));
 		Assert.False(Active("WeaponDisplay 3"));
 		Stand(16, 32, wait: 0.1f);
@@ -299,9 +292,11 @@ public class PropTests : GameFixture {
 	[Fact]
 	public void OnlyFiveTeleportsGiveXp() {
 		Play("Chill out Spa");
-		var ball = ((FireballLauncher)UnityEngine.Object.FindObjectOfType(typeof(FireballLauncher))).projectile;
-		for (int i = 0; i < 6; i++)
-			Then(() => { UnityEngine.Object.Instantiate(ball, new Vector3(64, 1, 48), Quaternion.identity); Engine.RunFrames(2); });
+		var ball = FindComponent<FireballLauncher>().projectile;
+		for (int i = 0; i < 6; i++) {
+			UnityEngine.Object.Instantiate(ball, new Vector3(64, 1, 48), Quaternion.identity);
+			Engine.RunFrames(2);
+		}
 		Assert.Equal(10, staticV.exp);
 	}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,16 +13,14 @@ public class RaptorActionTests : GameFixture {
 	// Lava Pit with the boss spawner off, then a change of the test's own.
 	static void Tweak(Action change) => Engine.RegisterScene(12, "Lava Pit", () => {
 		Maps.Build("Lava Pit");
-		((Behaviour)UnityEngine.Object.FindObjectOfType(typeof(NetworkSpawnBosses))).enabled = false;
+		FindComponent<NetworkSpawnBosses>().enabled = false;
 		change();
 	});
 
 	// The map, 3 s on (the raptor spawns at 2 s), then the steps.
-	List<string> Map(params string[] steps) => Run(new[] { "load:Lava Pit", "wait:3" }.Concat(steps).ToArray());
+	List<string> Map(params string[] steps) => PlayMap("Lava Pit", steps);
 
-	static NetworkPlayers Me => GameObject.Find("raptorbonedMine").GetComponent<NetworkPlayers>();
-
-	static T Field<T>(string name) => (T)typeof(NetworkPlayers).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Me);
+	static NetworkPlayers Me => Mine.GetComponent<NetworkPlayers>();
 
 	static int Count(List<string> lines, string part) => lines.Count(l => l.Contains(part));
 
@@ -98,14 +95,14 @@ public class RaptorActionTests : GameFixture {
 		Assert.InRange(bullets.Count, 1, 2);
 		Assert.All(bullets, b => Assert.Equal(staticC.pistolPSpeed, b.GetComponent<Rigidbody>().velocity.magnitude, 1));
 		Assert.All(bullets, b => Assert.True(b.transform.position.z < staticC.pistolRange + staticC.pistolPSpeed * 0.2f + 1));
-		Assert.Equal(staticC.pistolRange, typeof(BulletProjectile).GetField("range", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bullets[0].GetComponent<BulletProjectile>()));
+		Assert.Equal(staticC.pistolRange, PrivateField<float>(bullets[0].GetComponent<BulletProjectile>(), "range"));
 	}
 
 	[Fact]
 	public void PickupSwitchesWeaponAndRate() {
 		var lines = Map("join:Bob", "axis:Horizontal=-1", "wait:1", "axis:Horizontal=0", "hold:X", "wait:0.5");
-		Assert.Equal(7, Field<int>("currentWeapon"));
-		Assert.Equal(staticC.ak47Rof, Field<float>("reloadTime"));
+		Assert.Equal(7, PrivateField<int>(Me, "currentWeapon"));
+		Assert.Equal(staticC.ak47Rof, PrivateField<float>(Me, "reloadTime"));
 		Assert.Equal(3, Count(lines, "networkFireProjectile(7, "));
 		Assert.True(Me.weapons[7].activeSelf);
 		Assert.False(Me.weapons[1].activeSelf);
@@ -147,7 +144,7 @@ public class RaptorActionTests : GameFixture {
 		Assert.True(staticV.defeated);
 		Assert.Equal(1, PlayerPrefs.GetInt("TIMESDIED"));
 		Assert.Contains(GUI.LastPass, c => c.Text == "Defeated!");
-		Assert.Null(GameObject.Find("raptorbonedMine"));
+		Assert.Null(Mine);
 	}
 
 	[Fact]
@@ -159,7 +156,7 @@ public class RaptorActionTests : GameFixture {
 
 	[Fact]
 	public void OtherPlayerDefeatedGivesFiveXpElsewhere() {
-		Run("load:Hunters Den", "wait:3", "join:Bob", "rpc:raptorboned(Clone):defeatedEvent", "wait:0.1");
+		PlayMap("Hunters Den", "join:Bob", "rpc:raptorboned(Clone):defeatedEvent", "wait:0.1");
 		Assert.Equal(155, PlayerPrefs.GetInt("EXP"));
 	}
 
@@ -167,7 +164,7 @@ public class RaptorActionTests : GameFixture {
 	public void NoXpWhenAlreadyDefeated() {
 		Map("join:Bob");
 		staticV.defeated = true;
-		Run("rpc:raptorboned(Clone):defeatedEvent");
+		Runner.More("rpc:raptorboned(Clone):defeatedEvent");
 		Assert.Equal(0, PlayerPrefs.GetInt("EXP"));
 	}
 
@@ -238,13 +235,13 @@ public class RaptorActionTests : GameFixture {
 		Map();
 		Me.hungerPoints = 80;
 		Engine.RunFor(0.2f);
-		Assert.Equal(5, Field<float>("regenAmount"));
+		Assert.Equal(5, PrivateField<float>(Me, "regenAmount"));
 		staticV.petNumber = 4;
 		Engine.RunFor(0.2f);
-		Assert.Equal(17.5f, Field<float>("jumpSpeed"));
+		Assert.Equal(17.5f, PrivateField<float>(Me, "jumpSpeed"));
 		staticV.petNumber = 7;
 		Engine.RunFor(0.2f);
-		Assert.Equal(12, Field<float>("speed"));
+		Assert.Equal(12, PrivateField<float>(Me, "speed"));
 	}
 
 	[Fact]
@@ -263,19 +260,18 @@ public class RaptorActionTests : GameFixture {
 	[Fact]
 	public void J37_JetpackGivesTenSecondsOfHighJumps() {
 		Map("axis:Horizontal=1", "wait:2", "axis:Horizontal=0", "wait:0.1", "key:Space", "wait:0.5");
-		Assert.Equal(26, Field<float>("jumpSpeed"));
+		Assert.Equal(26, PrivateField<float>(Me, "jumpSpeed"));
 		Assert.True(Me.jetPacks[3].activeSelf);
 		Assert.True(Me.transform.position.y > 5);
 		Assert.False(GameObject.Find("Jetpack").GetComponent<Collider>().enabled);
-		Run("wait:12");
 	}
 
 	[Fact]
 	public void JetpackClosesAfterTenSeconds() {
 		Map("axis:Horizontal=1", "wait:2", "axis:Horizontal=0", "wait:12");
 		Assert.False(Me.jetPacks[3].activeSelf);
-		Assert.False(Field<bool>("jetpackActive"));
-		Assert.True(Field<float>("jumpSpeed") < 20);
+		Assert.False(PrivateField<bool>(Me, "jetpackActive"));
+		Assert.True(PrivateField<float>(Me, "jumpSpeed") < 20);
 	}
 
 	[Fact]
@@ -284,7 +280,7 @@ public class RaptorActionTests : GameFixture {
 		Assert.Contains(lines, l => l.StartsWith("[show] easterEggInfo active=True"));
 		Assert.Equal("1", Saved("EASTEREGG"));
 		Assert.Equal("", Saved("EASTEREGGCAMO6"));
-		var hats = (HatSelection)UnityEngine.Object.FindObjectOfType(typeof(HatSelection));
+		var hats = FindComponent<HatSelection>();
 		hats.state = 24;
 		hats.cycle();
 		Assert.False(hats.showlocked);
@@ -297,7 +293,7 @@ public class RaptorActionTests : GameFixture {
 		Assert.Equal(1, PlayerPrefs.GetInt("EASTEREGGCAMO6"));
 		Assert.False(GameObject.Find("EggCamoTrigger").GetComponent<Collider>().enabled);
 		Run("load:Customise", "wait:0.5");
-		var skins = (SkinSelection)UnityEngine.Object.FindObjectOfType(typeof(SkinSelection));
+		var skins = FindComponent<SkinSelection>();
 		skins.state = 18;
 		skins.cycle();
 		Assert.Equal(18, staticV.RaptorSkin);

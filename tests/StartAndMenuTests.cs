@@ -1,21 +1,22 @@
+using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
+using System.Threading;
 using Xunit;
 
 // Issue 2: boot, progress, adverts, music and the main menu (J1-J7), and the rules they rest on.
 public class StartAndMenuTests : GameFixture {
-	static readonly (string, string)[] rex = {
-		("RaptorsName", "Rex"), ("BOSSESKILLEDTREX", "5"), ("GAMESPLAYED", "3"), ("PAGESVIEWED", "10"), ("EXP", "400"), ("FIRSTCUSTOMIZED", "1") };
+	static readonly (string, string)[] progress = { ("BOSSESKILLEDTREX", "5"), ("GAMESPLAYED", "3"), ("PAGESVIEWED", "10"), ("EXP", "400") };
 
 	[Fact]
 	public void J1_BootReadsProgressAndTouchLoadsMenu() {
-		Prefs(rex);
+		SavedRaptor(progress);
 		var lines = Run("wait:3", "show:touchObj", "wait:1", "show:touchObj", "touch", "wait:1");
 		Assert.Equal(new[] { "[show] touchObj active=False", "[show] touchObj active=True" },
 			lines.Where(l => l.StartsWith("[show] touchObj")).Select(l => l.Substring(0, l.IndexOf(" position"))));
 		Assert.Equal(4, staticV.rank);
 		Assert.Equal("rex", staticV.RaptorName);
 		Assert.Contains("[scene] loaded Menu (index 1)", lines);
+		Assert.DoesNotContain(lines, l => l.Contains("cheatsubmit2.php"));
 	}
 
 	[Fact]
@@ -48,14 +49,8 @@ public class StartAndMenuTests : GameFixture {
 	}
 
 	[Fact]
-	public void CleanFileReportsNothing() {
-		Prefs(rex);
-		Assert.DoesNotContain(Run("wait:1"), l => l.Contains("cheatsubmit2.php"));
-	}
-
-	[Fact]
 	public void J3_CountersSavedAndReadBack() {
-		Prefs(rex);
+		SavedRaptor(progress);
 		Run("wait:4", "touch", "wait:1");
 		Assert.Equal("11", Saved("PAGESVIEWED"));
 		Runner.Reset();
@@ -67,7 +62,16 @@ public class StartAndMenuTests : GameFixture {
 	[Fact]
 	public void J4_TopScoreSubmittedAndListed() {
 		Prefs(("RaptorsName", "BigRex"), ("FIRSTCUSTOMIZED", "1"), ("EXP", "10000"), ("BOSSESKILLEDTREX", "100"));
-		var lines = Run("wait:1", "load:Highscores", "wait:3", "screen");
+		var lines = new List<string>();
+		// A list of its own (other tests post scores too); the list asked for once the submit is answered.
+		WithOwnServer(null, () => {
+			lines = Run("wait:1");
+			for (int i = 0; i < 500 && !lines.Any(l => l.StartsWith("[http] reply http://www.scores.example/")); i++) {
+				Thread.Sleep(10);
+				lines.AddRange(Runner.More("frames:1"));
+			}
+			lines.AddRange(Runner.More("load:Highscores", "wait:3", "screen"));
+		});
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.scores.example/highscores/ScoresROd.php? name=bigrex&rank=101&bosskills=100&"));
 		Assert.Contains("[screen] Label \"bigrex - 101 - 100\" (label)", lines);
 	}
@@ -83,7 +87,7 @@ public class StartAndMenuTests : GameFixture {
 
 	[Fact]
 	public void J6_MusicStopsInMapsAndComesBack() {
-		Prefs(rex);
+		SavedRaptor(progress);
 		var lines = Run("wait:1", "show:Music", "load:Aftiki Beach", "frames:1", "show:Music", "load:Menu", "frames:1", "show:Music")
 			.Where(l => l.Contains("AudioSource")).ToList();
 		Assert.Equal(3, lines.Count);
@@ -110,18 +114,5 @@ public class StartAndMenuTests : GameFixture {
 		var lit = lines.Where(l => l.Contains("child event") && l.EndsWith("active=True")).ToList();
 		Assert.Single(lit);
 		Assert.DoesNotContain("event 0", lit[0]);
-	}
-
-	[Theory]
-	[InlineData("5h1t", "rawr")]
-	[InlineData("admin", "imposter")]
-	[InlineData("a d m i n", "imposter")]
-	[InlineData("fuck", "rawwrr")]
-	[InlineData("ABCDEFGHIJKLMNOPQ", "abcdefghijklmn")]
-	[InlineData("Rex", "rex")]
-	public void CensorNames(string name, string expected) {
-		var censor = new GameObject("c").AddComponent<Censor>();
-		censor.inputField = name;
-		Assert.Equal(expected, censor.checkWords(1));
 	}
 }

@@ -1,26 +1,7 @@
 using UnityEngine;
 
-// On the boss: the server's AI picks the clip, the other players' copies play it too.
+// On the boss: the server's AI picks the clip, and it is played and sent as the raptor's is.
 [System.Serializable]
-public class NetworkSyncAnimationBoss : MonoBehaviour
+public class NetworkSyncAnimationBoss : NetworkSyncAnimationRaptor
 {
-	private string lastClip = "";
-
-	public virtual void SyncAnimation(string clip)
-	{
-		// Only a change of clip is played and sent, so a clip asked for every frame goes out once.
-		if(clip != lastClip)
-		{
-			lastClip = clip;
-			GetComponent<Animation>().CrossFade(clip);
-			GetComponent<NetworkView>().RPC("AnimationSync", RPCMode.Others, clip);
-		}
-	}
-
-	[RPC]
-	public virtual void AnimationSync(string clip)
-	{
-		lastClip = clip;
-		GetComponent<Animation>().CrossFade(clip);
-	}
 }

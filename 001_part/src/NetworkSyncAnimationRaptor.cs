@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// On the raptor: NetworkPlayers picks the clip, the other players' copies play it too.
+// On the raptor (and, through NetworkSyncAnimationBoss, a boss): the clip picked here is played
+// by the other players' copies too.
 [System.Serializable]
 public class NetworkSyncAnimationRaptor : MonoBehaviour
 {

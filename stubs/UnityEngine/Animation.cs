@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
 
 	public enum WrapMode {
-		Default = 0,
 		Once = 1,
 		Loop = 2,
 		ClampForever = 8
@@ -40,13 +39,6 @@ namespace UnityEngine {
 		// Its states, as Unity's Animation enumerates them.
 		public System.Collections.IEnumerator GetEnumerator() {
 			return states.GetEnumerator();
-		}
-
-		public bool isPlaying {
-			get {
-				foreach (AnimationState s in states) if (s.enabled) return true;
-				return false;
-			}
 		}
 
 		public void AddClip(AnimationClip clip, string newName) {

@@ -20,7 +20,6 @@ namespace UnityEngine {
 		bool playing;
 		bool paused;
 		float position;	// seconds into the clip
-		internal AudioClip lastOneShot;
 
 		public bool isPlaying {
 			get { return playing; }
@@ -48,7 +47,6 @@ namespace UnityEngine {
 
 		// Does not change isPlaying.
 		public void PlayOneShot(AudioClip clip) {
-			lastOneShot = clip;
 		}
 
 		// Unity plays on enable when playOnAwake is set (the engine sends OnEnable/OnDisable to every component).

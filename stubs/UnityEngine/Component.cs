@@ -4,7 +4,7 @@ using System.Collections;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public enum Space { World = 0, Self = 1 }
 
@@ -19,7 +19,6 @@ namespace UnityEngine
 	{
 		// Engine bookkeeping (not copied by Instantiate).
 		internal GameObject go;
-		internal int order;
 		internal bool awoken, enabledCalled, started;
 
 		public GameObject gameObject {
@@ -46,14 +45,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) {
 			return go.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>() {
-			return go.GetComponents<T>();
-		}
-
-		public T GetComponentInChildren<T>() {
-			return go.GetComponentInChildren<T>();
 		}
 
 		public void SendMessage(string methodName, object value) {
@@ -103,20 +94,12 @@ namespace UnityEngine
 			return Engine.StartRoutine(this, Engine.CallRoutine(this, methodName, new object[] { value }));
 		}
 
-		public void StopAllCoroutines() {
-			Engine.StopRoutines(this);
-		}
-
 		public void Invoke(string methodName, float time) {
 			Engine.AddInvoke(this, methodName, time, -1);
 		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
 			Engine.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke() {
-			Engine.CancelInvokes(this);
 		}
 	}
 }

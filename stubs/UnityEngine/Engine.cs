@@ -52,7 +52,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; } = -1;
 		public static bool runInBackground { get; set; }
 
 		// Switches scene at the end of the frame.
@@ -78,7 +77,6 @@ namespace UnityEngine
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Component> comps = new List<Component>();
-		internal static int nextOrder;
 		internal static string pendingLoad;
 		static long frame;
 		static List<Coroutine> routines = new List<Coroutine>();
@@ -106,14 +104,6 @@ namespace UnityEngine
 			scenes[index] = new KeyValuePair<string, Action>(name, build);
 		}
 
-		public static string[] SceneNames {
-			get {
-				List<string> names = new List<string>();
-				foreach (var s in scenes.Values) names.Add(s.Key);
-				return names.ToArray();
-			}
-		}
-
 		// Scene names match without regard to case.
 		internal static int SceneIndex(string name) {
 			foreach (var s in scenes)
@@ -132,7 +122,6 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray())
 				if (!g.destroyed && g.transform.parent == null && !g.keep) DestroyTree(g, true);
 			var scene = scenes[index];
-			Application.loadedLevel = index;
 			Application.loadedLevelName = scene.Key;
 			Building = true;
 			try {
@@ -489,7 +478,6 @@ namespace UnityEngine
 			map[src.transform] = g.transform;
 			g.transform.localPos = src.transform.localPos;
 			g.transform.localRot = src.transform.localRot;
-			g.transform.localScale = src.transform.localScale;
 			foreach (Component s in src.components) {
 				if (s is Transform) continue;
 				Component c = (Component)Activator.CreateInstance(s.GetType(), true);
@@ -546,11 +534,11 @@ namespace UnityEngine
 			Building = false;
 			frame = 0;
 			Time.time = 0;
-			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 			Input.Reset();
 			GUI.Reset();
 			Network.ResetState();
+			Physics.ResetState();
 			PlayerPrefs.Reload();
 		}
 	}

@@ -15,7 +15,7 @@ namespace UnityEngine
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int left, right;
 	}
 
 	public class GUIStyle

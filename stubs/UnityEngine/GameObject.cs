@@ -63,7 +63,6 @@ namespace UnityEngine
 
 		internal void Attach(Component c) {
 			c.go = this;
-			c.order = Engine.nextOrder++;
 			components.Add(c);
 			Engine.comps.Add(c);
 		}

@@ -7,11 +7,11 @@ namespace UnityEngine
 	{
 		None = 0,
 		Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Alpha0 = 48,
+		A = 97, B, E = 101, G = 103, H, Q = 113, R, X = 120, Y,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
 		JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
-		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9,
+		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton9 = 339,
 	}
 
 	public static class Input

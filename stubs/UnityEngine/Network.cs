@@ -99,15 +99,12 @@ namespace UnityEngine
 
 	public class HostData
 	{
-		public string gameType;
 		public string gameName;
 		public string comment;
 		public string[] ip;
 		public int port;
 		public int connectedPlayers;
 		public int playerLimit;
-		public bool useNat;
-		public string guid;
 	}
 
 	public static class Network
@@ -123,7 +120,6 @@ namespace UnityEngine
 		static NetworkPeerType peer;
 		static NetworkPlayer me;
 		static List<NetworkPlayer> others = new List<NetworkPlayer>();
-		static Dictionary<int, string> names = new Dictionary<int, string>();
 		static int nextPlayer = 1;
 		static int nextViewID;
 		static int servers;
@@ -132,7 +128,6 @@ namespace UnityEngine
 		static bool queueRunning = true;
 		static List<(NetworkView view, string method, object[] args)> incoming = new List<(NetworkView, string, object[])>();
 		static List<(GameObject go, NetworkPlayer owner)> spawned = new List<(GameObject, NetworkPlayer)>();
-		static int levelPrefix;
 		static int tests, natTests;
 
 		// the running server, for MasterServer
@@ -198,7 +193,6 @@ namespace UnityEngine
 			peer = NetworkPeerType.Client;
 			me = new NetworkPlayer(1);
 			others.Add(new NetworkPlayer(0));
-			names[0] = host.gameName;
 			nextPlayer = 2;
 			Engine.Broadcast("OnConnectedToServer");
 			return NetworkConnectionError.NoError;
@@ -230,7 +224,6 @@ namespace UnityEngine
 			Engine.Log("[net] close connection " + target);
 			MasterServer.Refresh();
 			Engine.Broadcast("OnPlayerDisconnected", target);
-			names.Remove(target.index);
 		}
 
 		public static int GetAveragePing(NetworkPlayer target)
@@ -275,9 +268,9 @@ namespace UnityEngine
 				sendingOff.Add(group);
 		}
 
+		// one process: no remote views to tell apart
 		public static void SetLevelPrefix(int prefix)
 		{
-			levelPrefix = prefix;
 		}
 
 		// removes the objects that player made with Network.Instantiate
@@ -320,7 +313,6 @@ namespace UnityEngine
 				return new NetworkPlayer(-1);
 			}
 			var p = new NetworkPlayer(nextPlayer++);
-			names[p.index] = name;
 			Engine.Log("[net] player " + name + " connected");
 			// a client only hears of other players through their objects
 			if (peer == NetworkPeerType.Server) {
@@ -332,12 +324,6 @@ namespace UnityEngine
 				Engine.Broadcast("OnPlayerConnected", p);
 			}
 			return p;
-		}
-
-		// host control: the name given to HostJoin (the server's name on a client), else null
-		public static string HostPlayerName(NetworkPlayer p)
-		{
-			return names.TryGetValue(p.index, out string name) ? name : null;
 		}
 
 		// host control: what that player's Network.Instantiate makes here (isMine false)
@@ -363,14 +349,12 @@ namespace UnityEngine
 			peer = NetworkPeerType.Disconnected;
 			me = new NetworkPlayer(0);
 			others.Clear();
-			names.Clear();
 			nextPlayer = 1;
 			buffer.Clear();
 			sendingOff.Clear();
 			queueRunning = true;
 			incoming.Clear();
 			spawned.Clear();
-			levelPrefix = 0;
 			maxConnections = 0;
 			serverPort = 0;
 			serverNat = false;
@@ -536,15 +520,12 @@ namespace UnityEngine
 				if (f.Length < 8)
 					continue;
 				list.Add(new HostData {
-					gameType = gameTypeName,
-					guid = Uri.UnescapeDataString(f[0]),
 					gameName = Uri.UnescapeDataString(f[1]),
 					comment = Uri.UnescapeDataString(f[2]),
 					ip = new[] { Uri.UnescapeDataString(f[3]) },
 					port = int.Parse(f[4]),
 					connectedPlayers = int.Parse(f[5]),
-					playerLimit = int.Parse(f[6]),
-					useNat = f[7] == "1"
+					playerLimit = int.Parse(f[6])
 				});
 			}
 			hosts = list.ToArray();

@@ -46,11 +46,10 @@ namespace UnityEngine {
 	}
 
 	public class SphereCollider : Collider {
-		public Vector3 center;
 		public float radius = 0.5f;
 
 		internal override Shape WorldShape() {
-			Vector3 c = transform.position + center;
+			Vector3 c = transform.position;
 			return new Shape { a = c, b = c, r = radius };
 		}
 	}
@@ -62,16 +61,6 @@ namespace UnityEngine {
 		internal override Shape WorldShape() {
 			Vector3 c = transform.position + center;
 			return new Shape { box = true, a = c - size / 2, b = c + size / 2 };
-		}
-	}
-
-	public class CapsuleCollider : Collider {
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2f;
-
-		internal override Shape WorldShape() {
-			return Physics.Capsule(transform.position + center, radius, height);
 		}
 	}
 
@@ -141,7 +130,6 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 
 		// The rigidbody's transform when there is one, else the collider's.
@@ -217,7 +205,6 @@ namespace UnityEngine {
 					found = true;
 					hitInfo.collider = c;
 					hitInfo.distance = t;
-					hitInfo.point = origin + d * t;
 				}
 			}
 			return found;

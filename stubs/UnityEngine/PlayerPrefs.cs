@@ -39,10 +39,6 @@ namespace UnityEngine
 			return Data.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : 0;
 		}
 
-		public static float GetFloat(string key) {
-			return Data.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0;
-		}
-
 		public static string GetString(string key) {
 			return Data.TryGetValue(key, out string v) ? v : "";
 		}

@@ -99,14 +99,8 @@ namespace UnityEngine {
 
 	public static class QualitySettings {
 		public static int vSyncCount = 1;
-		static int level;
 
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) {
-			level = index;
-		}
-
-		public static int GetQualityLevel() {
-			return level;
 		}
 	}
 

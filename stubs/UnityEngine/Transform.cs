@@ -1,4 +1,4 @@
-// Stand-in for Unity's Transform: parent/children hierarchy with local and world pose (scale is only stored).
+// Stand-in for Unity's Transform: parent/children hierarchy with local and world pose.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal List<Transform> children = new List<Transform>();
 		internal Vector3 localPos;
 		internal Quaternion localRot = Quaternion.identity;
-
-		public Vector3 localScale = new Vector3(1, 1, 1);
 
 		internal Transform() { }
 
@@ -50,14 +48,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.LookRotation(value); }
 		}
 
-		public Vector3 right {
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up {
-			get { return rotation * Vector3.up; }
-		}
-
 		// Setting keeps the world pose.
 		public Transform parent {
 			get { return parentT; }
@@ -76,14 +66,6 @@ namespace UnityEngine
 
 		public Transform root {
 			get { return parentT == null ? this : parentT.root; }
-		}
-
-		public int childCount {
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index) {
-			return children[index];
 		}
 
 		// A child by name, or a path of names separated by '/'.
@@ -122,17 +104,8 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 
-		// Moves along the object's own axes, as Unity's default Space.Self.
-		public void Translate(Vector3 translation) {
-			position = position + TransformDirection(translation);
-		}
-
 		public Vector3 TransformDirection(Vector3 direction) {
 			return rotation * direction;
-		}
-
-		public Vector3 TransformPoint(Vector3 p) {
-			return position + rotation * p;
 		}
 
 		public IEnumerator GetEnumerator() {

@@ -88,10 +88,6 @@ namespace UnityEngine
 			get { Finish(); return Encoding.UTF8.GetString(data); }
 		}
 
-		public byte[] bytes {
-			get { Finish(); return data; }
-		}
-
 		// fills the texture from the PNG/JPEG bytes
 		public void LoadImageIntoTexture(Texture2D tex)
 		{
