@@ -109,7 +109,10 @@ public static class Runner {
 	}
 
 	static void Screen() {
-		if (GUI.LastPass.Count == 0) Engine.Log("[screen] nothing drawn");
+		// the GUIText and GUITexture elements on screen, then what OnGUI drew
+		var shown = Engine.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<GUIElement>()).Where(e => e.enabled).ToList();
+		if (GUI.LastPass.Count == 0 && shown.Count == 0) Engine.Log("[screen] nothing drawn");
+		foreach (var e in shown) Engine.Log("[screen] " + e.GetType().Name + " " + e.gameObject.name + (e is GUIText t ? " \"" + t.text?.Replace("\n", "\\n") + "\"" : ""));
 		foreach (var c in GUI.LastPass) Engine.Log("[screen] " + c.Kind + " \"" + c.Text?.Replace("\n", "\\n") + "\" (" + c.Style + ")");
 	}
 

@@ -104,10 +104,10 @@ namespace UnityEngine
 			scenes[index] = new KeyValuePair<string, Action>(name, build);
 		}
 
-		// Scene names match without regard to case.
+		// A scene is found by its exact name.
 		internal static int SceneIndex(string name) {
 			foreach (var s in scenes)
-				if (string.Equals(s.Value.Key, name, StringComparison.OrdinalIgnoreCase)) return s.Key;
+				if (s.Value.Key == name) return s.Key;
 			return -1;
 		}
 
