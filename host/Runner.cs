@@ -116,7 +116,13 @@ public static class Runner {
 		foreach (var c in GUI.LastPass) Engine.Log("[screen] " + c.Kind + " \"" + c.Text?.Replace("\n", "\\n") + "\" (" + c.Style + ")");
 	}
 
+	// An object by name, or by a path below one: "raptorboned(Clone)/weaponPivot".
 	static GameObject Find(string name) {
+		int slash = name.IndexOf('/');
+		if (slash > 0) {
+			var root = Find(name.Substring(0, slash));
+			return root ? root.transform.Find(name.Substring(slash + 1))?.gameObject : null;
+		}
 		var all = Engine.AllObjects().Where(o => o.name == name).ToList();
 		return all.FirstOrDefault(o => o.activeInHierarchy) ?? all.FirstOrDefault();
 	}
@@ -142,6 +148,11 @@ public static class Runner {
 				case Renderer r: s += " enabled=" + r.enabled + " material=" + r.material?.name; break;
 				case Light l: s += " color=" + l.color + " shadows=" + l.shadows; break;
 				case Camera cam: s += " fieldOfView=" + cam.fieldOfView + " farClipPlane=" + cam.farClipPlane; break;
+				case MonoBehaviour m when m.GetType().Assembly == typeof(staticV).Assembly:
+					// a game script: its public numbers, flags and texts
+					foreach (var f in m.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+						if (f.FieldType.IsPrimitive || f.FieldType == typeof(string)) s += " " + f.Name + "=" + Convert.ToString(f.GetValue(m), CultureInfo.InvariantCulture);
+					break;
 			}
 			Engine.Log("[show]   " + s);
 		}

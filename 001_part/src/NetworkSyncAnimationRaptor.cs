@@ -6,15 +6,25 @@ using UnityEngine;
 public class NetworkSyncAnimationRaptor : MonoBehaviour
 {
 	private string lastClip = "";
+	private string sentClip = "";
 
 	public virtual void SyncAnimation(string clip)
 	{
-		// Only a change of clip is played and sent, so a clip asked for every frame goes out once.
+		// Only a change of clip is played, so a clip asked for every frame starts once.
 		if(clip != lastClip)
 		{
 			lastClip = clip;
 			GetComponent<Animation>().CrossFade(clip);
-			GetComponent<NetworkView>().RPC("AnimationSync", RPCMode.Others, clip);
+		}
+	}
+
+	public virtual void LateUpdate()
+	{
+		// The others get the clip standing at the end of the frame, once.
+		if(lastClip != sentClip)
+		{
+			sentClip = lastClip;
+			GetComponent<NetworkView>().RPC("AnimationSync", RPCMode.Others, lastClip);
 		}
 	}
 
@@ -22,6 +32,7 @@ public class NetworkSyncAnimationRaptor : MonoBehaviour
 	public virtual void AnimationSync(string clip)
 	{
 		lastClip = clip;
+		sentClip = clip;
 		GetComponent<Animation>().CrossFade(clip);
 	}
 }
