@@ -100,20 +100,22 @@ public static class Runner {
 			var buttons = GUI.LastPass.Where(c => c.Kind == "Button").ToList();
 			if (buttons.Count(c => c.Text == key) < n && buttons.Count(c => c.Style == key) < n) continue;
 			GUI.RequestClick(key, n);
+			Engine.Log("[click] " + arg);
 			for (int j = 0; j < 10 && GUI.ClickPending; j++) Engine.Frame();
 			if (GUI.ClickPending) break;
-			Engine.Log("[click] " + arg);
 			return;
 		}
 		Engine.Log("[error] click:" + arg + ": no such button drawn");
 	}
 
+	// Runs one frame and prints what is on screen: GUIText and GUITexture elements, then what OnGUI drew
+	// (with the rect of a control that has no text, such as a stat bar).
 	static void Screen() {
-		// the GUIText and GUITexture elements on screen, then what OnGUI drew
+		Engine.Frame();
 		var shown = Engine.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<GUIElement>()).Where(e => e.enabled).ToList();
 		if (GUI.LastPass.Count == 0 && shown.Count == 0) Engine.Log("[screen] nothing drawn");
 		foreach (var e in shown) Engine.Log("[screen] " + e.GetType().Name + " " + e.gameObject.name + (e is GUIText t ? " \"" + t.text?.Replace("\n", "\\n") + "\"" : ""));
-		foreach (var c in GUI.LastPass) Engine.Log("[screen] " + c.Kind + " \"" + c.Text?.Replace("\n", "\\n") + "\" (" + c.Style + ")");
+		foreach (var c in GUI.LastPass) Engine.Log("[screen] " + c.Kind + " \"" + c.Text?.Replace("\n", "\\n") + "\" (" + c.Style + ")" + (string.IsNullOrEmpty(c.Text) ? " " + c.Rect : ""));
 	}
 
 	// An object by name, or by a path below one: "raptorboned(Clone)/weaponPivot".
@@ -139,7 +141,7 @@ public static class Runner {
 			string s = c.GetType().Name;
 			if (c is Behaviour b) s += " enabled=" + b.enabled;
 			switch (c) {
-				case Animation a: s += " playing=" + (string.Join(",", a.Cast<AnimationState>().Where(st => st.enabled).Select(st => st.name)) is var p && p != "" ? p : "none"); break;
+				case Animation a: s += " playing=" + (string.Join(",", a.Cast<AnimationState>().Where(st => st.enabled).Select(st => st.speed == 1 ? st.name : st.name + "(speed=" + st.speed + ")")) is var p && p != "" ? p : "none"); break;
 				case AudioSource au: s += " playing=" + au.isPlaying + " clip=" + au.clip?.name; break;
 				case GUITexture gt: s += " pixelInset=" + gt.pixelInset + (gt.texture != null ? " texture=" + gt.texture.width + "x" + gt.texture.height : ""); break;
 				case GUIText t: s += " text=\"" + t.text + "\""; break;

@@ -124,7 +124,7 @@ public class CustomiseTests : GameFixture {
 		lines.AddRange(Runner.More("show:Jetpack", "show:JetpackHolder", "wait:1.6", "show:Jetpack",
 			"wait:0.3", "click:Show jetpack", "frames:1", "show:Jetpack"));
 		var shown = lines.Select((l, i) => (l, i)).Where(p => p.l.StartsWith("[show] Jetpack ")).Select(p => p.l.Split(' ')[2] + " " + lines[p.i + 1].Split(' ').Last());
-		Assert.Equal(new[] { "active=True playing=JetpackStart", "active=False playing=none", "active=True playing=JetpackStart" }, shown);
+		Assert.Equal(new[] { "active=True playing=JetpackStart(speed=-1)", "active=False playing=none", "active=True playing=JetpackStart" }, shown);
 		Assert.Contains("[show]   AudioSource enabled=True playing=True clip=jetpack", lines);
 		Assert.Equal(1f, GameObject.Find("Jetpack").GetComponent<Animation>()["JetpackStart"].speed);
 	}

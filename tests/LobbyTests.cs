@@ -110,8 +110,8 @@ public class LobbyTests : GameFixture {
 		var lines = Run("load:ServerListAndHost", "wait:5", "click:pixelBox", "click:help", "frames:1", "screen",
 			"click:pixelBox", "frames:1", "screen", "click:host", "click:arrowL", "frames:1", "screen", "click:arrowL", "frames:1");
 		Assert.Equal("Help!", Shown(lines, 0, "label2")[0]);
-		Assert.Contains("[screen] Button \"\" (pixelBox)", Print(lines, 0));
-		Assert.DoesNotContain("[screen] Button \"\" (pixelBox)", Print(lines, 1));
+		Assert.Contains(Print(lines, 0), l => l.StartsWith("[screen] Button \"\" (pixelBox)"));
+		Assert.DoesNotContain(Print(lines, 1), l => l.StartsWith("[screen] Button \"\" (pixelBox)"));
 		Assert.Contains("[screen] Box \"Name\" (box)", Print(lines, 2));
 		Assert.Contains("[scene] loaded Menu (index 1)", lines);
 	}

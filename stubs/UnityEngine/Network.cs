@@ -51,8 +51,9 @@ namespace UnityEngine
 			this.index = index;
 		}
 
-		public string ipAddress { get { return "127.0.0.1"; } }
-		public string externalIP { get { return "127.0.0.1"; } }
+		// each player its own loopback address: player 0 at 127.0.0.1, player 1 at 127.0.0.2, ...
+		public string ipAddress { get { return "127.0.0." + (index + 1); } }
+		public string externalIP { get { return ipAddress; } }
 
 		public override string ToString() { return index.ToString(); }
 		public override bool Equals(object other) { return other is NetworkPlayer p && p.index == index; }
@@ -482,7 +483,7 @@ namespace UnityEngine
 	{
 		static HostData[] hosts = new HostData[0];
 		static bool registered;
-		static string regType, regName, regComment;
+		static string regType, regName, regComment, regGuid;
 
 		public static string ipAddress { get; set; } = "127.0.0.1";
 		public static int port { get; set; } = 23466;
@@ -506,7 +507,7 @@ namespace UnityEngine
 				return;
 			registered = false;
 			Engine.Log("[master] unregister");
-			Request("unregister?guid=" + Uri.EscapeDataString(Network.guid));
+			Request("unregister?guid=" + Uri.EscapeDataString(regGuid));
 		}
 
 		public static void RequestHostList(string gameTypeName)
@@ -560,6 +561,8 @@ namespace UnityEngine
 
 		static bool Register()
 		{
+			// kept for UnregisterHost, which the game calls after Network.Disconnect
+			regGuid = Network.guid;
 			string q = "register?type=" + Uri.EscapeDataString(regType ?? string.Empty)
 				+ "&name=" + Uri.EscapeDataString(regName ?? string.Empty)
 				+ "&comment=" + Uri.EscapeDataString(regComment ?? string.Empty)
@@ -567,7 +570,7 @@ namespace UnityEngine
 				+ "&players=" + (1 + Network.connections.Length)
 				+ "&limit=" + Network.maxConnections
 				+ "&nat=" + (Network.serverNat ? 1 : 0)
-				+ "&guid=" + Uri.EscapeDataString(Network.guid);
+				+ "&guid=" + Uri.EscapeDataString(regGuid);
 			return Request(q) != null;
 		}
 
