@@ -87,6 +87,13 @@ public abstract class GameFixture : IDisposable {
 
 	protected static GameObject Mine => GameObject.Find("raptorbonedMine");
 
+	// Lava Pit with its boss spawner off (no bites), then a change of the test's own.
+	protected static void LavaPitWithoutBosses(Action change = null) => Engine.RegisterScene(12, "Lava Pit", () => {
+		Maps.Build("Lava Pit");
+		FindComponent<NetworkSpawnBosses>().enabled = false;
+		change?.Invoke();
+	});
+
 	// The first active component of that type.
 	protected static T FindComponent<T>() where T : Component => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 

@@ -5,6 +5,8 @@ using Xunit;
 
 // The maps' props and helpers (J64-J74), run through the maps host/ builds; then the XP and cooldown rules.
 public class PropTests : GameFixture {
+	public PropTests() => LavaPitWithoutBosses();
+
 	// The map played directly, my raptor spawned, XP counted from 0 (the boot gives 150 otherwise).
 	List<string> Play(string map, params string[] steps) {
 		var lines = PlayMap(map, steps);

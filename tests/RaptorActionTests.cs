@@ -8,14 +8,7 @@ using Xunit;
 // Lava Pit is built as host builds it, without its boss spawner, so nothing else bites the raptor.
 // Lanes (see host/Scenes/MapActions.cs): walking 1 + k seconds ends in segment k of a lane.
 public class RaptorActionTests : GameFixture {
-	public RaptorActionTests() => Tweak(() => {});
-
-	// Lava Pit with the boss spawner off, then a change of the test's own.
-	static void Tweak(Action change) => Engine.RegisterScene(12, "Lava Pit", () => {
-		Maps.Build("Lava Pit");
-		FindComponent<NetworkSpawnBosses>().enabled = false;
-		change();
-	});
+	public RaptorActionTests() => LavaPitWithoutBosses();
 
 	// The map, 3 s on (the raptor spawns at 2 s), then the steps.
 	List<string> Map(params string[] steps) => PlayMap("Lava Pit", steps);
@@ -59,7 +52,7 @@ public class RaptorActionTests : GameFixture {
 
 	[Fact]
 	public void EatClipFollowsTheFoodHeight() {
-		Tweak(() => { foreach (var t in GameObject.FindObjectsOfType(typeof(BoxCollider)).Cast<BoxCollider>().Where(b => b.name == "TriggerEat")) t.transform.position += new Vector3(0, 0.5f, 0); });
+		LavaPitWithoutBosses(() => { foreach (var t in GameObject.FindObjectsOfType(typeof(BoxCollider)).Cast<BoxCollider>().Where(b => b.name == "TriggerEat")) t.transform.position += new Vector3(0, 0.5f, 0); });
 		Assert.Contains("[rpc] raptorbonedMine.AnimationSync(\"RaptorEatHigh\") -> Others",
 			Map("join:Bob", "axis:Vertical=1", "wait:1", "axis:Vertical=0", "wait:0.2", "key:E"));
 	}
@@ -322,7 +315,7 @@ public class RaptorActionTests : GameFixture {
 
 	[Fact]
 	public void J41_AimIsClampedToThirtyDegrees() {
-		Tweak(() => GameObject.Find("camWepTarget").transform.localPosition = new Vector3(0, 100, 10));
+		LavaPitWithoutBosses(() => GameObject.Find("camWepTarget").transform.localPosition = new Vector3(0, 100, 10));
 		Map("wait:1");
 		float pitch = Me.weaponRotateAt.localEulerAngles.x;
 		Assert.InRange(pitch > 180 ? pitch - 360 : pitch, -30.5f, -29.5f);

@@ -121,6 +121,7 @@ public static partial class Maps {
 		// Reaches a player standing at the boss's attack distance.
 		b.jaws = Obj("Jaws", b.root, new Vector3(0, height * 0.3f, radius + 2.5f * scale), "damage10");
 		Add<SphereCollider>(b.jaws, c => { c.isTrigger = true; c.radius = 2f * scale; });
+		Add<JawsMotion>(b.jaws, j => j.anim = b.anim);
 		b.bar = Obj("HealthBar", b.root);
 		Add<GUITexture>(b.bar, g => { g.texture = Tex(); g.enabled = false; });
 		return b;
@@ -157,7 +158,8 @@ public static partial class Maps {
 		});
 		if (kind == 2) {
 			// Laser in the snout, twin cannons on a turret on its back (outside the body, so rounds leave it).
-			var fire = Obj("FirePosition", b.root, new Vector3(0, 3f * scale, 2.2f * scale));
+			// Level with a raptor in front, as the animated head would aim it.
+			var fire = Obj("FirePosition", b.root, new Vector3(0, 1.2f, 2.2f * scale));
 			var turret = Obj("Turret", b.root, new Vector3(0, 5.5f * scale, 0));
 			var turretAnim = Add<Animation>(turret, t => { t.playAutomatically = false; t.clip = new AnimationClip { name = "fire", length = 0.4f }; });
 			turretAnim.AddClip(turretAnim.clip, "fire");
@@ -291,5 +293,25 @@ public static partial class Maps {
 			d.hitExplosion = fx.bloodHit;
 			d.deathExplosion = fx.bloodDeath;
 		});
+	}
+}
+
+// Stand-in for the attack clip moving the jaws (the animation stand-in has no poses): while an attack
+// plays, the jaws leave reach for one frame each second, so a player in reach is bitten once a cycle.
+public class JawsMotion : MonoBehaviour {
+	public Animation anim;
+	Vector3 rest;
+	float timer;
+
+	void Start() {
+		rest = transform.localPosition;
+	}
+
+	void Update() {
+		bool attacking = anim.IsPlaying("attack") || anim.IsPlaying("attack2");
+		timer = attacking ? timer + Time.deltaTime : 0;
+		bool away = timer >= 1;
+		if (away) timer = 0;
+		transform.localPosition = away ? rest + Vector3.up * 100 : rest;
 	}
 }
