@@ -89,15 +89,15 @@ public class PropTests : GameFixture {
 		Play("Chill out Spa");
 		var end = GameObject.Find("TeleportEnd").transform.position;
 		var launcher = FindComponent<FireballLauncher>();
-		UnityEngine.Object.Instantiate(launcher.projectile, new Vector3(64, 1, 48), Quaternion.identity);
+		UnityEngine.Object.Instantiate(launcher.projectile, new Vector3(48, 1, 16), Quaternion.identity);
 		Engine.RunFrames(2);
 		Assert.True(Vector3.Distance(Ball.transform.position, end) < 2);
 		var dummy = GameObject.Find("RaptorDummy");
-		dummy.transform.position = new Vector3(64, 0, 48);
+		dummy.transform.position = new Vector3(48, 0, 16);
 		Engine.RunFrames(2);
 		Assert.True(Vector3.Distance(dummy.transform.position, end) < 0.5f);
 		Assert.Equal(4, staticV.exp);
-		Stand(64, 48);
+		Stand(48, 16);
 		Assert.True(Vector3.Distance(Mine.transform.position, end) < 1);
 		Assert.True(GameObject.Find("Teleporter").GetComponent<Renderer>().enabled);
 	}
@@ -296,7 +296,7 @@ public class PropTests : GameFixture {
 		Play("Chill out Spa");
 		var ball = FindComponent<FireballLauncher>().projectile;
 		for (int i = 0; i < 6; i++) {
-			UnityEngine.Object.Instantiate(ball, new Vector3(64, 1, 48), Quaternion.identity);
+			UnityEngine.Object.Instantiate(ball, new Vector3(48, 1, 16), Quaternion.identity);
 			Engine.RunFrames(2);
 		}
 		Assert.Equal(10, staticV.exp);
@@ -306,13 +306,13 @@ public class PropTests : GameFixture {
 	public void ElsewhereOnlyAPlayerWithPetFiveIsTeleported() {
 		Play("Lava Pit", "join:Bob");
 		Assert.False(GameObject.Find("Teleporter").GetComponent<Renderer>().enabled);
-		Stand(64, 48);
-		Assert.True(Vector3.Distance(new Vector3(64, 0, 48), Mine.transform.position) < 0.01f);
+		Stand(48, 16);
+		Assert.True(Vector3.Distance(new Vector3(48, 0, 16), Mine.transform.position) < 0.01f);
 		Runner.Reset();
 		staticV.petNumber = 5;
 		Play("Lava Pit", "join:Bob");
 		Assert.True(GameObject.Find("Teleporter").GetComponent<Renderer>().enabled);
-		var lines = Stand(64, 48);
+		var lines = Stand(48, 16);
 		Assert.Contains("[rpc] TeleportTrigger.networkTeleportSound() -> Others", lines);
 		Assert.True(Vector3.Distance(Mine.transform.position, GameObject.Find("TeleportEnd").transform.position) < 1);
 		Assert.Equal(0, staticV.exp);

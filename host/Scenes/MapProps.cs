@@ -148,9 +148,10 @@ public static partial class Maps {
 			Add<NetworkTriggerStereo>(go, s => { s.objects = tracks; s.optionsMenu = options; });
 		}
 
-		// The pad (its root renders; hidden unless pet 5 or the spa) and the trigger; the end stands at (0,0,64).
+		// The pad (its root renders; hidden unless pet 5 or the spa) on the tennis balls' path past the catcher, and
+		// the trigger; the end stands at (0,0,64).
 		public static void Teleporter(OptionsMenu options) {
-			var at = new Vector3(4 * cell, 0, 3 * cell);
+			var at = new Vector3(3 * cell, 0, cell);
 			var pad = Obj("Teleporter", pos: at);
 			Add<MeshRenderer>(pad, r => r.material = Mat("teleporter"));
 			var end = Sounding(Obj("TeleportEnd", pos: new Vector3(0, 0, 4 * cell)), "teleportOut", 0.8f);
