@@ -6,7 +6,7 @@ using static Build;
 // axis:Horizontal and axis:Vertical at +-1 goes about 10 m/s along each axis, so 1.6 s per cell ends inside
 // diagonal cell k after 1.6k s from any spawn point; from a diagonal cell 1.6 s straight on ends in its neighbour.
 //   NE (H=1, V=1):   (16,16) tennis lever (balls fly +x to the catcher at x = 26), (32,32) weapons lever, (48,48) hats lever;
-//                    (16,32) stereo, (48,32) did-you-know board, (32,48) TV, (64,48) teleporter (end at (0,0,64)), (48,64) lab doors
+//                    (16,32) stereo, (48,32) did-you-know board, (32,48) TV, (48,16) teleporter (end at (0,0,64)), (48,64) lab doors
 //   NW (H=-1, V=1):  (-16,16) skins lever, (-32,32) jetpack lever, (-48,48) cabin door (TriggerEvent 0);
 //                    (-32,16) cranes, (-16,32) sound trigger (birds), (-48,32) iPhone pickup at x = -40.5 then the taser post
 //   SW (H=-1, V=-1): (-16,-16) trap door (TriggerEvent 2), (-32,-32) gate (TriggerEvent 3), (-48,-48) grape bucket
