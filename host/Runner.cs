@@ -62,7 +62,7 @@ public static class Runner {
 			case "wait": Engine.RunFor(Num(arg)); break;
 			case "frames": Engine.RunFrames(int.Parse(arg)); break;
 			case "click": Click(arg); break;
-			case "type": GUI.RequestType(arg); break;
+			case "type": GUI.RequestType(arg); Engine.Frame(); break;
 			case "key": Input.HostPress(Key(arg)); Engine.Frame(); break;
 			case "hold": Input.HostHold(Key(arg), true); break;
 			case "release": Input.HostHold(Key(arg), false); break;

@@ -184,10 +184,16 @@ public class BossTests : GameFixture {
 
 	[Fact]
 	public void J62_HealthEnemyDiesFromElectricFloorsAndBullet2() {
-		Run("load:Aftiki Beach", "wait:1");
+		Run("load:Aftiki Beach", "wait:3");
 		var enemy = GameObject.Find("HealthEnemy").GetComponent<DamageEnemy>();
 		int exp = staticV.exp;
-		Hit(enemy, "Bolt", "bullet2");
+		// my raptor takes the taser and touches the enemy with it
+		Mine.transform.position = GameObject.Find("Pickup 2 iPhone").transform.position;
+		Engine.RunFrames(2);
+		Mine.transform.position = enemy.transform.position - new Vector3(0, 0, 2.5f);
+		Engine.RunFrames(2);
+		Mine.transform.position = Vector3.zero;
+		Engine.RunFrames(2);
 		Assert.Equal(100 - (int)staticC.iphoneTaserDamage, enemy.hitPoints);
 		Hit(enemy, "ElectricFloor", "electric", 6);
 		Assert.True(enemy == null);

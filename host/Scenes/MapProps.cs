@@ -221,12 +221,12 @@ public static partial class Maps {
 			Add<soundTrigger>(go, s => s.activeObjects = birds);
 		}
 
-		// The taser weapon's contact cube (ahead of the raptor's capsule) with its spark; a second iPhone pickup
-		// and a post to touch at (-48,32).
+		// The taser weapon's contact cube (ahead of the raptor's capsule; tagged "bullet2", the health-only enemy's
+		// taser hit) with its spark; a second iPhone pickup and a post to touch at (-48,32).
 		public static void Taser(GameObject raptorPrefab) {
 			var taser = raptorPrefab.GetComponent<NetworkPlayers>().weapons[2];
 			// The prefab stands at the origin: the cube 1.2 m up and 1.4 m ahead, clear of the capsule and the ground.
-			var cube = Obj("TaserCube", taser, raptorPrefab.transform.position + new Vector3(0, 1.2f, 1.4f));
+			var cube = Obj("TaserCube", taser, raptorPrefab.transform.position + new Vector3(0, 1.2f, 1.4f), "bullet2");
 			Add<SphereCollider>(cube, s => { s.isTrigger = true; s.radius = 0.2f; });
 			Add<Rigidbody>(cube, r => { r.isKinematic = true; r.useGravity = false; });
 			var spark = Obj("TaserSpark", cube, cube.transform.position, active: false);
