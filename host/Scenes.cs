@@ -18,15 +18,11 @@ public static class Scenes {
 			case 4: return Lobby.ServerListAndHost;
 			case 5: return NewsBonusScores.Bonus;
 			case 6: return NewsBonusScores.Highscores;
-			case int i when i >= 7 && i <= 18: return () => Maps.Build(Names[i]);
-			default: return Empty;
+			default: return () => Maps.Build(Names[index]);
 		}
 	}
 
 	public static void Register() {
 		for (int i = 0; i < Names.Length; i++) Engine.RegisterScene(i, Names[i], Builder(i));
 	}
-
-	// Scenes whose builders come with a later issue.
-	static void Empty() {}
 }

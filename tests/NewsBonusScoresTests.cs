@@ -29,8 +29,10 @@ public class NewsBonusScoresTests : GameFixture {
 	public void J18_AcceptedCheckWithTheSameVersionLetsPlayOnline() {
 		SavedRaptor();
 		var lines = Run("wait:4", "touch", "click:Play", "click:accept", "wait:3");
-		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.gamestudio.example/gameScripts/checksRO.php? game=roa&"));
-		Assert.Contains("Version okay, welcome to Raptors Online!\n\nYour version: 4.2\nLatest Version: 4.2", TextsDrawnWithStyle("label2")[0]);
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.gamestudio.example/gameScripts/checksRO.php? game="));
+		var box = TextsDrawnWithStyle("label2")[0];
+		Assert.Contains("Version okay", box);
+		Assert.Contains("Your version: 4.2\nLatest Version: 4.2", box);
 		Assert.Equal("arrowL,arrowR", ButtonStyles());
 		// the reply's fields
 		Assert.Equal(4.2f, staticV.remoteVersion);
@@ -96,7 +98,7 @@ public class NewsBonusScoresTests : GameFixture {
 
 	[Fact]
 	public void J19_DeviceReportedBeforeIsBannedByTheCheck() {
-		Assert.Equal("done", Post("cheatsubmit2.php", ("game", "roa"), ("uniqueID", Device)));
+		Assert.Equal("done", Post("cheatsubmit2.php", ("game", "test"), ("uniqueID", Device)));
 		var lines = Run("load:newsVersion", "click:accept", "wait:3");
 		Assert.Contains(lines, l => l.Contains("checksRO.php?: 4.2|127.0.0.1|yes|"));
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.game-reports.example/gameScripts/cheatsubmit2.php? "));

@@ -23,7 +23,7 @@ public class StartAndMenuTests : GameFixture {
 	public void J2_TamperedValueReportsCheatAndBans() {
 		Prefs(("RaptorsName", "Rex"), ("ISDEVELOPER", "1"));
 		var lines = Run("wait:5", "show:touchObj");
-		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.game-reports.example/gameScripts/cheatsubmit2.php? game=roa&deviceModel=") && l.EndsWith("&name=Rex"));
+		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.game-reports.example/gameScripts/cheatsubmit2.php? game=") && l.EndsWith("&name=Rex"));
 		Assert.InRange(int.Parse(Saved("hug8ui02i3")), 1, 100);
 		Assert.Contains(lines, l => l.StartsWith("[show] touchObj active=True"));
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using static Build;
 
-// Issue 6: what the raptor meets in a map (action triggers, pickups, easter eggs, hazards, a target wall)
+// What the raptor meets in a map (action triggers, pickups, easter eggs, hazards, a target wall)
 // and its bullet, explosion and blood prefabs. Spawn points are at (+-3, 0, +-3) and the camera looks
 // along +z, so axis:Vertical=1 walks +z and axis:Horizontal=1 walks +x. Each lane starts 4.5 m from the
 // origin and holds 8 m long slabs 10 m apart (segment k from 5 + 10k to 13 + 10k), so walking
@@ -71,13 +71,10 @@ public static partial class Maps {
 		// the pickups stop, explode, stick or bounce there; from the spawn columns they fly free.
 		Add<BoxCollider>(Obj("Wall", pos: new Vector3(-32.25f, 0, 9)), b => { b.center = new Vector3(0, 10, 0); b.size = new Vector3(55.5f, 20, 4); });
 
-		if (raptorPrefab == null) return;
 		var players = raptorPrefab.GetComponent<NetworkPlayers>();
 		// Blood on a hit (0) and on defeat (1); the eat and roar sounds (2-11) are the raptor's own.
-		var effects = players.effects != null && players.effects.Length >= 12 ? players.effects : new GameObject[12];
-		effects[0] = Effect("bloodEffect", 1);
-		effects[1] = Effect("deathEffect", 3);
-		players.effects = effects;
+		players.effects[0] = Effect("bloodEffect", 1);
+		players.effects[1] = Effect("deathEffect", 3);
 		var bullets = new GameObject[bulletParts.Length];
 		for (int n = 1; n < bullets.Length; n++)
 			if (bulletParts[n] != null) bullets[n] = Bullet(n);
@@ -143,10 +140,10 @@ public static partial class Maps {
 // contact response, so on touching a solid collider the velocity into it is reflected and damped.
 public class Bouncy : MonoBehaviour {
 	public float bounciness = 0.6f;
-	public float radius = 0.15f;
 
 	void OnCollisionEnter(Collision c) {
 		var rb = GetComponent<Rigidbody>();
+		float radius = GetComponent<SphereCollider>().radius;
 		Vector3 p = transform.position;
 		Vector3 n = (p - c.collider.transform.position).normalized;
 		Vector3 surface = p;

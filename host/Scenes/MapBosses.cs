@@ -1,7 +1,7 @@
 using UnityEngine;
 using static Build;
 
-// Issue 9: the boss prefabs NetworkSpawnBosses spawns, their waypoints and blockers, the health-only enemy and the dummy.
+// The boss prefabs NetworkSpawnBosses spawns, their waypoints and blockers, the health-only enemy and the dummy.
 public static partial class Maps {
 	// The bosses' patrol ring around their spawn points (z = 15, ahead of the players' spawn), just above the ground.
 	static readonly Vector3[] wayPoints = {

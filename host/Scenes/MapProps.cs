@@ -1,8 +1,8 @@
 using UnityEngine;
 using static Build;
 
-// Issue 10: the world props and small helper scripts of the maps. The props stand in 8.4 x 8.4 m trigger cells
-// on a 16 m grid off the diagonals (the lanes of the actions issue keep the axes). Walking diagonally with
+// The world props and small helper scripts of the maps. The props stand in 8.4 x 8.4 m trigger cells
+// on a 16 m grid off the diagonals (the lanes of MapActions keep the axes). Walking diagonally with
 // axis:Horizontal and axis:Vertical at +-1 goes about 10 m/s along each axis, so 1.6 s per cell ends inside
 // diagonal cell k after 1.6k s from any spawn point; from a diagonal cell 1.6 s straight on ends in its neighbour.
 //   NE (H=1, V=1):   (16,16) tennis lever (balls fly +x to the catcher at x = 26), (32,32) weapons lever, (48,48) hats lever;

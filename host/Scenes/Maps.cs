@@ -1,7 +1,7 @@
 using UnityEngine;
 using static Build;
 
-// The 12 map scenes (indices 7-18): the common scene, then the hooks of the later issues.
+// The 12 map scenes (indices 7-18): the common scene, then the actions, options and chat, bosses and props.
 // Spawn points (MasterSpawn) at (+-3, 0, +-3), facing +z; boss spawn points 12 m ahead at z = 15.
 public static partial class Maps {
 	// NetworkCustomisation/NetworkPlayers weapons 1-20 (0 = none), as the Customise scene names them.
@@ -66,12 +66,11 @@ public static partial class Maps {
 		var options = Obj("OptionsMenu");
 		Add<NetworkView>(options);
 		Add<AudioSource>(options, a => { a.clip = Clip("click", 0.2f); a.playOnAwake = false; });
-		var bosses = Add<NetworkSpawnBosses>(options, b => {
+		Add<NetworkSpawnBosses>(options, b => {
 			b.firstSpawnPoint = Obj("BossSpawn1", pos: new Vector3(0, 0, 15)).transform;
 			b.secondSpawnPoint = Obj("BossSpawn2", pos: new Vector3(10, 0, 15)).transform;
 			b.thirdSpawnPoint = Obj("BossSpawn3", pos: new Vector3(-10, 0, 15)).transform;
 		});
-		BossPlaceholders(bosses);
 		var menu = Add<OptionsMenu>(options, o => {
 			o.customSkin = OptionsSkin();
 			o.customSkinChat = ChatSkin();
@@ -96,7 +95,7 @@ public static partial class Maps {
 		AddProps(map, raptor);
 	}
 
-	// Hooks implemented by the later helpers, each in its own file.
+	// The parts of a map, each in its own file (MapActions, MapOptionsChat, MapBosses, MapProps).
 	static partial void AddActions(string map, GameObject raptorPrefab);
 	static partial void AddOptionsChat(string map, GameObject raptorPrefab);
 	static partial void AddBosses(string map, GameObject raptorPrefab);
@@ -165,7 +164,6 @@ public static partial class Maps {
 		Add<RotationConstraintNetwork>(pivot, r => { r.axis = ConstraintAxis2.X; r.min = -30; r.max = 30; r.rotateAt = pivot.transform; });
 		var weapons = new GameObject[weaponNames.Length];
 		var lines = new Transform[weaponNames.Length];
-		var bullets = new GameObject[weaponNames.Length];
 		for (int i = 0; i < weapons.Length; i++) {
 			var w = Obj(weaponNames[i], pivot, active: false);
 			Add<AudioSource>(w, a => { a.clip = Clip("shot", 0.3f); a.playOnAwake = false; });
@@ -173,8 +171,6 @@ public static partial class Maps {
 			Add<LineRenderer>(line, l => l.enabled = false);
 			weapons[i] = w;
 			lines[i] = line.transform;
-			// Placeholders; the raptor-actions issue gives them their projectile scripts.
-			bullets[i] = Engine.Prefab(Obj(weaponNames[i]));
 		}
 
 		// jetPacks[3] is the model shown, [4] sounds and plays "JetpackStart".
@@ -185,10 +181,8 @@ public static partial class Maps {
 		var open = new AnimationClip { name = "JetpackStart", length = 1.5f };
 		Add<Animation>(jetpacks[4], a => { a.clip = open; a.playAutomatically = false; a.AddClip(open, open.name); });
 
-		// effects: 0 blood and 1 death (spawned), 2-5 eat sounds, 6-11 roars.
+		// effects: 0 blood and 1 death (spawned; MapActions makes them), 2-5 eat sounds, 6-11 roars.
 		var effects = new GameObject[12];
-		effects[0] = Engine.Prefab(Obj("bloodEffect"));
-		effects[1] = Engine.Prefab(Obj("deathEffect"));
 		for (int i = 2; i < effects.Length; i++) {
 			string n = i < 6 ? "eat" + (i - 1) : "rawr" + (i - 5);
 			effects[i] = Obj(n, raptor);
@@ -233,25 +227,11 @@ public static partial class Maps {
 			p.jetPacks = jetpacks;
 			p.effects = effects;
 			p.bulletLines = lines;
-			p.bullet = bullets;
 			p.weapons = weapons;
 			p.weaponRotateAt = pivot.transform;
 			p.petFollow = follow;
 		});
 		return Engine.Prefab(raptor);
-	}
-
-	// Blank boss templates so a spawn does not fail; the bosses issue sets the real ones (AddBosses).
-	static void BossPlaceholders(NetworkSpawnBosses b) {
-		Transform P(string name) {
-			var go = Obj(name);
-			Add<NetworkView>(go);
-			return Engine.Prefab(go).transform;
-		}
-		b.tankS = P("tankS"); b.tankN = P("tankN"); b.tankB = P("tankB");
-		b.trexS = P("trexS"); b.trexN = P("trexN"); b.trexB = P("trexB"); b.trexM = P("trexM");
-		b.spinoN = P("spinoN"); b.spinoB = P("spinoB"); b.triN = P("triN");
-		b.carnoN = P("carnoN"); b.anklyN = P("anklyN"); b.suffererN = P("suffererN");
 	}
 
 	// OptionsMenu scales customStyles 5, 8, 16, 19 and 20 and names the rest.
