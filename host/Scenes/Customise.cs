@@ -4,22 +4,12 @@ using static Build;
 
 // Customise (the character creator: name, skin, hat, weapon, pet, jetpack preview) and Menu's offline preview raptor.
 public static class CustomiseScene {
-	// Object fields of HatSelection and OfflineHatWeapon, hats 1-27.
-	static readonly string[] hats = {
-		"none", "paper", "rayman", "rasta", "party", "santa", "pumpkin", "goku", "viking", "rabbit",
-		"green", "blue", "witch", "bat", "top", "mario", "anime", "storm", "link", "crab",
-		"skyrim", "ironclosed", "ironopen", "egg", "tank", "spino", "trex" };
-	// Object fields of WeaponSelection and OfflineHatWeapon, weapons 1-20.
-	static readonly string[] weapons = {
-		"pistol", "iphoneTaser", "colt", "kunai", "paintballGun", "crossbow", "ak47", "potato", "shotgun", "tommyGun",
-		"m16", "sa80", "laser", "apocalypticShotgun", "hmg", "gatling", "sniper", "grenadeLauncher", "rpg", "rocketLauncher" };
-	// Material fields of SkinSelection, skins 1-20.
-	static readonly string[] skins = {
-		"lightbrown", "darkbrown", "icegreen", "tropical", "artic", "purplewizard", "babypink", "boneorange", "leopardspots", "tigerstripe",
-		"nyanrainbow", "snowwhite", "slenderman", "skeleraptor", "ghostlypink", "ghostlyblue", "ghostlygreen", "camouflage", "spinosaurus", "tyrannosaurus" };
-	// Pets 0-9; 0 is the "none" slot, never shown.
-	static readonly string[] pets = {
-		"noPet", "Glamorous", "StormCloud", "Spy", "ZeroGravity", "TimeAndSpace", "Pterosaur", "Dash", "Patriot", "DragonHeart" };
+	// Object and material fields of the pickers and OfflineHatWeapon, named as the maps' raptor names them:
+	// hats 1-27, weapons 1-20, skins 1-20, pets 0-9 (0 is the "none" slot, never shown).
+	static readonly string[] hats = Maps.hatNames;
+	static readonly string[] weapons = Maps.weaponNames[1..];
+	static readonly string[] skins = Maps.skinNames[1..];
+	static readonly string[] pets = Maps.petNames;
 
 	public static void Customise() {
 		// Made first so its Start recomputes the rank before the pickers' Start reads it.

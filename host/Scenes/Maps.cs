@@ -5,20 +5,20 @@ using static Build;
 // Spawn points (MasterSpawn) at (+-3, 0, +-3), facing +z; boss spawn points 12 m ahead at z = 15.
 public static partial class Maps {
 	// NetworkCustomisation/NetworkPlayers weapons 1-20 (0 = none), as the Customise scene names them.
-	static readonly string[] weaponNames = {
+	internal static readonly string[] weaponNames = {
 		"noWeapon", "pistol", "iphoneTaser", "colt", "kunai", "paintballGun", "crossbow", "ak47", "potato", "shotgun", "tommyGun",
 		"m16", "sa80", "laser", "apocalypticShotgun", "hmg", "gatling", "sniper", "grenadeLauncher", "rpg", "rocketLauncher" };
 	// Hats 1-27 (0 = none).
-	static readonly string[] hatNames = {
+	internal static readonly string[] hatNames = {
 		"none", "paper", "rayman", "rasta", "party", "santa", "pumpkin", "goku", "viking", "rabbit",
 		"green", "blue", "witch", "bat", "top", "mario", "anime", "storm", "link", "crab",
 		"skyrim", "ironclosed", "ironopen", "egg", "tank", "spino", "trex" };
 	// Skins 1-20 (0 unused).
-	static readonly string[] skinNames = {
+	internal static readonly string[] skinNames = {
 		"noSkin", "lightbrown", "darkbrown", "icegreen", "tropical", "artic", "purplewizard", "babypink", "boneorange", "leopardspots", "tigerstripe",
 		"nyanrainbow", "snowwhite", "slenderman", "skeleraptor", "ghostlypink", "ghostlyblue", "ghostlygreen", "camouflage", "spinosaurus", "tyrannosaurus" };
 	// Pets 1-9 (0 = none).
-	static readonly string[] petNames = {
+	internal static readonly string[] petNames = {
 		"noPet", "Glamorous", "StormCloud", "Spy", "ZeroGravity", "TimeAndSpace", "Pterosaur", "Dash", "Patriot", "DragonHeart" };
 	// Name tag colours (NetworkCustomisation.checkColour); also the chat's colour label styles.
 	static readonly string[] colourNames = { "green", "white", "blue", "yellow", "orange", "purple", "red", "aqua", "Dev", "pink" };
