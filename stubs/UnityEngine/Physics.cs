@@ -318,20 +318,13 @@ namespace UnityEngine {
 				// The collider's own object, and the Rigidbody's object when that is a parent.
 				Collider c = msg.self;
 				if (c == null) continue;
-				Deliver(c.gameObject, msg.method, msg.arg);
+				Engine.SendToObject(c.gameObject, msg.method, new[] { msg.arg });
 				Rigidbody rb = c.Body();
-				if (rb != null && rb.gameObject != c.gameObject) Deliver(rb.gameObject, msg.method, msg.arg);
+				if (rb != null && rb.gameObject != c.gameObject) Engine.SendToObject(rb.gameObject, msg.method, new[] { msg.arg });
 			}
 		}
 
 		// Trigger and collision messages reach disabled scripts too, as in Unity; not inactive objects.
-		static void Deliver(GameObject go, string method, object arg) {
-			if (go == null || !go.activeInHierarchy) return;
-			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
-				if (mb != null) Engine.Send(mb, method, arg);
-			}
-		}
-
 		internal static Shape Capsule(Vector3 c, float radius, float height) {
 			float half = Math.Max(height / 2 - radius, 0f);
 			return new Shape { a = c - Vector3.up * half, b = c + Vector3.up * half, r = radius };
