@@ -25,7 +25,7 @@ public abstract class GameFixture : IDisposable {
 		}
 		Environment.SetEnvironmentVariable("http_proxy", proxy);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", PrefsFile);
-		Environment.SetEnvironmentVariable("DEVICE_ID", Device);
+		SystemInfo.deviceUniqueIdentifier = Device;
 		Runner.Reset();
 	}
 
@@ -112,7 +112,7 @@ public abstract class GameFixture : IDisposable {
 	protected static string ButtonStyles() => string.Join(",", GUI.LastPass.Where(c => c.Kind == "Button").Select(c => c.Style));
 
 	public void Dispose() {
-		Environment.SetEnvironmentVariable("DEVICE_ID", null);
+		SystemInfo.deviceUniqueIdentifier = null;
 		File.Delete(PrefsFile);
 	}
 }

@@ -81,7 +81,7 @@ public class LobbyTests : GameFixture {
 		Runner.Reset();
 		staticV.gameName = gameType;
 		Run("load:ServerListAndHost", "wait:5");
-		Assert.Equal(new[] { "enter name", " " + map, "1/" + (count - 1) }, TextsDrawnWithStyle("label2").Skip(1).Take(3));
+		Assert.Equal(new[] { "enter name", " " + map, "1/" + count }, TextsDrawnWithStyle("label2").Skip(1).Take(3));
 	}
 
 	[Fact]

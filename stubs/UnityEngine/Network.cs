@@ -568,7 +568,7 @@ namespace UnityEngine
 				+ "&comment=" + Uri.EscapeDataString(regComment ?? string.Empty)
 				+ "&ip=127.0.0.1&port=" + Network.serverPort
 				+ "&players=" + (1 + Network.connections.Length)
-				+ "&limit=" + Network.maxConnections
+				+ "&limit=" + (1 + Network.maxConnections)	// the host counts, as in players
 				+ "&nat=" + (Network.serverNat ? 1 : 0)
 				+ "&guid=" + Uri.EscapeDataString(regGuid);
 			return Request(q) != null;

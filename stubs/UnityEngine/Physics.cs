@@ -234,6 +234,11 @@ namespace UnityEngine {
 					if (rb.isKinematic) continue;
 					if (rb.useGravity) rb.velocity += gravity * dt;
 					rb.transform.position += rb.velocity * dt;
+					// the ground plane y = 0 holds a falling body, which comes to rest there
+					if (rb.useGravity && rb.transform.position.y < 0) {
+						rb.transform.position = new Vector3(rb.transform.position.x, 0, rb.transform.position.z);
+						rb.velocity = Vector3.zero;
+					}
 				}
 			}
 			ignored.RemoveAll(p => p.a == null || p.b == null);

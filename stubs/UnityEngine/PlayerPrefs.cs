@@ -60,14 +60,16 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		// Env DEVICE_ID, else a stable hash of machine and user name (40 hex digits).
+		static string testId;
+
+		// This machine's stable id: a hash of machine and user name (40 hex digits). Only a test's own call sets another.
 		public static string deviceUniqueIdentifier {
 			get {
-				string id = Environment.GetEnvironmentVariable("DEVICE_ID");
-				if (!string.IsNullOrEmpty(id)) return id;
+				if (testId != null) return testId;
 				byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
 				return Convert.ToHexString(hash).ToLowerInvariant();
 			}
+			set { testId = value; }
 		}
 
 		public static string deviceModel {
