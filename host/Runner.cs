@@ -135,7 +135,7 @@ public static class Runner {
 	static void Show(string name) {
 		var go = Find(name);
 		if (go == null) { Engine.Log("[error] show:" + name + ": no object named so"); return; }
-		Engine.Log("[show] " + name + " active=" + go.activeSelf + " position=" + V(go.transform.position));
+		Engine.Log("[show] " + name + " active=" + go.activeSelf + " position=" + V(go.transform.position) + " rotation=" + V(go.transform.eulerAngles));
 		foreach (var c in go.GetComponents<Component>()) {
 			if (c is Transform) continue;
 			string s = c.GetType().Name;
@@ -147,9 +147,10 @@ public static class Runner {
 				case GUIText t: s += " text=\"" + t.text + "\""; break;
 				case TextMesh tm: s += " text=\"" + tm.text + "\""; break;
 				case Collider col: s += " enabled=" + col.enabled; break;
-				case Renderer r: s += " enabled=" + r.enabled + " material=" + r.material?.name; break;
+				case Renderer r: s += " enabled=" + r.enabled + " material=" + r.material?.name + (r.material != null ? " textureOffset=" + r.material.mainTextureOffset : ""); break;
+				case MeshFilter mf: s += " firstVertex=" + (mf.mesh != null && mf.mesh.vertices.Length > 0 ? V(mf.mesh.vertices[0]) : "none"); break;
 				case Light l: s += " color=" + l.color + " shadows=" + l.shadows; break;
-				case Camera cam: s += " fieldOfView=" + cam.fieldOfView + " farClipPlane=" + cam.farClipPlane; break;
+				case Camera cam: s += " fieldOfView=" + cam.fieldOfView + " farClipPlane=" + cam.farClipPlane + " fog=" + RenderSettings.fog + " fogDensity=" + RenderSettings.fogDensity; break;
 				case MonoBehaviour m when m.GetType().Assembly == typeof(staticV).Assembly:
 					// a game script: its public numbers, flags and texts
 					foreach (var f in m.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))

@@ -62,10 +62,10 @@ public class CustomiseTests : GameFixture {
 		var lines = Run("wait:4", "touch", "click:Create", "click:Body", "click:arrowR#2", "click:arrowR#2", "click:arrowR#2",
 			"frames:1", "screen", "show:RaptorBody", "click:arrowR#2", "frames:1", "screen", "show:RaptorBody");
 		Assert.Contains(Label("Skin : 4 / 20"), lines);
-		Assert.Contains("[show]   MeshRenderer enabled=True material=tropical", lines);
+		Assert.Contains(lines, l => l.StartsWith("[show]   MeshRenderer enabled=True material=tropical "));
 		Assert.Contains(Label("Skin : 5 / 20"), lines);
 		Assert.Contains(Locked(5), lines);
-		Assert.Contains("[show]   MeshRenderer enabled=True material=artic", lines);
+		Assert.Contains(lines, l => l.StartsWith("[show]   MeshRenderer enabled=True material=artic "));
 		Assert.Equal(4, PlayerPrefs.GetInt("RaptorSkinNumber"));
 	}
 
