@@ -174,7 +174,7 @@ public static class Runner {
 		var at = spawn.spawnLocations != null && spawn.spawnLocations.Length > 0 ? spawn.spawnLocations[0] : spawn.transform;
 		var copy = Network.HostInstantiateFor(player, spawn.playerPrefab, at.position, at.rotation, Network.isServer ? 1 : 2);
 		var go = copy is Component cc ? cc.gameObject : copy as GameObject;
-		var custom = go.GetComponentInChildren<NetworkCustomisation>();
+		var custom = go.GetComponent<NetworkCustomisation>();
 		if (custom != null)
 			custom.GetComponent<NetworkView>().HostReceiveRPC("networkSetup", new object[] { 1, 1, 1, name + " - Rank: 1", 0, player.ToString(), "green" });
 		Engine.Log("[join] " + name + " as player " + player);

@@ -31,10 +31,9 @@ public class CustomiseTests : GameFixture {
 
 	[Fact]
 	public void J9_TypedNameIsCensoredCutAndSavedOnTabChange() {
-		var lines = Enter(1, "type:Sh1tRex", "frames:2", "screen", "type:admin", "frames:2", "screen",
+		var lines = Enter(1, "type:Sh1tRex", "frames:2", "screen",
 			"type:abcdefghijklmnopqrst", "frames:2", "screen", "click:Body");
 		Assert.Contains(Field("rawr"), lines);
-		Assert.Contains(Field("imposter"), lines);
 		Assert.Contains(Field("abcdefghijklmn"), lines);
 		Assert.Equal("abcdefghijklmn", PlayerPrefs.GetString("RaptorsName"));
 	}

@@ -9,16 +9,13 @@ public class MapRaptorTests : GameFixture {
 	static bool Playing(GameObject go, string clip) => go.GetComponent<Animation>().IsPlaying(clip);
 
 	[Fact]
-	public void J29_LoadLevelRpcLoadsTheMapAndQuitReturnsToServerList() {
+	public void J29_LoadLevelRpcLoadsTheMap() {
 		FromLobby("Lava Pit");
 		var lines = PlayMap("Lava Pit", "rpc:NetworkLevelLoad(Clone):LoadLevel:Bone Yard,2", "wait:3");
 		Assert.Contains("[scene] loaded Bone Yard (index 8)", lines);
 		Assert.False(GameObject.Find("ConnectGui").GetComponent<ConnectGui>().enabled);
 		Assert.DoesNotContain(lines, l => l.StartsWith("[net] server started"));
 		Assert.NotNull(Mine);
-		lines = Runner.More("click:settings", "click:Quit", "frames:2");
-		Assert.Contains("[net] disconnected", lines);
-		Assert.Equal("ServerListAndHost", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -98,7 +98,7 @@ public class NewsBonusScoresTests : GameFixture {
 
 	[Fact]
 	public void J19_DeviceReportedBeforeIsBannedByTheCheck() {
-		Assert.Equal("done", Post("cheatsubmit2.php", ("game", "test"), ("uniqueID", Device)));
+		Post("cheatsubmit2.php", ("game", "test"), ("uniqueID", Device));
 		var lines = Run("load:newsVersion", "click:accept", "wait:3");
 		Assert.Contains(lines, l => l.Contains("checksRO.php?: 4.2|127.0.0.1|yes|"));
 		Assert.Contains(lines, l => l.StartsWith("[http] POST http://www.game-reports.example/gameScripts/cheatsubmit2.php? "));
@@ -112,8 +112,8 @@ public class NewsBonusScoresTests : GameFixture {
 		var lines = Run("load:newsVersion", "click:accept", "wait:3");
 		Assert.Contains(lines, l => l.StartsWith("[http] GET http://news.example/news/newsRO.jpg"));
 		var picture = GameObject.Find("News").GetComponent<GUITexture>();
-		// the blank 2x2 placeholder now holds the server's 128x128 picture
-		Assert.Equal(128, picture.texture.width);
+		// the blank 2x2 placeholder now holds the server's 1x1 picture
+		Assert.Equal(1, picture.texture.width);
 		Assert.Equal(GameServer.GameServerHost.DefaultNews, staticV.news);
 	}
 

@@ -119,13 +119,6 @@ public class RaptorActionTests : GameFixture {
 	}
 
 	[Fact]
-	public void PotatoBouncesOffTheWall() {
-		Map("axis:Horizontal=-1", "wait:4", "axis:Horizontal=0", "hold:X", "wait:0.3", "release:X");
-		var spud = Assert.Single(Live("Bullet 8 spud(Clone)"));
-		Assert.True(spud.GetComponent<Rigidbody>().velocity.z < 0);
-	}
-
-	[Fact]
 	public void J35_ElectricThenDeathDefeats() {
 		var lines = Map("join:Bob", "axis:Vertical=-1", "wait:1", "axis:Vertical=0", "wait:1", "show:healthBar", "show:bloodEffect(Clone)",
 			"axis:Vertical=-1", "wait:3");

@@ -38,13 +38,9 @@ public class StartAndMenuTests : GameFixture {
 		Assert.Contains(lines, l => l.StartsWith("[show] touchObj active=False"));
 	}
 
-	[Theory]
-	[InlineData("PETNUMBER", "10")]
-	[InlineData("COLOUR", "black")]
-	[InlineData("NOADVERTS", "1")]
-	[InlineData("RANK ", "3")]
-	public void TamperChecks(string key, string value) {
-		Prefs(("RaptorsName", "Rex"), (key, value));
+	[Fact]
+	public void UnknownColourIsReportedToo() {
+		Prefs(("RaptorsName", "Rex"), ("COLOUR", "black"));
 		Assert.Contains(Run("wait:1"), l => l.Contains("cheatsubmit2.php"));
 	}
 

@@ -40,7 +40,6 @@ public partial class NetworkPlayers
 			camWepTarget = GameObject.Find("camWepTarget").transform;
 
 			healthGUI = GameObject.Find("healthBar").GetComponent<GUITexture>();
-			healthGUIOverlay = GameObject.Find("healthBarOverlay").GetComponent<GUITexture>();
 			healthGUIWidth = healthGUI.pixelInset.width;
 
 			eatTextures1 = GameObject.Find("food1").GetComponent<GUITexture>();

@@ -297,7 +297,7 @@ public static partial class Maps {
 }
 
 // Stand-in for the attack clip moving the jaws (the animation stand-in has no poses): while an attack
-// plays, the jaws leave reach for one frame each second, so a player in reach is bitten once a cycle.
+// plays, the jaws leave reach for one frame each length of that clip, so a player in reach is bitten once a cycle.
 public class JawsMotion : MonoBehaviour {
 	public Animation anim;
 	Vector3 rest;
@@ -308,9 +308,9 @@ public class JawsMotion : MonoBehaviour {
 	}
 
 	void Update() {
-		bool attacking = anim.IsPlaying("attack") || anim.IsPlaying("attack2");
-		timer = attacking ? timer + Time.deltaTime : 0;
-		bool away = timer >= 1;
+		AnimationState attack = anim.IsPlaying("attack") ? anim["attack"] : anim.IsPlaying("attack2") ? anim["attack2"] : null;
+		timer = attack != null ? timer + Time.deltaTime : 0;
+		bool away = attack != null && timer >= attack.length;
 		if (away) timer = 0;
 		transform.localPosition = away ? rest + Vector3.up * 100 : rest;
 	}

@@ -71,9 +71,10 @@ public static partial class Maps {
 			b.secondSpawnPoint = Obj("BossSpawn2", pos: new Vector3(10, 0, 15)).transform;
 			b.thirdSpawnPoint = Obj("BossSpawn3", pos: new Vector3(-10, 0, 15)).transform;
 		});
+		var chatSkin = ChatSkin();
 		var menu = Add<OptionsMenu>(options, o => {
 			o.customSkin = OptionsSkin();
-			o.customSkinChat = ChatSkin();
+			o.customSkinChat = chatSkin;
 			o.networkPlayerSpawn = spawn;
 			o.lowOBJ = GameObject.Find("LowOBJ");
 			o.normalOBJ = GameObject.Find("NormalOBJ");
@@ -82,7 +83,7 @@ public static partial class Maps {
 			o.eventObj = new GameObject[0];
 			o.playersList = new System.Collections.Generic.List<GameObject>();
 		});
-		Add<Chat>(chatObj, c => { c.customSkin = ChatSkin(); c.fps = fps; c.CheatSubmitter = cheat; c.optionsMenu = menu; c.censor = censor; });
+		Add<Chat>(chatObj, c => { c.customSkin = chatSkin; c.fps = fps; c.CheatSubmitter = cheat; c.optionsMenu = menu; c.censor = censor; });
 		menu.chat = chatObj.GetComponent<Chat>();
 
 		// A map started on its own hosts a server (no level loader came from the lobby).
@@ -119,7 +120,6 @@ public static partial class Maps {
 		Pad(hud, "rawrButton", new Rect(20, 120, 50, 50));
 		Pad(hud, "actionButton", new Rect(80, 120, 50, 50));
 		Add<GUITexture>(Obj("healthBar", hud), t => { t.texture = Tex(); t.pixelInset = new Rect(140, 295, 200, 15); });
-		Add<GUITexture>(Obj("healthBarOverlay", hud), t => { t.texture = Tex(); t.pixelInset = new Rect(140, 295, 200, 15); });
 		for (int i = 1; i <= 3; i++) {
 			int n = i;
 			Add<GUITexture>(Obj("food" + n, hud), t => { t.texture = Tex(); t.pixelInset = new Rect(340 + 22 * n, 293, 20, 20); });
@@ -241,7 +241,7 @@ public static partial class Maps {
 			"spare 18", "label3", "label4");
 	}
 
-	// Chat scales customStyles 2-12 (the colour labels); OptionsMenu draws its chat buttons with it.
+	// One asset for both: Chat scales customStyles 2-12 (the colour labels); OptionsMenu draws the chat with it.
 	static GUISkin ChatSkin() {
 		return Skin("send", "opened", "green", "white", "blue", "yellow", "orange", "purple", "red", "aqua", "Dev", "pink",
 			"closed", "colour");

@@ -1,8 +1,6 @@
 // Stand-in for the game's web scripts (checks, cheat report, scores, news picture) and its master server, answering by path.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -179,61 +177,9 @@ namespace GameServer
 		}
 	}
 
-	// a blank 128x128 white PNG, made once
+	// a blank 1x1 white PNG
 	static class Placeholder
 	{
-		public static readonly byte[] Png = Make(128, 128);
-
-		static byte[] Make(int w, int h)
-		{
-			var raw = new byte[h * (1 + w * 3)];
-			for (int y = 0; y < h; y++)
-				for (int x = 0; x < w * 3; x++)
-					raw[y * (1 + w * 3) + 1 + x] = 255;
-			var z = new MemoryStream();
-			using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true))
-				zs.Write(raw);
-			var png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			var ihdr = new byte[13];
-			BigEndian(ihdr, 0, w);
-			BigEndian(ihdr, 4, h);
-			ihdr[8] = 8; // bit depth
-			ihdr[9] = 2; // RGB
-			Chunk(png, "IHDR", ihdr);
-			Chunk(png, "IDAT", z.ToArray());
-			Chunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-
-		static void Chunk(Stream s, string type, byte[] data)
-		{
-			var head = new byte[4];
-			BigEndian(head, 0, data.Length);
-			s.Write(head);
-			var td = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-			s.Write(td);
-			BigEndian(head, 0, (int)Crc(td));
-			s.Write(head);
-		}
-
-		static uint Crc(byte[] b)
-		{
-			uint c = 0xFFFFFFFF;
-			foreach (byte x in b) {
-				c ^= x;
-				for (int k = 0; k < 8; k++)
-					c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-			}
-			return ~c;
-		}
-
-		static void BigEndian(byte[] b, int at, int v)
-		{
-			b[at] = (byte)(v >> 24);
-			b[at + 1] = (byte)(v >> 16);
-			b[at + 2] = (byte)(v >> 8);
-			b[at + 3] = (byte)v;
-		}
+		public static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR42mP4//8/AAX+Av4zEpUUAAAAAElFTkSuQmCC");
 	}
 }

@@ -86,15 +86,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() {
-			foreach (GameObject g in Engine.Tree(this)) {
-				if (!g.activeInHierarchy) continue;
-				T t = g.GetComponent<T>();
-				if (t != null) return t;
-			}
-			return default(T);
-		}
-
 		public T AddComponent<T>() where T : Component {
 			return (T)AddComponent(typeof(T));
 		}

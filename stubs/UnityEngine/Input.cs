@@ -6,10 +6,8 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48,
+		Space = 32,
 		A = 97, B, E = 101, G = 103, H, Q = 113, R, X = 120, Y,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
 		JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
 		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton9 = 339,
 	}
@@ -35,7 +33,7 @@ namespace UnityEngine
 			return held.Contains(key) || pressOnly.Contains(key);
 		}
 
-		// Unity's key names: "space", "a", "1", "left", "right", "up", "down", "return", "escape".
+		// Unity's key names; the game passes single letters ("b", "y", "g", "h").
 		public static bool GetKey(string name) {
 			return GetKey(KeyFromName(name));
 		}
@@ -49,17 +47,7 @@ namespace UnityEngine
 		}
 
 		static KeyCode KeyFromName(string name) {
-			switch (name) {
-				case "space": return KeyCode.Space;
-				case "return": return KeyCode.Return;
-				case "escape": return KeyCode.Escape;
-				case "left": return KeyCode.LeftArrow;
-				case "right": return KeyCode.RightArrow;
-				case "up": return KeyCode.UpArrow;
-				case "down": return KeyCode.DownArrow;
-			}
 			if (name.Length == 1 && name[0] >= 'a' && name[0] <= 'z') return KeyCode.A + (name[0] - 'a');
-			if (name.Length == 1 && name[0] >= '0' && name[0] <= '9') return KeyCode.Alpha0 + (name[0] - '0');
 			return KeyCode.None;
 		}
 
