@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the bosses, the health-only enemy and the dummy (J54-J63), and the damage, regeneration and reward rules.
+// The bosses, the health-only enemy and the dummy (J54-J63), and the damage, regeneration and reward rules.
 public class BossTests : GameFixture {
 	static NetworkSpawnBosses Spawner => GameObject.Find("OptionsMenu").GetComponent<NetworkSpawnBosses>();
 

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: Menu's offline preview raptor (J8) and the Customise scene (J9-J16), and the rules they rest on.
+// Menu's offline preview raptor (J8) and the Customise scene (J9-J16), and the rules they rest on.
 public class CustomiseTests : GameFixture {
 	const string prompt = "[screen] Label \"Name and create\\nyour Raptor\\nbefore playing!\" (label2)";
 

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: what the raptor does in a map (J32-J38, J40, J41), and the damage, hunger and pickup rules.
+// What the raptor does in a map (J32-J38, J40, J41), and the damage, hunger and pickup rules.
 // Lava Pit is built as host builds it, without its boss spawner, so nothing else bites the raptor.
 // Lanes (see host/Scenes/MapActions.cs): walking 1 + k seconds ends in segment k of a lane.
 public class RaptorActionTests : GameFixture {

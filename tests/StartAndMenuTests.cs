@@ -4,7 +4,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Issue 2: boot, progress, adverts, music and the main menu (J1-J7), and the rules they rest on.
+// Boot, progress, adverts, music and the main menu (J1-J7), and the rules they rest on.
 public class StartAndMenuTests : GameFixture {
 	static readonly (string, string)[] progress = { ("BOSSESKILLEDTREX", "5"), ("GAMESPLAYED", "3"), ("PAGESVIEWED", "10"), ("EXP", "400") };
 
