@@ -33,9 +33,9 @@ public class BossAI : MonoBehaviour {
 	private int previousWaypointNumber;
 	private int closestWaypoint;
 	private GameObject[] gos;
-	private float tempX;
-	private float tempZ;
-	private Vector3 tempPos;
+	private float lastX;
+	private float lastZ;
+	private Vector3 lastPosition;
 	public NetworkSyncAnimationBoss networkSyncAnimationBoss;
 	public Transform eye;
 	public float rotationSpeed = 4f;
@@ -65,7 +65,7 @@ public class BossAI : MonoBehaviour {
 	/// is 2, making the bar 376 wide.
 	/// </summary>
 	private float heightScale;
-	private float tempNo;
+	private float defaultAttackRange;
 	public float attackHeight = 3.5f;
 
 	public virtual void Awake() {
@@ -75,7 +75,7 @@ public class BossAI : MonoBehaviour {
 	}
 
 	public virtual void Start() {
-		heightScale = ((float)Screen.height / 320f);
+		heightScale = (Screen.height / 320f);
 		// bufferDestroy may already be 1 from a buffered NetworkDefeated RPC received before
 		// Start, so a late-joining client removes a boss that was already defeated.
 		if ((bufferDestroy == 1)) {
@@ -84,25 +84,21 @@ public class BossAI : MonoBehaviour {
 		if (isServer) {
 			// Saves the configured attack range so findPlayer can restore it after the blocker
 			// collider sets it to 0.
-			tempNo = attackRange;
+			defaultAttackRange = attackRange;
 			character = ((CharacterController)(GetComponent(typeof(CharacterController))));
 			waypointArray = GameObject.FindGameObjectsWithTag("WayPoint");
 			healthGUI.enabled = true;
-			float x = (50 * heightScale);
 			Rect insetX = healthGUI.pixelInset;
-			insetX.x = x;
+			insetX.x = (50 * heightScale);
 			healthGUI.pixelInset = insetX;
-			float y = (-5 * heightScale);
 			Rect insetY = healthGUI.pixelInset;
-			insetY.y = y;
+			insetY.y = (-5 * heightScale);
 			healthGUI.pixelInset = insetY;
-			float width = (188 * heightScale);
 			Rect insetWidth = healthGUI.pixelInset;
-			insetWidth.width = width;
+			insetWidth.width = (188 * heightScale);
 			healthGUI.pixelInset = insetWidth;
-			float height = (2 * heightScale);
 			Rect insetHeight = healthGUI.pixelInset;
-			insetHeight.height = height;
+			insetHeight.height = (2 * heightScale);
 			healthGUI.pixelInset = insetHeight;
 			// The full bar width is recorded after sizing so FixedUpdate can shrink the bar in
 			// proportion to health.
@@ -145,11 +141,11 @@ public class BossAI : MonoBehaviour {
 		aggro = false;
 		// Each poll restores the range saved in Start and re-enables attacking, undoing what the
 		// blocker collider in OnTriggerStay turned off.
-		attackRange = tempNo;
+		attackRange = defaultAttackRange;
 		canAttack = true;
 		// The first call only fills gos; regeneration and target selection start on the next poll,
 		// 5 seconds later, and always use the player list from the previous poll.
-		if (!((object)(gos) == null)) {
+		if (!(gos == null)) {
 			if ((bufferDestroy == 0)) {
 				if (gos.Length > 0) {
 					// Regen scales with player count and is clamped to 1..70 per poll. Example:
@@ -197,20 +193,19 @@ public class BossAI : MonoBehaviour {
 				// 5-second poll (or neither moved at all) and the boss is not idling, it jumps to
 				// a random waypoint and clears moving so AttackPlayer heads for that waypoint
 				// instead of the player.
-				if ((((!(tempX < (transform.localPosition.x - 0.01f)) && tempX <= (transform.localPosition.x + 0.01f)) || (!(tempZ < (transform.localPosition.z - 0.01f)) && tempZ <= (transform.localPosition.z + 0.01f)) || (tempX == transform.localPosition.x && tempZ == transform.localPosition.z)) && !idling)) {
+				if ((((!(lastX < (transform.localPosition.x - 0.01f)) && lastX <= (transform.localPosition.x + 0.01f)) || (!(lastZ < (transform.localPosition.z - 0.01f)) && lastZ <= (transform.localPosition.z + 0.01f)) || (lastX == transform.localPosition.x && lastZ == transform.localPosition.z)) && !idling)) {
 					// Random.Range with int bounds excludes the upper bound and starts at 1, so
 					// index 0 is never picked here; with only one waypoint the range is empty and
 					// returns 1, which is out of range.
-					int randomWaypoint = UnityBuiltins.parseInt(UnityEngine.Random.Range(1, waypointArray.Length));
-					closestWaypoint = ( waypointNumber = randomWaypoint );
+					closestWaypoint = ( waypointNumber = UnityEngine.Random.Range(1, waypointArray.Length) );
 					moving = false;
 				}
 				else {
-					tempX = transform.localPosition.x;
-					tempZ = transform.localPosition.z;
+					lastX = transform.localPosition.x;
+					lastZ = transform.localPosition.z;
 					moving = true;
 				}
-				tempPos = transform.position;
+				lastPosition = transform.position;
 				gos = GameObject.FindGameObjectsWithTag("Player");
 			}
 			else {
@@ -233,9 +228,9 @@ public class BossAI : MonoBehaviour {
 	/// gravity is added each frame because CharacterController.Move does not apply it.
 	/// </summary>
 	public virtual void MoveTowards(Vector3 position) {
-		Vector3 direction2 = (position - transform.position);
-		direction2.y = 0;
-		transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(direction2), (rotationSpeed * Time.deltaTime));
+		Vector3 direction = (position - transform.position);
+		direction.y = 0;
+		transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(direction), (rotationSpeed * Time.deltaTime));
 		transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
 		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		Vector3 movement = (forward * (currentSpeed * Time.deltaTime));
@@ -491,9 +486,8 @@ public class BossAI : MonoBehaviour {
 			// Zero counts as defeated; bufferDestroy is set first so later hits and the AI loops
 			// stop at once.
 			if ((!(healthAmount > 0))) {
-				int x = 0;
 				Rect inset = healthGUI.pixelInset;
-				inset.width = x;
+				inset.width = 0;
 				healthGUI.pixelInset = inset;
 				bufferDestroy = 1;
 				networkSyncAnimationBoss.SyncAnimation("die");
@@ -510,10 +504,8 @@ public class BossAI : MonoBehaviour {
 	public virtual IEnumerator Defeated(int bossNo) {
 		int i = 0;
 		Collider[] bossColliders = colliders;
-		Collider bossCollider = null;
-		for (int j = bossColliders.Length; i < j; i++) {
-			bossCollider = bossColliders[i];
-			bossCollider.enabled = false;
+		for (int count = bossColliders.Length; i < count; i++) {
+			bossColliders[i].enabled = false;
 		}
 		effects[5].GetComponent<AudioSource>().Play();
 		// Experience and kill counts are only granted when staticV.defeated is false; both bosses
@@ -526,7 +518,7 @@ public class BossAI : MonoBehaviour {
 					staticV.BossesKilledTrex = 9999;
 				}
 				PlayerPrefs.SetInt("BOSSESKILLEDTREX", staticV.BossesKilledTrex);
-				if ((bool)(optionsMenu)) {
+				if (optionsMenu) {
 					StartCoroutine(optionsMenu.adventuretext("T-Rex defeated +15 xp"));
 				}
 			}
@@ -538,7 +530,7 @@ public class BossAI : MonoBehaviour {
 						staticV.BossesKilledTrex = 9999;
 					}
 					PlayerPrefs.SetInt("BOSSESKILLEDTREX", staticV.BossesKilledTrex);
-					if ((bool)(optionsMenu)) {
+					if (optionsMenu) {
 						StartCoroutine(optionsMenu.adventuretext("Mecha T-Rex defeated +30 xp"));
 					}
 				}
@@ -547,7 +539,7 @@ public class BossAI : MonoBehaviour {
 			if ((staticV.exp >= 9999999)) {
 				staticV.exp = 9999999;
 			}
-			PlayerPrefs.SetInt("EXP", (int)staticV.exp);
+			PlayerPrefs.SetInt("EXP", staticV.exp);
 		}
 		yield return new WaitForSeconds(1);
 		if ((staticV.blood == "On")) {
