@@ -31,9 +31,9 @@ public class BossAISufferer : MonoBehaviour
 	private int previousWaypointNumber;
 	private int closestWaypoint;
 	private GameObject[] gos;
-	private float tempX;
-	private float tempZ;
-	private Vector3 tempPos;
+	private float lastX;
+	private float lastZ;
+	private Vector3 lastPosition;
 	public Transform eye;
 	private float rotationSpeed;
 	private float patrolSpeed;
@@ -83,7 +83,7 @@ public class BossAISufferer : MonoBehaviour
 	{
 		// Health bar sizes are given in units of a 320-pixel-high screen and scaled to the real
 		// height.
-		heightScale = ((float)Screen.height / 320f);
+		heightScale = (Screen.height / 320f);
 		// bufferDestroy is set by the buffered NetworkDefeated RPC, which a client joining after
 		// the kill receives before Start, so an already dead boss is removed at once.
 		if (bufferDestroy == 1)
@@ -117,27 +117,27 @@ public class BossAISufferer : MonoBehaviour
 			InvokeRepeating("findPlayer", 5f, 5f);
 			StartCoroutine_Auto(Patrol());
 			// A small random offset on every speed keeps several bosses from moving in lockstep.
-			float num2 = UnityEngine.Random.Range(-0.01f, 0.01f);
-			patrolSpeed += num2;
-			currentSpeed += num2;
-			rageSpeed += num2;
+			float speedOffset = UnityEngine.Random.Range(-0.01f, 0.01f);
+			patrolSpeed += speedOffset;
+			currentSpeed += speedOffset;
+			rageSpeed += speedOffset;
 		}
 		optionsMenu = (GameObject.Find("OptionsMenu").GetComponent(typeof(OptionsMenu)) as OptionsMenu);
 	}
 
 	public virtual Transform findPlayer()
 	{
-		Transform result = default(Transform);
+		Transform closest = default(Transform);
 		// gos is filled only at the end of each call, so the first call after Start merely
 		// collects players, and later calls heal and pick targets from the list gathered five
 		// seconds earlier.
-		if (!RuntimeServices.EqualityOperator(gos, null) && bufferDestroy == 0)
+		if (!(gos == null) && bufferDestroy == 0)
 		{
-			if (((System.Array)gos).Length > 0)
+			if (gos.Length > 0)
 			{
 				// Regeneration grows with the player count: with 3 players and regenAmount 6 it is
 				// 6 * (3 / 1.5) = 12 per five-second tick, kept between 1 and 50.
-				regenTotal = (int)((float)regenAmount * ((float)((System.Array)gos).Length / 1.5f));
+				regenTotal = (int)(regenAmount * (gos.Length / 1.5f));
 				if (regenTotal > 50)
 				{
 					regenTotal = 50;
@@ -149,59 +149,57 @@ public class BossAISufferer : MonoBehaviour
 						regenTotal = 1;
 					}
 				}
-				healthAmount = healthAmount + (float)regenTotal;
+				healthAmount = healthAmount + regenTotal;
 			}
 			else
 			{
-				healthAmount = healthAmount + (float)regenAmount;
+				healthAmount = healthAmount + regenAmount;
 			}
 			if (!(healthAmount <= healthAmountMax))
 			{
 				healthAmount = healthAmountMax;
 			}
-			result = null;
-			float num = float.PositiveInfinity;
+			closest = null;
+			float nearestSqrDistance = float.PositiveInfinity;
 			Vector3 position = transform.position;
-			int num2 = 0;
-			GameObject[] array = gos;
-			int num3 = ((System.Array)array).Length;
-			while (num2 < num3)
+			int i = 0;
+			GameObject[] players = gos;
+			int count = players.Length;
+			while (i < count)
 			{
-				GameObject gameObject = array[num2];
+				GameObject player = players[i];
 				// Players that left since the last scan are destroyed objects and are skipped.
-				if ((bool)(UnityEngine.Object)gameObject)
+				if (player)
 				{
-					Vector3 position2 = gameObject.transform.position;
-					Vector3 vector = position2 - position;
-					float sqrMagnitude = vector.sqrMagnitude;
-					if (!(sqrMagnitude >= num))
+					Vector3 offset = player.transform.position - position;
+					float sqrDistance = offset.sqrMagnitude;
+					if (!(sqrDistance >= nearestSqrDistance))
 					{
-						result = gameObject.transform;
-						num = sqrMagnitude;
-						target = result;
+						closest = player.transform;
+						nearestSqrDistance = sqrDistance;
+						target = closest;
 					}
 				}
-				num2++;
+				i++;
 			}
 			// A reading within 0.01 of the one taken five seconds earlier on either axis counts as
 			// stuck, so a new random waypoint is picked; otherwise the new position is stored for
 			// the next check.
-			if ((!(tempX < transform.localPosition.x - 0.01f) && tempX <= transform.localPosition.x + 0.01f) || (!(tempZ < transform.localPosition.z - 0.01f) && tempZ <= transform.localPosition.z + 0.01f) || (tempX == transform.localPosition.x && tempZ == transform.localPosition.z && !idling))
+			if ((!(lastX < transform.localPosition.x - 0.01f) && lastX <= transform.localPosition.x + 0.01f) || (!(lastZ < transform.localPosition.z - 0.01f) && lastZ <= transform.localPosition.z + 0.01f) || (lastX == transform.localPosition.x && lastZ == transform.localPosition.z && !idling))
 			{
 				// Random.Range with int arguments excludes the upper bound and starts at 1, so
 				// waypoint 0 is never chosen here, and an array of one waypoint gives 1, which
 				// Patrol then treats as out of range.
-				int num4 = UnityBuiltins.parseInt(UnityEngine.Random.Range(1, waypointArray.Length));
-				waypointNumber = num4;
-				waypointNumber = num4;
-				closestWaypoint = num4;
+				int randomWaypoint = UnityEngine.Random.Range(1, waypointArray.Length);
+				waypointNumber = randomWaypoint;
+				closestWaypoint = randomWaypoint;
 			}
 			else
 			{
-				tempX = transform.localPosition.x;
-				tempZ = transform.localPosition.z;
+				lastX = transform.localPosition.x;
+				lastZ = transform.localPosition.z;
 			}
-			tempPos = transform.position;
+			lastPosition = transform.position;
 			// The list is refreshed after use, so the next tick sees players who joined in
 			// between.
 			gos = GameObject.FindGameObjectsWithTag("Player");
@@ -210,7 +208,7 @@ public class BossAISufferer : MonoBehaviour
 		{
 			gos = GameObject.FindGameObjectsWithTag("Player");
 		}
-		return result;
+		return closest;
 	}
 	
 	public virtual void OnDrawGizmosSelected()
@@ -221,14 +219,13 @@ public class BossAISufferer : MonoBehaviour
 
 	public virtual void MoveTowards(Vector3 position)
 	{
-		Vector3 vector = position - transform.position;
+		Vector3 direction = position - transform.position;
 		// Rotation eases toward the goal each frame, so the boss moves along a curve rather than
 		// turning on the spot.
-		transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(vector), rotationSpeed * Time.deltaTime);
-		Vector3 vector2 = transform.TransformDirection(Vector3.forward);
+		transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(direction), rotationSpeed * Time.deltaTime);
+		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		// Movement is always along the current facing, not straight to the goal.
-		vector = vector2 * currentSpeed * Time.deltaTime;
-		character.Move(vector);
+		character.Move(forward * currentSpeed * Time.deltaTime);
 	}
 	
 	public virtual IEnumerator SearchPlayer(Vector3 position)
@@ -344,7 +341,7 @@ public class BossAISufferer : MonoBehaviour
 			// Locks waypoint choice for two seconds, so repeated calls from AttackPlayer and
 			// Patrol in the same moments are ignored.
 			StartCoroutine_Auto(WaitPoint());
-			float num = float.PositiveInfinity;
+			float nearestDistance = float.PositiveInfinity;
 			for (int i = 0; i < waypointArray.Length; i += 1)
 			{
 				RaycastHit raycastHit = default(RaycastHit);
@@ -352,11 +349,11 @@ public class BossAISufferer : MonoBehaviour
 				// between two points, and only takes points with a clear line from the eye.
 				if (i != waypointNumber && i != closestWaypoint && i != previousWaypointNumber && !Physics.Linecast(eye.transform.position, waypointArray[i].transform.position, out raycastHit))
 				{
-					float num3 = Vector3.Distance(waypointArray[i].transform.position, transform.position);
-					if (!(num3 >= num))
+					float distance = Vector3.Distance(waypointArray[i].transform.position, transform.position);
+					if (!(distance >= nearestDistance))
 					{
 						closestWaypoint = i;
-						num = num3;
+						nearestDistance = distance;
 					}
 				}
 			}
@@ -371,10 +368,10 @@ public class BossAISufferer : MonoBehaviour
 	{
 		if (isServer && bufferDestroy == 0)
 		{
-			float val = Mathf.Clamp01(healthAmount / healthAmountMax);
-			float x = healthGUI.pixelInset.xMin + healthGUIWidth * val;
+			float healthFraction = Mathf.Clamp01(healthAmount / healthAmountMax);
+			float barEnd = healthGUI.pixelInset.xMin + healthGUIWidth * healthFraction;
 			Rect pixelInset = healthGUI.pixelInset;
-			pixelInset.xMax = x;
+			pixelInset.xMax = barEnd;
 			healthGUI.pixelInset = pixelInset;
 		}
 	}
@@ -484,9 +481,8 @@ public class BossAISufferer : MonoBehaviour
 			// sending RPCs again.
 			if (!(healthAmount > 0f))
 			{
-				int width = 0;
 				Rect pixelInset = healthGUI.pixelInset;
-				pixelInset.width = width;
+				pixelInset.width = 0;
 				healthGUI.pixelInset = pixelInset;
 				bufferDestroy = 1;
 				networkSyncAnimationBoss.SyncAnimation("die");
@@ -684,14 +680,13 @@ public class BossAISufferer : MonoBehaviour
 	[RPC]
 	public virtual IEnumerator Defeated()
 	{
-		int num = 0;
-		Collider[] array = colliders;
-		int num2 = array.Length;
-		while (num < num2)
+		int i = 0;
+		Collider[] bossColliders = colliders;
+		int count = bossColliders.Length;
+		while (i < count)
 		{
-			Collider collider = array[num];
-			collider.enabled = false;
-			num++;
+			bossColliders[i].enabled = false;
+			i++;
 		}
 		effects[5].GetComponent<AudioSource>().Play();
 		// Experience and kill count are awarded only when staticV.defeated is false, and both are
@@ -710,7 +705,7 @@ public class BossAISufferer : MonoBehaviour
 			}
 			PlayerPrefs.SetInt("BOSSESKILLEDSUFF", staticV.BossesKilledSuff);
 			PlayerPrefs.SetInt("EXP", staticV.exp);
-			if ((bool)(UnityEngine.Object)optionsMenu)
+			if (optionsMenu)
 			{
 				StartCoroutine_Auto(optionsMenu.adventuretext("Sufferer defeated +15 xp"));
 			}
