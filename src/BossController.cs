@@ -34,7 +34,7 @@ public class BossController : MonoBehaviour
 	public GameObject deathExplosion;
 	public GameObject parent;
 	public GameObject hitSound;
-	private float tempNo;
+	private float defaultGiveupRange;
 	public GUITexture healthGUI;
 	private float healthGUIWidth;
 	private int isDead;
@@ -106,7 +106,7 @@ public class BossController : MonoBehaviour
 		canBufferKill=false;
 		if(isServer)
 		{
-			tempNo = giveupRange;
+			defaultGiveupRange = giveupRange;
 			healthGUI.enabled = true;
 			
 			float x = 50 * heightScale;
@@ -140,7 +140,7 @@ public class BossController : MonoBehaviour
 			
 			waypoints = GameObject.FindGameObjectsWithTag("WayPoint");
 
-			float closestWaypoint = Mathf.Infinity;
+			float closestDistance = Mathf.Infinity;
 			
 			// Start begins on the nearest waypoint other than targeti. If there is only one
 			// waypoint, targeti stays unchanged.
@@ -151,10 +151,10 @@ public class BossController : MonoBehaviour
 
 				float currentWaypointDistance = Vector3.Distance(waypoints[i].transform.position, transform.position);
 				
-				if (currentWaypointDistance < closestWaypoint)
+				if (currentWaypointDistance < closestDistance)
 				{
 					nextWaypointi = i;
-					closestWaypoint = currentWaypointDistance;
+					closestDistance = currentWaypointDistance;
 				}
 			}
 
@@ -176,7 +176,7 @@ public class BossController : MonoBehaviour
 		{
 			// This restores the give-up range that bossBlockerCollider sets to 0, so the boss can
 			// chase again after leaving the door area.
-			giveupRange = tempNo;
+			giveupRange = defaultGiveupRange;
 			canAttack=true;
 			
 			GameObject[] gos = null;
@@ -561,9 +561,8 @@ public class BossController : MonoBehaviour
 				
 				// This is buffered so late joiners destroy the corpse in Start, as noted there.
 				GetComponent<NetworkView>().RPC("DiedBufferX", RPCMode.AllBuffered, new object[]{1});
-				var zerol=0;
 				var healthGUIpixelInsetCopy=healthGUI.pixelInset;
-				healthGUIpixelInsetCopy.width=zerol;
+				healthGUIpixelInsetCopy.width=0;
 				healthGUI.pixelInset=healthGUIpixelInsetCopy;
 				   
 				GetComponent<NetworkView>().RPC("Defeated", RPCMode.Others, new object[]{});   
@@ -758,10 +757,10 @@ public class BossController : MonoBehaviour
 		{
 		// The bar width is proportional to hitPoints / 1200. For example, 300 hit points gives a
 		// quarter of healthGUIWidth.
-		var load = Mathf.Clamp01((float)hitPoints / maximumHitPoints);
+		var healthFraction = Mathf.Clamp01(hitPoints / maximumHitPoints);
 		
 		Rect guiMaxRect = healthGUI.pixelInset;
-		guiMaxRect.xMax = guiMaxRect.xMin + healthGUIWidth * load;
+		guiMaxRect.xMax = guiMaxRect.xMin + healthGUIWidth * healthFraction;
 		healthGUI.pixelInset = guiMaxRect;
 		
 		if(hitPoints>=maximumHitPoints)
