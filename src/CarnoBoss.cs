@@ -45,7 +45,7 @@ public class CarnoBoss : MonoBehaviour
     public GameObject soundAgro;
     public GameObject soundPatrolWalk;
     public GameObject soundPatrolRun;
-    private float tempNo;
+    private float defaultGiveupRange;
     private bool canBufferKill = true;
     private bool canSend = true;
     private OptionsMenu optionsMenu;
@@ -96,13 +96,13 @@ public class CarnoBoss : MonoBehaviour
         canBufferKill = false;
         if (isServer)
         {
-            float d;
-            int j;
-            int k;
+            float closestDistance;
+            int nextWaypoint;
+            int i;
             float distance;
             // Keeps the base give-up range, because the blocker collider sets giveupRange to 0 and
             // findPlayer restores it.
-            tempNo = giveupRange;
+            defaultGiveupRange = giveupRange;
             healthGUI.enabled = true;
             healthGUI.pixelInset = new Rect(50 * heightScale, -15 * heightScale, 188 * heightScale, 2 * heightScale);
             healthGUIWidth = healthGUI.pixelInset.width;
@@ -112,24 +112,24 @@ public class CarnoBoss : MonoBehaviour
             way = GameObject.FindGameObjectsWithTag("WayPoint");
             // Starts at the waypoint nearest the spawn but skips the one at index targeti. If
             // there are no other waypoints, targeti keeps its value.
-            d = Mathf.Infinity;
-            j = targeti;
-            for (k = 0; k < way.GetLength(0); k++)
+            closestDistance = Mathf.Infinity;
+            nextWaypoint = targeti;
+            for (i = 0; i < way.GetLength(0); i++)
             {
-                if (k != targeti)
+                if (i != targeti)
                 {
-                    distance = Vector3.Distance(way[k].transform.position, transform.position);
-                    if (distance < d)
+                    distance = Vector3.Distance(way[i].transform.position, transform.position);
+                    if (distance < closestDistance)
                     {
-                        j = k;
-                        d = distance;
+                        nextWaypoint = i;
+                        closestDistance = distance;
                     }
                 }
             }
-            targeti = j;
+            targeti = nextWaypoint;
             StartCoroutine(Patrol());
         }
-        optionsMenu = (OptionsMenu)(object) GameObject.Find("OptionsMenu").GetComponent(typeof(OptionsMenu));
+        optionsMenu = (OptionsMenu)GameObject.Find("OptionsMenu").GetComponent(typeof(OptionsMenu));
     }
     public virtual Transform findPlayer()
     {
@@ -140,7 +140,7 @@ public class CarnoBoss : MonoBehaviour
         {
             // Undoes the blocker collider's setting of giveupRange to 0 and canAttack to false, so
             // the boss can chase again.
-            giveupRange = tempNo;
+            giveupRange = defaultGiveupRange;
             canAttack = true;
             players = null;
             players = GameObject.FindGameObjectsWithTag("Player");
@@ -173,7 +173,7 @@ public class CarnoBoss : MonoBehaviour
     public virtual IEnumerator Patrol()
     {
         float closestDistance;
-        int closestPlayer;
+        int nextWaypoint;
         int i;
         RaycastHit hit = new RaycastHit();
         float distance;
@@ -187,17 +187,17 @@ public class CarnoBoss : MonoBehaviour
                 if (Vector3.Distance(transform.position, way[targeti].transform.position) > pickNextWaypointDistanceMax)
                 {
                     closestDistance = Mathf.Infinity;
-                    closestPlayer = targeti;
+                    nextWaypoint = targeti;
                     for (i = 0; i < way.Length; i++)
                     {
                         distance = Vector3.Distance(way[i].transform.position, transform.position);
                         if (distance < closestDistance)
                         {
-                            closestPlayer = i;
+                            nextWaypoint = i;
                             closestDistance = distance;
                         }
                     }
-                    targeti = closestPlayer;
+                    targeti = nextWaypoint;
                 }
                 // On arrival it picks the nearest waypoint other than the current one. doneWait
                 // blocks a new pick for 7 seconds, which stops it flipping between two close
@@ -207,7 +207,7 @@ public class CarnoBoss : MonoBehaviour
                     if (doneWait)
                     {
                         closestDistance = Mathf.Infinity;
-                        closestPlayer = targeti;
+                        nextWaypoint = targeti;
                         for (i = 0; i < way.Length; i++)
                         {
                             if (i != targeti)
@@ -215,12 +215,12 @@ public class CarnoBoss : MonoBehaviour
                                 distance = Vector3.Distance(way[i].transform.position, transform.position);
                                 if (distance < closestDistance)
                                 {
-                                    closestPlayer = i;
+                                    nextWaypoint = i;
                                     closestDistance = distance;
                                 }
                             }
                         }
-                        targeti = closestPlayer;
+                        targeti = nextWaypoint;
                         StartCoroutine(idleWait());
                     }
                 }
@@ -393,8 +393,7 @@ public class CarnoBoss : MonoBehaviour
                 // 90 degrees or more gives 0, so it turns before it moves.
                 dotProduct = Vector3.Dot(forward, direction.normalized);
                 dotProduct = Mathf.Clamp01(dotProduct);
-                direction = forward * speed * dotProduct;
-                ((CharacterController)GetComponent(typeof(CharacterController))).SimpleMove(direction);
+                ((CharacterController)GetComponent(typeof(CharacterController))).SimpleMove(forward * speed * dotProduct);
                 SetSpeed(speed * dotProduct);
             }
         }
@@ -533,10 +532,10 @@ public class CarnoBoss : MonoBehaviour
     [RPC]
     public virtual IEnumerator Defeated()
     {
-        int x;
+        int i;
         // Each peer disables the listed parts and the collider at once, so the corpse takes no
         // more hits.
-        for (x = 0; x < destroyThese.GetLength(0); x++) destroyThese[x].gameObject.SetActive(false);
+        for (i = 0; i < destroyThese.GetLength(0); i++) destroyThese[i].gameObject.SetActive(false);
         GetComponent<Collider>().enabled = false;
         if (!staticV.isDev) Instantiate(soundDeath, transform.position, transform.rotation);
         // Experience and the kill count are saved to PlayerPrefs unless staticV.defeated is set.
