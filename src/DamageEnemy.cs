@@ -57,11 +57,11 @@ public class DamageEnemy : MonoBehaviour {
 		// This is float division: 300 of 600 hit points gives 0.5, so the bar spans half its
 		// starting width.
 		float fraction = Mathf.Clamp01(hitPoints / maximumHitPoints);
-		float width = healthGUI.pixelInset.xMin + healthGUIWidth * fraction;
+		float barEnd = healthGUI.pixelInset.xMin + healthGUIWidth * fraction;
 
-		Rect healthGUITemp = healthGUI.pixelInset;
-		healthGUITemp.xMax = width;
-		healthGUI.pixelInset = healthGUITemp;
+		Rect inset = healthGUI.pixelInset;
+		inset.xMax = barEnd;
+		healthGUI.pixelInset = inset;
 	}
 
 	public virtual void ApplyDamage(float Damage) {
