@@ -74,7 +74,7 @@ public class RaptorDummy : MonoBehaviour
         hitPoints = (int)(hitPoints - Damage);
         // Every hit at or below zero spawns another death explosion, but only when blood is "On".
         // The dummy stays, and regeneration raises its hit points again.
-        if ((((float)hitPoints <= 0 && staticV.blood == "On")))
+        if (((hitPoints <= 0 && staticV.blood == "On")))
         {
             Instantiate(deathExplosion, transform.position, transform.rotation);
         }
