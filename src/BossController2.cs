@@ -48,7 +48,7 @@ public class BossController2 : MonoBehaviour
 	public GameObject splatterSound;
 	private bool damageTimeout;
 	private float heightScale;
-	private float tempNo;
+	private float defaultGiveupRange;
 	public float attackHeight;
 	private bool aggro;
 	private bool searchOnly;	// set while CanSeeTarget searches between scans: no regeneration then
@@ -69,8 +69,7 @@ public class BossController2 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		float screenHeight = Screen.height;
-		heightScale = screenHeight / 320f;
+		heightScale = Screen.height / 320f;
 		// isDead is set by the buffered DiedBufferI RPC, which a late joiner receives before
 		// Start, so a boss already defeated on the host is destroyed at once instead of
 		// reappearing.
@@ -84,7 +83,7 @@ public class BossController2 : MonoBehaviour
 		canBufferKill = false;
 		// Random.Range with integer bounds excludes the upper bound, so skin is 1 or 2, an even
 		// split between the two materials.
-		int skin = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(1, 3));
+		int skin = UnityEngine.Random.Range(1, 3);
 		if (skin == 1)
 		{
 			bodyForSkin.GetComponent<Renderer>().material = whiteSkin;
@@ -97,7 +96,7 @@ public class BossController2 : MonoBehaviour
 		{
 			// Keeps the default give-up range so findPlayer can restore it after
 			// bossBlockerCollider sets it to zero.
-			tempNo = giveupRange;
+			defaultGiveupRange = giveupRange;
 			healthGUI.enabled = true;
 			Rect pixelInset = healthGUI.pixelInset;
 			// Inset values are multiples of heightScale, so the bar keeps its proportions on any
@@ -152,12 +151,12 @@ public class BossController2 : MonoBehaviour
 		aggro = false;
 		if (!disableControls)
 		{
-			giveupRange = tempNo;
+			giveupRange = defaultGiveupRange;
 			canAttack = true;
 			GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 			// Healing grows with player count: regenAmount 10 with 3 players gives 10 * 3 / 1.5 =
 			// 20, clamped to 1..90. With no players it is clamped up to 1.
-			regenTotal = (int)((float)regenAmount * ((float)GameObject.FindGameObjectsWithTag("Player").Length / 1.5f));
+			regenTotal = (int)(regenAmount * (GameObject.FindGameObjectsWithTag("Player").Length / 1.5f));
 			if (regenTotal > 90)
 			{
 				regenTotal = 90;
@@ -548,7 +547,7 @@ public class BossController2 : MonoBehaviour
 			aggro = true;
 			aggroed = true;
 			// Death runs once because disableControls then blocks further host damage.
-			if (!((float)hitPoints > 0f))
+			if (!(hitPoints > 0f))
 			{
 				speed = 0f;
 				rotationSpeed = 0f;
@@ -556,9 +555,8 @@ public class BossController2 : MonoBehaviour
 				networkSyncAnimationBoss.SyncAnimation("die");
 				// Buffered so peers joining later also learn the boss is dead; see Start.
 				base.GetComponent<NetworkView>().RPC("DiedBufferI", RPCMode.OthersBuffered, 1);
-				int emptyWidth = 0;
 				Rect pixelInset = healthGUI.pixelInset;
-				pixelInset.width = emptyWidth;
+				pixelInset.width = 0;
 				healthGUI.pixelInset = pixelInset;
 				base.GetComponent<NetworkView>().RPC("Defeated", RPCMode.Others);
 				// Runs locally as well, since RPCMode.Others skips the sender.
@@ -710,13 +708,13 @@ public class BossController2 : MonoBehaviour
 		// healthGUIWidth.
 		if (isServer && hitPoints > 0)
 		{
-			float healthFraction = Mathf.Clamp01((float)hitPoints / maximumHitPoints);
+			float healthFraction = Mathf.Clamp01(hitPoints / maximumHitPoints);
 			float xMax = healthGUI.pixelInset.xMin + healthGUIWidth * healthFraction;
 			Rect pixelInset = healthGUI.pixelInset;
 			pixelInset.xMax = xMax;
 			healthGUI.pixelInset = pixelInset;
 			// Caps health that regeneration pushed over maximumHitPoints.
-			if ((float)hitPoints >= maximumHitPoints)
+			if (hitPoints >= maximumHitPoints)
 			{
 				hitPoints = (int)maximumHitPoints;
 			}
