@@ -19,7 +19,7 @@ public GameObject body;
 public Transform target;
 public Transform eye;
 private bool isServer = true;
-private float tempNo;
+private float defaultGiveupRange;
 private float maximumHitPoints = 900.0f;
 public int hitPoints = 300;
 private int regenAmount = 11;
@@ -66,16 +66,14 @@ public void Start () {
 	if (isDead == 1 && canBufferKill == true)
 	{
 		isDead = 0;
-		GameObject parentObj;
-		parentObj = parent.gameObject;
-		Destroy(parentObj);
+		Destroy(parent.gameObject);
 	}
 	// After the first Start, a later buffered death is handled by Defeated rather than by this
 	// early removal.
 	canBufferKill = false;
 	if(isServer == true)
 	{
-		tempNo = giveupRange;
+		defaultGiveupRange = giveupRange;
 		healthGUI.enabled = true;
 		Rect inset = healthGUI.pixelInset;
 		inset.x = 50 * heightScale;
@@ -87,7 +85,7 @@ public void Start () {
 		InvokeRepeating("findPlayer",5,5);
 		waypoints = GameObject.FindGameObjectsWithTag("WayPoint");
         float distance = Mathf.Infinity;
-        int temp2 = targeti;
+        int nearestIndex = targeti;
         for (int j = 0; j<waypoints.Length; j++)
         {
         	// The waypoint found here is the nearest one other than targeti, so patrol starts at a
@@ -97,12 +95,12 @@ public void Start () {
 				float diff = (Vector3.Distance((waypoints[j].transform.position), transform.position));
 				if(diff < distance)
 				{              	
-					temp2 = j;
+					nearestIndex = j;
 					distance = diff;
 				}
 			}
         }
-        targeti = temp2;
+        targeti = nearestIndex;
 		StartCoroutine_Auto (Patrol()); 
 	}
 	optionsMenu = GameObject.Find("OptionsMenu").GetComponent(typeof(OptionsMenu)) as OptionsMenu;
@@ -113,14 +111,13 @@ public Transform findPlayer()
 	// Runs every 5 seconds and also whenever the target is missing; it clears aggro and restores
 	// the give-up range that the blocker collider sets to zero. Only the 5-second run regenerates.
 	aggro = false;
-	Transform result = null;
+	Transform closest = null;
 	if(disableControls == false)
 	{
-		giveupRange = tempNo;
+		giveupRange = defaultGiveupRange;
 		canAttack = true;
-		GameObject[] targetsV2;
-		targetsV2 = null;
-		targetsV2 = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] players;
+		players = GameObject.FindGameObjectsWithTag("Player");
 		// Regeneration scales with the player count divided by 1.5 and is kept within 1..100; e.g.
 		// 3 players give (int)(11 * 2.0) = 22 hit points every 5 seconds, and 1 player gives
 		// (int)(11 * 0.667) = 7.
@@ -135,24 +132,24 @@ public Transform findPlayer()
 		Vector3 position = transform.position;
 		Vector3 diff;
 		float curDistance;
-		for (int i = 0 ; i<targetsV2.Length ; i ++)
+		for (int i = 0 ; i<players.Length ; i ++)
 		{
-			diff = (targetsV2[i].transform.position - position);
+			diff = (players[i].transform.position - position);
 			curDistance = diff.sqrMagnitude;
 			if(curDistance < distance)
 			{
 				// Players standing higher than attackHeight above the boss are never picked, so a
 				// player on a ledge cannot be targeted.
-				if(targetsV2[i].transform.position.y < (transform.position.y + attackHeight))
+				if(players[i].transform.position.y < (transform.position.y + attackHeight))
 				{
-					result = targetsV2[i].transform;
+					closest = players[i].transform;
 					distance = curDistance;
-					target = targetsV2[i].transform;
+					target = players[i].transform;
 				}
 			}
 		}
 	}
-	return result;
+	return closest;
 }
 
 public IEnumerator Patrol()
@@ -166,37 +163,37 @@ public IEnumerator Patrol()
 			if(Vector3.Distance((transform.position), waypoints[targeti].transform.position) > pickNextWaypointDistanceMax )
 			{
 		        float distance = Mathf.Infinity;
-		        int temp2 = targeti;
+		        int nearestIndex = targeti;
 		        for (int j = 0; j<waypoints.Length; j++)
 		        {
 					float diff = (Vector3.Distance((waypoints[j].transform.position), transform.position));
 					if(diff < distance)
 					{              	
-						temp2 = j;
+						nearestIndex = j;
 						distance = diff;
 					}
 		        }
-		        targeti = temp2;
+		        targeti = nearestIndex;
 		    }
 			// doneWait stays false for 7 seconds after a waypoint is reached, so the index cannot
 			// advance again until then.
 			if((Vector3.Distance((transform.position), waypoints[targeti].transform.position) < pickNextWaypointDistance) && (doneWait == true))
 			{
-		        float distanceV2 = Mathf.Infinity;
-		        int temp2V2 = targeti;
-		        for (int j2 = 0; j2<waypoints.Length; j2++)
+		        float distance = Mathf.Infinity;
+		        int nearestIndex = targeti;
+		        for (int j = 0; j<waypoints.Length; j++)
 		        {
-					if(j2 != targeti)
+					if(j != targeti)
 					{
-						float diff2 = Vector3.Distance((waypoints[j2].transform.position), transform.position);
-						if(diff2 < distanceV2)
+						float diff = Vector3.Distance((waypoints[j].transform.position), transform.position);
+						if(diff < distance)
 						{              	
-							temp2V2 = j2;
-							distanceV2 = diff2;
+							nearestIndex = j;
+							distance = diff;
 						}
 					}
 		        }
-		        targeti = temp2V2;
+		        targeti = nearestIndex;
 				StartCoroutine_Auto (idleWait());
 			}
 			if(CanSeeTarget())
@@ -639,9 +636,8 @@ if(isServer == true && disableControls == false)
 		// AllBuffered keeps the death stored on the server, so clients that connect later still
 		// receive it.
 		this.GetComponent<NetworkView>().RPC("DiedBufferI", RPCMode.AllBuffered,1);
-		int health = 0;
 		Rect inset = healthGUI.pixelInset;
-		inset.width = health;
+		inset.width = 0;
 		healthGUI.pixelInset = inset;
 		// Others plus the local call makes every peer run Defeated exactly once, the server
 		// included.
