@@ -29,7 +29,7 @@ public class TankceratopsBoss : MonoBehaviour
 	public GameObject parent;	
 	public GameObject hitSound;	
 	private int isDead;	
-	private int state1 = 1;
+	private int attackVariant = 1;
 	private bool waitPoint;
 	private	bool isServer;
 	public GUITexture healthGUI;	
@@ -44,7 +44,7 @@ public class TankceratopsBoss : MonoBehaviour
 	/// starts. A 640-pixel-high screen gives 2, so the bar is 376 pixels wide.
 	/// </summary>
 	private float heightScale;
-	private float tempNo;
+	private float defaultGiveupRange;
 	public GameObject[] waypointArray;
 	private GameObject wp;	
 	public float attackHeight = 3.5f;
@@ -68,7 +68,7 @@ public class TankceratopsBoss : MonoBehaviour
 			Destroy(this.parent.gameObject);
 		}
 		this.canBufferKill = false;
-		// Set before giveupRange is copied into tempNo below, so findPlayer restores these level
+		// Set before giveupRange is copied into defaultGiveupRange below, so findPlayer restores these level
 		// values rather than the defaults.
 		if(Application.loadedLevelName == "Aftiki Beach")
 		{
@@ -77,7 +77,7 @@ public class TankceratopsBoss : MonoBehaviour
 		}
 		if(this.isServer)
 		{
-			this.tempNo = this.giveupRange;
+			this.defaultGiveupRange = this.giveupRange;
 			this.healthGUI.enabled = true;
 			Rect inset = this.healthGUI.pixelInset;
 			inset.x = 50 * this.heightScale;
@@ -95,15 +95,14 @@ public class TankceratopsBoss : MonoBehaviour
 		this.optionsMenu = GameObject.Find("OptionsMenu").GetComponent(typeof(OptionsMenu)) as OptionsMenu;}
 	public Transform  findPlayer(){
 		this.aggro = false;
-		if(this.state1 == 1)
-			this.state1 = 2;
+		if(this.attackVariant == 1)
+			this.attackVariant = 2;
 		else
-			this.state1 = 1;
+			this.attackVariant = 1;
 		// Restores giveupRange after bossBlockerCollider has set it to 0.
-		this.giveupRange = this.tempNo;
+		this.giveupRange = this.defaultGiveupRange;
 		this.canAttack = true;
-		GameObject[] gos = null;
-		gos = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 		// Regeneration grows with the player count. 1 player gives 6*0.67=4, 3 players give 12,
 		// and 13 players give 52, which is capped to 50. With no players the result is 0, which is
 		// raised to 1.
@@ -118,7 +117,7 @@ public class TankceratopsBoss : MonoBehaviour
 		Transform closest = null;
 		float distance = float.PositiveInfinity;
 		Vector3 currentPosition = this.transform.position;
-		foreach (GameObject go in gos)
+		foreach (GameObject go in players)
 		{
 			Vector3 diff = go.transform.position - currentPosition;
 			float curDistance = diff.sqrMagnitude;
@@ -199,10 +198,10 @@ public class TankceratopsBoss : MonoBehaviour
 		}
 		return false;}
 	public IEnumerator AttackPlayer() 
-	{		if(this.state1 == 1)
-			this.state1 = 2;
+	{		if(this.attackVariant == 1)
+			this.attackVariant = 2;
 		else
-			this.state1 = 1;
+			this.attackVariant = 1;
 		if(this.target == null)
 		{
 			this.findPlayer();
@@ -215,13 +214,13 @@ public class TankceratopsBoss : MonoBehaviour
 			{
 				// canSend limits SyncAnimation to one message per 0.2 seconds, and a dead boss
 				// sends none.
-				if(this.state1 == 1 && canSend && !(this.hitPoints <= 0))
+				if(this.attackVariant == 1 && canSend && !(this.hitPoints <= 0))
 				{
 					this.SendMessage("SyncAnimation", "attack");
 					this.canSend = false;
 					this.StartCoroutine(this.waitSend());
 				}
-				if(this.state1 == 2 && canSend && !(this.hitPoints <= 0))
+				if(this.attackVariant == 2 && canSend && !(this.hitPoints <= 0))
 				{
 					this.SendMessage("SyncAnimation", "attack2");
 					this.canSend = false;
@@ -343,9 +342,8 @@ public class TankceratopsBoss : MonoBehaviour
 					this.isDead = 1;
 					// Buffered so that clients joining later also mark the boss as dead.
 					this.GetComponent<NetworkView>().RPC("DiedBufferK", RPCMode.OthersBuffered, new object[]{1});
-					float fill = 0;
 					Rect inset = this.healthGUI.pixelInset;
-					inset.width = fill;
+					inset.width = 0;
 					this.healthGUI.pixelInset = inset;
 					// Others run Defeated by RPC. The server runs it locally on the next line.
 					this.GetComponent<NetworkView>().RPC("Defeated", RPCMode.Others);
