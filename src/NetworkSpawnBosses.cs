@@ -215,7 +215,6 @@ public class NetworkSpawnBosses : MonoBehaviour
 	
 	public virtual void spawnBoss ()
 	{
-		bool a = true;
 		if (Application.loadedLevelName == "Aftiki Beach" || Application.loadedLevelName == "Hunters Den")
 		{
 			spawnTanks();
@@ -238,7 +237,7 @@ public class NetworkSpawnBosses : MonoBehaviour
 					{
 						// A spawn requested by a player in this scene may be any boss; the timed
 						// spawn keeps to the scene's own boss.
-						if (remoteSpawns == a)
+						if (remoteSpawns)
 						{
 							spawnAny();
 						}
@@ -282,80 +281,80 @@ public class NetworkSpawnBosses : MonoBehaviour
 	/// </summary>
 	public virtual void spawnAny ()
 	{
-		int a = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(1, 21));
-		if (a == 1)
+		int roll = UnityEngine.Random.Range(1, 21);
+		if (roll == 1)
 		{
 			Network.Instantiate(tankS, secondSpawnPoint.transform.position, secondSpawnPoint.transform.rotation, 1);
 		}
 		else
 		{
-			if (a == 2 || a == 3)
+			if (roll == 2 || roll == 3)
 			{
 				Network.Instantiate(tankN, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 			}
 			else
 			{
-				if (a == 4)
+				if (roll == 4)
 				{
 					Network.Instantiate(tankB, secondSpawnPoint.transform.position, secondSpawnPoint.transform.rotation, 1);
 				}
 				else
 				{
-					if (a == 5)
+					if (roll == 5)
 					{
 						Network.Instantiate(trexS, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 					}
 					else
 					{
-						if (a == 19)
+						if (roll == 19)
 						{
 							Network.Instantiate(trexB, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 						}
 						else
 						{
-							if (a == 20)
+							if (roll == 20)
 							{
 								Network.Instantiate(trexM, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 							}
 							else
 							{
-								if (a == 6 || a == 7)
+								if (roll == 6 || roll == 7)
 								{
 									Network.Instantiate(trexN, secondSpawnPoint.transform.position, secondSpawnPoint.transform.rotation, 1);
 								}
 								else
 								{
-									if (a == 8)
+									if (roll == 8)
 									{
 										Network.Instantiate(spinoB, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 									}
 									else
 									{
-										if (a == 9 || a == 10)
+										if (roll == 9 || roll == 10)
 										{
 											Network.Instantiate(spinoN, secondSpawnPoint.transform.position, secondSpawnPoint.transform.rotation, 1);
 										}
 										else
 										{
-											if (a == 11 || a == 12)
+											if (roll == 11 || roll == 12)
 											{
 												Network.Instantiate(triN, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 											}
 											else
 											{
-												if (a == 13 || a == 14)
+												if (roll == 13 || roll == 14)
 												{
 													Network.Instantiate(carnoN, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 												}
 												else
 												{
-													if (a == 15 || a == 16)
+													if (roll == 15 || roll == 16)
 													{
 														Network.Instantiate(anklyN, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 													}
 													else
 													{
-														if (a == 17 || a == 18)
+														if (roll == 17 || roll == 18)
 														{
 															// Values 17 and 18 place two of the same boss, one
 															// at each spawn point.
@@ -380,16 +379,16 @@ public class NetworkSpawnBosses : MonoBehaviour
 	{
 		// Range(1, 5) returns 1 to 4, so tankN (2 or 3) appears at 50%, and tankS and tankB at 25%
 		// each.
-		int a = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(1, 5));
-		if (a == 1)
+		int roll = UnityEngine.Random.Range(1, 5);
+		if (roll == 1)
 		{
 			Network.Instantiate(tankS, secondSpawnPoint.transform.position, secondSpawnPoint.transform.rotation, 1);
 		}
-		if (a == 2 || a == 3)
+		if (roll == 2 || roll == 3)
 		{
 			Network.Instantiate(tankN, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 		}
-		if (a == 4)
+		if (roll == 4)
 		{
 			Network.Instantiate(tankB, secondSpawnPoint.transform.position, secondSpawnPoint.transform.rotation, 1);
 		}
@@ -398,26 +397,26 @@ public class NetworkSpawnBosses : MonoBehaviour
 	public virtual void spawnTrex ()
 	{
 		// Range(1, 6) returns 1 to 5; trexN has two of the five values, which is 40%.
-		int a = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(1, 6));
-		if (a == 1)
+		int roll = UnityEngine.Random.Range(1, 6);
+		if (roll == 1)
 		{
 			Network.Instantiate(trexS, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 		}
 		else
 		{
-			if (a == 4)
+			if (roll == 4)
 			{
 				Network.Instantiate(trexB, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 			}
 			else
 			{
-				if (a == 5)
+				if (roll == 5)
 				{
 					Network.Instantiate(trexM, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 				}
 				else
 				{
-					if (a == 2 || a == 3)
+					if (roll == 2 || roll == 3)
 					{
 						Network.Instantiate(trexN, secondSpawnPoint.transform.position, secondSpawnPoint.transform.rotation, 1);
 					}
@@ -447,12 +446,12 @@ public class NetworkSpawnBosses : MonoBehaviour
 	public virtual void spawnSpino ()
 	{
 		// Range(1, 4) returns 1 to 3: spinoB one time in three, spinoN two times in three.
-		int a = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(1, 4));
-		if (a == 1)
+		int roll = UnityEngine.Random.Range(1, 4);
+		if (roll == 1)
 		{
 			Network.Instantiate(spinoB, firstSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 		}
-		if (a == 2 || a == 3)
+		if (roll == 2 || roll == 3)
 		{
 			Network.Instantiate(spinoN, secondSpawnPoint.transform.position, firstSpawnPoint.transform.rotation, 1);
 		}
