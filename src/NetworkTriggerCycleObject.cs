@@ -42,7 +42,6 @@ public class NetworkTriggerCycleObject : MonoBehaviour
 			hasWaited = false;
 			if (@event == "jetpack")
 			{
-				hasWaited = false;
 				GetComponent<NetworkView>().RPC("Njetpack", RPCMode.All);
 			}
 			if (@event == "weapons" || @event == "hats")
@@ -199,11 +198,11 @@ public class NetworkTriggerCycleObject : MonoBehaviour
 	public virtual void NetworkSetObject (int State)
 	{
 		state = State;
-		int a = 0;
-		GameObject[] t = objects;
-		for (int x = t.Length; a < x; a++)
+		int index = 0;
+		GameObject[] objectList = objects;
+		for (int count = objectList.Length; index < count; index++)
 		{
-			t[a].SetActive(false);
+			objectList[index].SetActive(false);
 		}
 		// State must be a valid index into objects, or this throws.
 		objects[state].SetActive(true);

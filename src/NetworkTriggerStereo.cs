@@ -65,11 +65,11 @@ public class NetworkTriggerStereo : MonoBehaviour
 	public virtual void PlaySound (int SoundActive)
 	{
 		soundActive = SoundActive;
-		int a = 0;
-		GameObject[] t = objects;
-		for (int x = t.Length; a < x; a++)
+		int index = 0;
+		GameObject[] objectList = objects;
+		for (int count = objectList.Length; index < count; index++)
 		{
-			t[a].GetComponent<AudioSource>().Stop();
+			objectList[index].GetComponent<AudioSource>().Stop();
 		}
 		// Index 0 stops every source and starts none.
 		if (soundActive != 0)
