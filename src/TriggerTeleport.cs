@@ -6,7 +6,7 @@ public class TriggerTeleport : MonoBehaviour
 {
 	public GameObject teleportEnd;
 	public OptionsMenu optionsMenu;
-	int maxBonus = 0;
+	int bonusesGiven = 0;
 
 
 	public virtual void Start ()
@@ -21,16 +21,16 @@ public class TriggerTeleport : MonoBehaviour
 
 		if (Application.loadedLevelName == "Chill out Spa") {
 			GetComponent<AudioSource>().Play();
-			if (other.tag == "tennisBall" && maxBonus < 5) {
-				maxBonus++;
+			if (other.tag == "tennisBall" && bonusesGiven < 5) {
+				bonusesGiven++;
 				StartCoroutine(optionsMenu.adventuretext("Tennis Ball Teleported +2 xp"));
 				staticV.exp += 2;
 				if (staticV.exp >= 9999999) {
 					staticV.exp = 9999999;
 				}
 				PlayerPrefs.SetInt("EXP", staticV.exp);
-			} else  if (other.tag == "enemy" && maxBonus < 5) {
-				maxBonus++;
+			} else  if (other.tag == "enemy" && bonusesGiven < 5) {
+				bonusesGiven++;
 				StartCoroutine(optionsMenu.adventuretext("Boss Teleported +2 xp"));
 				staticV.exp += 2;
 				if (staticV.exp >= 9999999) {
