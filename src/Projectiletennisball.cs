@@ -16,18 +16,18 @@ public class Projectiletennisball : MonoBehaviour
     public virtual void OnCollisionEnter(Collision collision)
     {
         // The integer overload gives -5 to 4 as a random sideways push.
-        int num = UnityEngine.Random.Range(-5, 5);
+        int sidewaysPush = UnityEngine.Random.Range(-5, 5);
         if (collision.gameObject.tag == "Player")
         {
             // areaNo sets the sign of the push along z. A player hit pushes 12, other surfaces
             // push 3, and "Finish" gets no push.
             if (areaNo == 2)
             {
-                gameObject.GetComponent<Rigidbody>().AddForce(num, 20, 12);
+                gameObject.GetComponent<Rigidbody>().AddForce(sidewaysPush, 20, 12);
             }
             else
             {
-                gameObject.GetComponent<Rigidbody>().AddForce(num, 20, -12);
+                gameObject.GetComponent<Rigidbody>().AddForce(sidewaysPush, 20, -12);
             }
         }
         else
@@ -38,11 +38,11 @@ public class Projectiletennisball : MonoBehaviour
             }
             if (areaNo == 2)
             {
-                gameObject.GetComponent<Rigidbody>().AddForce(num, 20, 3);
+                gameObject.GetComponent<Rigidbody>().AddForce(sidewaysPush, 20, 3);
             }
             else
             {
-                gameObject.GetComponent<Rigidbody>().AddForce(num, 20, -3);
+                gameObject.GetComponent<Rigidbody>().AddForce(sidewaysPush, 20, -3);
             }
         }
     }
