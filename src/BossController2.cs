@@ -55,7 +55,7 @@ public class BossController2 : MonoBehaviour
 	public GameObject[] waypoints;
 	private GameObject wp;
 	public int targeti;
-	private int state;
+	private int attackVariant;
 	private bool doneWait;
 
 	public virtual void Awake()
@@ -353,25 +353,25 @@ public class BossController2 : MonoBehaviour
 					{
 						// Alternates attack and attack2 on every pass in range, but canSend lets
 						// only one animation sync per second.
-						if (state == 1 && canSend && !(hitPoints <= 0))
+						if (attackVariant == 1 && canSend && !(hitPoints <= 0))
 						{
 							networkSyncAnimationBoss.SyncAnimation("attack");
 							canSend = false;
 							StartCoroutine(waitSend());
 						}
-						else if (state == 2 && canSend && !(hitPoints <= 0))
+						else if (attackVariant == 2 && canSend && !(hitPoints <= 0))
 						{
 							networkSyncAnimationBoss.SyncAnimation("attack2");
 							canSend = false;
 							StartCoroutine(waitSend());
 						}
-						if (state == 1)
+						if (attackVariant == 1)
 						{
-							state = 2;
+							attackVariant = 2;
 						}
 						else
 						{
-							state = 1;
+							attackVariant = 1;
 						}
 						// Slows to 2 while in attack range; speed is set back to speed2 only when
 						// the next chase begins.
@@ -474,21 +474,21 @@ public class BossController2 : MonoBehaviour
 	{
 		if (!disableControls)
 		{
-			Vector3 forward = position - base.transform.position;
-			forward.y = 0f;
-			if (forward.magnitude < 0.5f)
+			Vector3 direction = position - base.transform.position;
+			direction.y = 0f;
+			if (direction.magnitude < 0.5f)
 			{
 				SetSpeed(0f);
 				return;
 			}
-			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(forward), rotationSpeed * Time.deltaTime);
+			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(direction), rotationSpeed * Time.deltaTime);
 			base.transform.eulerAngles = new Vector3(0f, base.transform.eulerAngles.y, 0f);
-			Vector3 translation = base.transform.TransformDirection(Vector3.forward);
+			Vector3 forward = base.transform.TransformDirection(Vector3.forward);
 			// Speed is scaled by how closely the facing matches the direction, so the boss turns
 			// in place first and never moves backward.
-			float dot = Vector3.Dot(translation, forward.normalized);
+			float dot = Vector3.Dot(forward, direction.normalized);
 			dot = Mathf.Clamp01(dot);
-			Vector3 move = translation * speed * dot;
+			Vector3 move = forward * speed * dot;
 			base.GetComponent<CharacterController>().SimpleMove(move);
 			SetSpeed(speed * dot);
 		}
@@ -809,7 +809,7 @@ public class BossController2 : MonoBehaviour
 		canBufferKill = true;
 		canSend = true;
 		attackHeight = 3.5f;
-		state = 1;
+		attackVariant = 1;
 		doneWait = true;
 	}
 }
