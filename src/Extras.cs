@@ -21,16 +21,16 @@ public class Extras : MonoBehaviour {
 		foreach (GameObject obj in objs) obj.SetActive(false);
 
 		if (@event == 1) {
-			randNo = UnityBuiltins.parseInt(Random.Range(8, objs.Length));
+			randNo = Random.Range(8, objs.Length);
 			objs[randNo].SetActive(true);
 		} else if (@event == 2) {
-			randNo = UnityBuiltins.parseInt(Random.Range(0, 2));
+			randNo = Random.Range(0, 2);
 			objs[randNo].SetActive(true);
 		} else if (@event == 3) {
-			randNo = UnityBuiltins.parseInt(Random.Range(2, 4));
+			randNo = Random.Range(2, 4);
 			objs[randNo].SetActive(true);
 		} else if (@event == 4) {
-			randNo = UnityBuiltins.parseInt(Random.Range(4, 7));
+			randNo = Random.Range(4, 7);
 			objs[randNo].SetActive(true);
 		} else if (@event == 5) {
 			objs[7].SetActive(true);

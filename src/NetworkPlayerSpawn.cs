@@ -22,7 +22,7 @@ public class NetworkPlayerSpawn : MonoBehaviour
     {
         // Random.Range with integers excludes the upper bound, so index is 0 to 3 and
         // spawnLocations needs at least four entries.
-        var index = UnityBuiltins.parseInt(UnityEngine.Random.Range(0, 4));
+        var index = UnityEngine.Random.Range(0, 4);
         if (Network.isServer)
         {
             // A dev host spawns at a fixed point 60 units up, keeping the rotation of the random
