@@ -16,16 +16,16 @@ public class FPS : MonoBehaviour {
 
 	public virtual System.Collections.IEnumerator Start() {
 		while (true) {
-			float nfps = 0;
+			float meanFps = 0;
 			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(fpses);
 			while (enumerator.MoveNext()) {
 				float f = RuntimeServices.UnboxSingle(enumerator.Current);
 				// Dividing each sample by the count makes the sum the mean of the frames since the
 				// last display.
-				nfps += f / fpses.length;
+				meanFps += f / fpses.length;
 				UnityRuntimeServices.Update(enumerator, f);
 			}
-			((GUIText) GetComponent<GUIText>()).text = RuntimeServices.op_Addition("FPS: ", Mathf.Round(nfps));
+			GetComponent<GUIText>().text = RuntimeServices.op_Addition("FPS: ", Mathf.Round(meanFps));
 			// Clearing every 0.3 seconds keeps the average recent and the array small.
 			fpses.length = 0;
 			yield return new WaitForSeconds(0.3f);
