@@ -32,7 +32,7 @@ public class GravityController : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if (!(bool)lightObj)
+		if (!lightObj)
 		{
 			lightObj = GameObject.Find("Directional light");
 		}
@@ -83,10 +83,10 @@ public class GravityController : MonoBehaviour
 			alertLight.color = Color.grey;
 			lightObj.GetComponent<Light>().color = lightColour;
 			int i = 0;
-			var data = alertSigns;
-			for (int c = data.Length; i < c; i++)
+			var signs = alertSigns;
+			for (int count = signs.Length; i < count; i++)
 			{
-				data[i].GetComponent<Renderer>().material = alertSignWarnM;
+				signs[i].GetComponent<Renderer>().material = alertSignWarnM;
 			}
 			// Alert state weakens gravity from -9.81 to -5.81.
 			Physics.gravity = new Vector3(0, -5.81f, 0);
@@ -98,10 +98,10 @@ public class GravityController : MonoBehaviour
 			alertLight.color = Color.green;
 			lightObj.GetComponent<Light>().color = lightColourOrigional;
 			int j = 0;
-			var data2 = alertSigns;
-			for (int c2 = data2.Length; j < c2; j++)
+			var signs = alertSigns;
+			for (int count = signs.Length; j < count; j++)
 			{
-				data2[j].GetComponent<Renderer>().material = alertSignOnM;
+				signs[j].GetComponent<Renderer>().material = alertSignOnM;
 			}
 			Physics.gravity = new Vector3(0, -9.81f, 0);
 		}
