@@ -125,12 +125,12 @@ public class NetworkCustomisation : MonoBehaviour
 
         checkColour();
 
-        foreach (var material2 in colour3D)
+        foreach (var material in colour3D)
         {
-            if (material2.name == colourRPC)
+            if (material.name == colourRPC)
             {
-                textMesh.GetComponent<Renderer>().material = material2;
-                textMeshPN.GetComponent<Renderer>().material = material2;
+                textMesh.GetComponent<Renderer>().material = material;
+                textMeshPN.GetComponent<Renderer>().material = material;
             }
         }
 
