@@ -61,7 +61,7 @@ public class OptionsMenu : MonoBehaviour
 		this.adventureText3 = string.Empty;
 		this.tabStatus = "unhighlightedButton";
 		this.optionsStatus = 1;
-		this.window = new Rect((float)0, 40 * this.heightScale, 480 * this.widthScale, 240 * this.heightScale);
+		this.window = new Rect(0, 40 * this.heightScale, 480 * this.widthScale, 240 * this.heightScale);
 		this.tempColour = string.Empty;
 		this.optionsTab = "Active";
 		this.mapNo = 1;
@@ -77,7 +77,7 @@ public class OptionsMenu : MonoBehaviour
 	{
 		this.widthScale = Screen.width / 480f;
 		this.heightScale = Screen.height / 320f;
-		this.window = new Rect((float)0, 40 * this.heightScale, 480 * this.widthScale, 240 * this.heightScale);
+		this.window = new Rect(0, 40 * this.heightScale, 480 * this.widthScale, 240 * this.heightScale);
 		this.customSkin.customStyles[5].fontSize = (int)(9 * this.heightScale);
 		this.customSkin.customStyles[8].fontSize = (int)(12 * this.heightScale);
 		this.customSkin.customStyles[16].fontSize = (int)(80 * this.heightScale);
@@ -125,9 +125,9 @@ public class OptionsMenu : MonoBehaviour
 		if (staticV.isDev)
 			this.StartCoroutine(this.autoLevel());
 
-		GameObject tGameObject = GameObject.Find("AdvertManager");
-		if (tGameObject)
-			this.advertManager = (AdvertManager)tGameObject.GetComponent(typeof(AdvertManager));
+		GameObject advertManagerObject = GameObject.Find("AdvertManager");
+		if (advertManagerObject)
+			this.advertManager = (AdvertManager)advertManagerObject.GetComponent(typeof(AdvertManager));
 	}
 
 	public virtual void OnPlayerConnected(NetworkPlayer player)
@@ -171,11 +171,10 @@ public class OptionsMenu : MonoBehaviour
 		{
 			staticV.@event = @event;
 			this.tempEvent = @event;
-			GameObject[] gose = null;
-			gose = GameObject.FindGameObjectsWithTag("Event");
-			for (int i = 0, xLength = gose.Length; i < xLength; i++)
+			GameObject[] eventObjects = GameObject.FindGameObjectsWithTag("Event");
+			for (int i = 0, xLength = eventObjects.Length; i < xLength; i++)
 			{
-				gose[i].SendMessage("setEvent", @event, SendMessageOptions.DontRequireReceiver);
+				eventObjects[i].SendMessage("setEvent", @event, SendMessageOptions.DontRequireReceiver);
 			}
 			yield return new WaitForSeconds(0.1f);
 			if (staticV.@event == 1)
@@ -201,7 +200,7 @@ public class OptionsMenu : MonoBehaviour
 
 	public virtual IEnumerator autoLevel()
 	{
-		yield return new WaitForSeconds((float)360);
+		yield return new WaitForSeconds(360);
 		if (Network.isServer)
 			this.networkLL.levels();
 	}
@@ -215,7 +214,7 @@ public class OptionsMenu : MonoBehaviour
 			{
 				if (this.playersArray[i].name == "raptorboned" + "Mine")
 				{
-					this.player = (GameObject)this.playersArray[i].gameObject;
+					this.player = this.playersArray[i].gameObject;
 					this.playerScript = (NetworkPlayers)this.playersArray[i].GetComponent(typeof(NetworkPlayers));
 				}
 			}
@@ -243,7 +242,7 @@ public class OptionsMenu : MonoBehaviour
 		this.findPlayer();
 
 		if (this.cameraObj)
-			this.cameraObj.GetComponent<Camera>().fieldOfView = Mathf.Lerp(this.cameraObj.GetComponent<Camera>().fieldOfView, (float)this.fov, Time.deltaTime * 1f);
+			this.cameraObj.GetComponent<Camera>().fieldOfView = Mathf.Lerp(this.cameraObj.GetComponent<Camera>().fieldOfView, this.fov, Time.deltaTime * 1f);
 		GUI.skin = this.customSkin;
 		if (staticV.defeated)
 		{
@@ -252,9 +251,9 @@ public class OptionsMenu : MonoBehaviour
 			if (this.showDefeatedButtons)
 			{
 				if (this.showDefeatedButtons)
-					GUI.color = new Color((float)1, (float)1, (float)1, 1f);
+					GUI.color = new Color(1, 1, 1, 1f);
 				else
-					GUI.color = new Color((float)1, (float)1, (float)1, 0.5f);
+					GUI.color = new Color(1, 1, 1, 0.5f);
 
 				if (GUI.Button(new Rect(Screen.width / 2 - 100 * this.widthScale, 190 * this.heightScale, 50 * this.heightScale, 50 * this.heightScale), string.Empty, "restart") && this.showDefeatedButtons)
 				{
@@ -275,7 +274,7 @@ public class OptionsMenu : MonoBehaviour
 					Network.Disconnect(500);
 					MasterServer.UnregisterHost();
 				}
-				GUI.color = new Color((float)1, (float)1, (float)1, 1f);
+				GUI.color = new Color(1, 1, 1, 1f);
 			}
 			else
 			{
@@ -355,8 +354,8 @@ public class OptionsMenu : MonoBehaviour
 						this.GetComponent<AudioSource>().Play();
 						this.optionsStatus = 3;
 					}
-					GUI.Label(new Rect((float)0, (float)0, 8 * this.heightScale, (float)Screen.height), string.Empty, "white");
-					GUI.Label(new Rect((float)0, (float)0, (float)Screen.width, 8 * this.heightScale), string.Empty, "white");
+					GUI.Label(new Rect(0, 0, 8 * this.heightScale, Screen.height), string.Empty, "white");
+					GUI.Label(new Rect(0, 0, Screen.width, 8 * this.heightScale), string.Empty, "white");
 					if (this.optionsStatus == 1)
 					{
 						if (this.isServer)
@@ -396,9 +395,9 @@ public class OptionsMenu : MonoBehaviour
 							GUI.Box(new Rect(320 * this.widthScale, 130 * this.heightScale, 70 * this.widthScale, 30 * this.heightScale), "go !");
 							GUI.Label(new Rect(390 * this.widthScale, 136 * this.heightScale, 20 * this.heightScale, 20 * this.heightScale), string.Empty, "arrowR");
 							if (this.networkSpawnBosses.showButton == toggle || staticV.isDev)
-								GUI.color = new Color((float)1, (float)1, (float)1, 1f);
+								GUI.color = new Color(1, 1, 1, 1f);
 							else
-								GUI.color = new Color((float)1, (float)1, (float)1, 0.5f);
+								GUI.color = new Color(1, 1, 1, 0.5f);
 							if (GUI.Button(new Rect(210 * this.widthScale, 230 * this.heightScale, 100 * this.widthScale, 30 * this.heightScale), string.Empty, "pixelBox") && this.networkSpawnBosses.showButton)
 							{
 								this.GetComponent<AudioSource>().Play();
@@ -409,9 +408,9 @@ public class OptionsMenu : MonoBehaviour
 							GUI.Box(new Rect(210 * this.widthScale, 232 * this.heightScale, 100 * this.widthScale, 15 * this.heightScale), "spawn:");
 							GUI.Box(new Rect(210 * this.widthScale, 245 * this.heightScale, 100 * this.widthScale, 15 * this.heightScale), "random boss", "label2");
 							if (this.networkSpawnBosses.showButton == toggle && staticV.rank >= 666 || staticV.isDev)
-								GUI.color = new Color((float)1, (float)1, (float)1, 1f);
+								GUI.color = new Color(1, 1, 1, 1f);
 							else
-								GUI.color = new Color((float)1, (float)1, (float)1, 0.5f);
+								GUI.color = new Color(1, 1, 1, 0.5f);
 							if (GUI.Button(new Rect(320 * this.widthScale, 230 * this.heightScale, 100 * this.widthScale, 30 * this.heightScale), string.Empty, "pixelBox") && this.networkSpawnBosses.showButton && (staticV.rank >= 666 || staticV.isDev))
 							{
 								this.GetComponent<AudioSource>().Play();
@@ -421,7 +420,7 @@ public class OptionsMenu : MonoBehaviour
 							}
 							GUI.Box(new Rect(320 * this.widthScale, 232 * this.heightScale, 100 * this.widthScale, 15 * this.heightScale), "spawn:");
 							GUI.Box(new Rect(320 * this.widthScale, 245 * this.heightScale, 100 * this.widthScale, 15 * this.heightScale), "mecha t-rex", "label2");
-							GUI.color = new Color((float)1, (float)1, (float)1, 1f);
+							GUI.color = new Color(1, 1, 1, 1f);
 						}
 						else
 						{
@@ -656,12 +655,12 @@ public class OptionsMenu : MonoBehaviour
 							this.playerScript.Customisation.GetComponent<NetworkView>().RPC("colourSetup", RPCMode.Others, staticV.colour);
 					}
 					this.window = GUI.Window(1, this.window, this.chat.GlobalChatWindow, string.Empty);
-					if (GUI.Button(new Rect(Screen.width - 145 * this.heightScale, (float)0, 35 * this.heightScale, 35 * this.heightScale), string.Empty, "colour") || Input.GetKeyDown(KeyCode.JoystickButton9))
+					if (GUI.Button(new Rect(Screen.width - 145 * this.heightScale, 0, 35 * this.heightScale, 35 * this.heightScale), string.Empty, "colour") || Input.GetKeyDown(KeyCode.JoystickButton9))
 					{
 						this.GetComponent<AudioSource>().Play();
 						this.chat.changeColour();
 					}
-					GUI.Label(new Rect(Screen.width - 145 * this.heightScale, (float)0, 35 * this.heightScale, 30 * this.heightScale), "123\nABC", staticV.colour);
+					GUI.Label(new Rect(Screen.width - 145 * this.heightScale, 0, 35 * this.heightScale, 30 * this.heightScale), "123\nABC", staticV.colour);
 				}
 				else
 				{
