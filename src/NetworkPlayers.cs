@@ -105,7 +105,7 @@ public partial class NetworkPlayers : MonoBehaviour
 
 	private Joystick moveJoystick;
 
-	private GameObject tempObject;
+	private GameObject reachTarget;
 
 	private OptionsMenu optionsMenu;
 	private int animationState = 0;
@@ -591,12 +591,9 @@ public partial class NetworkPlayers : MonoBehaviour
 	public void resetAim()
 	{
 		Quaternion localRotation;
-		int xR = 0;
-		localRotation = weaponRotateAt.transform.localRotation; localRotation.x = xR; weaponRotateAt.transform.localRotation = localRotation;
-		int yR = 0;
-		localRotation = weaponRotateAt.transform.localRotation; localRotation.y = yR; weaponRotateAt.transform.localRotation = localRotation;
-		int zR = 0;
-		localRotation = weaponRotateAt.transform.localRotation; localRotation.z = zR; weaponRotateAt.transform.localRotation = localRotation;
+		localRotation = weaponRotateAt.transform.localRotation; localRotation.x = 0; weaponRotateAt.transform.localRotation = localRotation;
+		localRotation = weaponRotateAt.transform.localRotation; localRotation.y = 0; weaponRotateAt.transform.localRotation = localRotation;
+		localRotation = weaponRotateAt.transform.localRotation; localRotation.z = 0; weaponRotateAt.transform.localRotation = localRotation;
 	}
 
 	public void OnTriggerEnter (Collider other)
@@ -929,7 +926,7 @@ public partial class NetworkPlayers : MonoBehaviour
 				if(isMine == true)
 				{
 					if(canAction == true){
-						tempObject = other.gameObject;
+						reachTarget = other.gameObject;
 						actionGameObject.GetComponent<GUITexture>().enabled = true;
 						canReach = true;
 					}
@@ -989,9 +986,9 @@ public partial class NetworkPlayers : MonoBehaviour
 	{
 		if(canReach == true)
 		{
-			if(tempObject)
+			if(reachTarget)
 			{
-				tempObject.SendMessage("Action",SendMessageOptions.DontRequireReceiver);
+				reachTarget.SendMessage("Action",SendMessageOptions.DontRequireReceiver);
 			}
 			networkSyncAnimationRaptor.SyncAnimation("RaptorReach");
 			hungerPoints = hungerPoints - 2;
