@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -97,7 +96,7 @@ public class WeaponSelection : MonoBehaviour
 		showlocked = false;
 		// Out-of-range numbers (0, negatives, 21 or more) fall back to the pistol so state always
 		// ends in 1 to 20.
-		if (staticV.wepNumber <= 1 || RuntimeServices.EqualityOperator(staticV.wepNumber, null) || staticV.wepNumber >= 21)
+		if (staticV.wepNumber <= 1 || staticV.wepNumber == null || staticV.wepNumber >= 21)
 		{
 			pistol.gameObject.SetActive(true);
 			state = 1;
