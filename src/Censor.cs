@@ -26,12 +26,9 @@ public virtual void  Awake (){
 /// Splits the word strings into the lists checkWords reads.
 /// </summary>
 public virtual void  censor (){
-		string[] censor1ToArray = censor1String.Split(","[0]);
-		censor1 = censor1ToArray;
-		string[] censor2ToArray = censor2String.Split(","[0]);
-		censor2 = censor2ToArray;
-		string[] censor3ToArray = censor3String.Split(","[0]);
-		censor3 = censor3ToArray;
+		censor1 = censor1String.Split(","[0]);
+		censor2 = censor2String.Split(","[0]);
+		censor3 = censor3String.Split(","[0]);
 	}
 	
 /// <summary>
