@@ -53,11 +53,11 @@ public class PetsSelection : MonoBehaviour
         
         GameObject petObject;
         int i = 0;
-        GameObject[] arr = pets;
-        int length = arr.Length;
+        GameObject[] allPets = pets;
+        int length = allPets.Length;
         while (i < length)
         {
-            petObject = arr[i];
+            petObject = allPets[i];
             petObject.SetActive(false);
             i++;
         }
