@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using UnityScript.Lang;
 
 [Serializable]
 public class PetFollow : MonoBehaviour
@@ -43,18 +42,18 @@ public class PetFollow : MonoBehaviour
             // Each axis is damped separately and keeps its own velocity component across frames.
             // Resetting velocity makes the motion jump. smoothTime is roughly the time taken to
             // reach target.
-            float num = Mathf.SmoothDamp(thisTransform.position.x, target.position.x, ref velocity.x, smoothTime);
-            Vector3 vector = thisTransform.position;
-            vector.x = num;
-            thisTransform.position = vector;
-            float num2 = Mathf.SmoothDamp(thisTransform.position.y, target.position.y, ref velocity.y, smoothTime);
-            Vector3 vector3 = thisTransform.position;
-            vector3.y = num2;
-            thisTransform.position = vector3;
-            float num3 = Mathf.SmoothDamp(thisTransform.position.z, target.position.z, ref velocity.z, smoothTime);
-            Vector3 vector5 = thisTransform.position;
-            vector5.z = num3;
-            thisTransform.position = vector5;
+            float newX = Mathf.SmoothDamp(thisTransform.position.x, target.position.x, ref velocity.x, smoothTime);
+            Vector3 position = thisTransform.position;
+            position.x = newX;
+            thisTransform.position = position;
+            float newY = Mathf.SmoothDamp(thisTransform.position.y, target.position.y, ref velocity.y, smoothTime);
+            position = thisTransform.position;
+            position.y = newY;
+            thisTransform.position = position;
+            float newZ = Mathf.SmoothDamp(thisTransform.position.z, target.position.z, ref velocity.z, smoothTime);
+            position = thisTransform.position;
+            position.z = newZ;
+            thisTransform.position = position;
             // The look point uses this object's own height, so the pet only turns about the
             // vertical axis and never tilts.
             targetRotation = new Vector3(target.position.x, base.transform.position.y, target.position.z);
@@ -65,7 +64,7 @@ public class PetFollow : MonoBehaviour
             // Until a pet is found, petNo is polled from the network settings every frame. A value
             // of 0 or past the end of pets leaves pet null, and the poll runs again next frame.
             petNo = networkCustomisation.petNumber;
-            if (petNo > 0 && petNo < Extensions.get_length(pets))
+            if (petNo > 0 && petNo < pets.Length)
             {
                 pet = pets[petNo].transform;
             }
@@ -97,56 +96,56 @@ public class PetFollow : MonoBehaviour
     {
         // The integer overload excludes the upper bound, so this gives 1 to 4. The pet is nudged
         // 0.5 units and set back to 0 after 0.5 s.
-        int num = UnityBuiltins.parseInt(UnityEngine.Random.Range(1, 5));
-        if (num == 1)
+        int direction = UnityEngine.Random.Range(1, 5);
+        if (direction == 1)
         {
-            Vector3 vector = pet.transform.localPosition;
-            vector.x = 0.5f;
-            pet.transform.localPosition = vector;
+            Vector3 localPosition = pet.transform.localPosition;
+            localPosition.x = 0.5f;
+            pet.transform.localPosition = localPosition;
             yield return new WaitForSeconds(0.5f);
-            Vector3 vector3 = pet.transform.localPosition;
-            vector3.x = 0;
-            pet.transform.localPosition = vector3;
+            localPosition = pet.transform.localPosition;
+            localPosition.x = 0;
+            pet.transform.localPosition = localPosition;
         }
-        else if (num == 2)
+        else if (direction == 2)
         {
-            Vector3 vector5 = pet.transform.localPosition;
-            vector5.x = -0.5f;
-            pet.transform.localPosition = vector5;
+            Vector3 localPosition = pet.transform.localPosition;
+            localPosition.x = -0.5f;
+            pet.transform.localPosition = localPosition;
             yield return new WaitForSeconds(0.5f);
-            Vector3 vector7 = pet.transform.localPosition;
-            vector7.x = 0;
-            pet.transform.localPosition = vector7;
+            localPosition = pet.transform.localPosition;
+            localPosition.x = 0;
+            pet.transform.localPosition = localPosition;
         }
-        else if (num == 3)
+        else if (direction == 3)
         {
-            Vector3 vector9 = pet.transform.localPosition;
-            vector9.z = 0.5f;
-            pet.transform.localPosition = vector9;
+            Vector3 localPosition = pet.transform.localPosition;
+            localPosition.z = 0.5f;
+            pet.transform.localPosition = localPosition;
             yield return new WaitForSeconds(0.5f);
-            Vector3 vector11 = pet.transform.localPosition;
-            vector11.z = 0;
-            pet.transform.localPosition = vector11;
+            localPosition = pet.transform.localPosition;
+            localPosition.z = 0;
+            pet.transform.localPosition = localPosition;
         }
-        else if (num == 4)
+        else if (direction == 4)
         {
-            Vector3 vector13 = pet.transform.localPosition;
-            vector13.z = -0.5f;
-            pet.transform.localPosition = vector13;
+            Vector3 localPosition = pet.transform.localPosition;
+            localPosition.z = -0.5f;
+            pet.transform.localPosition = localPosition;
             yield return new WaitForSeconds(0.5f);
-            Vector3 vector15 = pet.transform.localPosition;
-            vector15.z = 0;
-            pet.transform.localPosition = vector15;
+            localPosition = pet.transform.localPosition;
+            localPosition.z = 0;
+            pet.transform.localPosition = localPosition;
         }
         else
         {
-            Vector3 vector17 = pet.transform.localPosition;
-            vector17.y = 0.5f;
-            pet.transform.localPosition = vector17;
+            Vector3 localPosition = pet.transform.localPosition;
+            localPosition.y = 0.5f;
+            pet.transform.localPosition = localPosition;
             yield return new WaitForSeconds(0.5f);
-            Vector3 vector19 = pet.transform.localPosition;
-            vector19.y = 0;
-            pet.transform.localPosition = vector19;
+            localPosition = pet.transform.localPosition;
+            localPosition.y = 0;
+            pet.transform.localPosition = localPosition;
         }
     }
 
@@ -165,14 +164,12 @@ public class PetFollow : MonoBehaviour
         // and stops obstacle dodging.
         if (petNo > 0)
         {
-            Rigidbody rigidbody = null;
             // Unparenting lets the new Rigidbody fall in world space instead of being carried
             // along.
             transform.parent = null;
-            rigidbody = gameObject.AddComponent<Rigidbody>();
+            Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>();
             rigidbody.angularDrag = 0;
-            SphereCollider sphereCollider = null;
-            sphereCollider = gameObject.AddComponent<SphereCollider>();
+            SphereCollider sphereCollider = gameObject.AddComponent<SphereCollider>();
             sphereCollider.radius = 0.25f;
             petNo = 0;
         }
