@@ -30,24 +30,24 @@ public class RotationConstraintNetwork : MonoBehaviour
             enabled = false;
         }
         rotateAt = rotateAt.transform;
-        ConstraintAxis2 num = axis;
-        if (num == ConstraintAxis2.X)
+        ConstraintAxis2 constraintAxis = axis;
+        if (constraintAxis == ConstraintAxis2.X)
         {
             rotateAround = Vector3.right;
         }
-        else if (num == ConstraintAxis2.Y)
+        else if (constraintAxis == ConstraintAxis2.Y)
         {
             rotateAround = Vector3.up;
         }
-        else if (num == ConstraintAxis2.Z)
+        else if (constraintAxis == ConstraintAxis2.Z)
         {
             rotateAround = Vector3.forward;
         }
         // The limits are relative to the starting angle. A start of 10° with min -30 and max 40
         // gives -20° to 50°.
-        Quaternion quaternion = Quaternion.AngleAxis(rotateAt.localRotation.eulerAngles[(int)axis], rotateAround);
-        minQuaternion = quaternion * Quaternion.AngleAxis(min, rotateAround);
-        maxQuaternion = quaternion * Quaternion.AngleAxis(max, rotateAround);
+        Quaternion startRotation = Quaternion.AngleAxis(rotateAt.localRotation.eulerAngles[(int)axis], rotateAround);
+        minQuaternion = startRotation * Quaternion.AngleAxis(min, rotateAround);
+        maxQuaternion = startRotation * Quaternion.AngleAxis(max, rotateAround);
         // An angle between the limits is never farther than range from either one. If it is
         // farther from one of them, it lies outside.
         range = max - min;
@@ -61,15 +61,15 @@ public class RotationConstraintNetwork : MonoBehaviour
         // The clamp applies only when basicAim is "Off".
         if (staticV.basicAim == "Off")
         {
-            Quaternion quaternion = rotateAt.localRotation;
-            Quaternion quaternion2 = Quaternion.AngleAxis(quaternion.eulerAngles[(int)axis], rotateAround);
-            float num = Quaternion.Angle(quaternion2, minQuaternion);
-            float num2 = Quaternion.Angle(quaternion2, maxQuaternion);
-            if ((num > range || num2 > range))
+            Quaternion localRotation = rotateAt.localRotation;
+            Quaternion axisRotation = Quaternion.AngleAxis(localRotation.eulerAngles[(int)axis], rotateAround);
+            float angleToMin = Quaternion.Angle(axisRotation, minQuaternion);
+            float angleToMax = Quaternion.Angle(axisRotation, maxQuaternion);
+            if ((angleToMin > range || angleToMax > range))
             {
-                Vector3 eulerAngles = quaternion.eulerAngles;
+                Vector3 eulerAngles = localRotation.eulerAngles;
                 // Snaps to whichever limit is nearer.
-                if (num > num2)
+                if (angleToMin > angleToMax)
                 {
                     eulerAngles[(int)axis] = maxQuaternion.eulerAngles[(int)axis];
                 }
