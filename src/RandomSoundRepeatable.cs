@@ -26,12 +26,12 @@ public class RandomSoundRepeatable : MonoBehaviour
     
     public virtual void PlayRandom()
     {
-        float num = UnityBuiltins.parseFloat(UnityEngine.Random.Range(0, 6f));
+        UnityEngine.Random.Range(0, 6f);
         // Each play gets a volume from 0.2 to 0.5 and a pitch from 0.9 to 1.1.
-        float num2 = UnityBuiltins.parseFloat(UnityEngine.Random.Range(0.2f, 0.5f));
-        float num3 = UnityBuiltins.parseFloat(UnityEngine.Random.Range(0.9f, 1.1f));
-        GetComponent<AudioSource>().volume = num2;
-        GetComponent<AudioSource>().pitch = num3;
+        float volume = UnityEngine.Random.Range(0.2f, 0.5f);
+        float pitch = UnityEngine.Random.Range(0.9f, 1.1f);
+        GetComponent<AudioSource>().volume = volume;
+        GetComponent<AudioSource>().pitch = pitch;
         GetComponent<AudioSource>().clip = SoundsToUse[UnityEngine.Random.Range(0, Extensions.get_length(SoundsToUse))];
         StartCoroutine(PlayDelay());
     }
