@@ -8,7 +8,6 @@ public class TouchStart : UnityEngine.MonoBehaviour
     public virtual bool IsFingerDown() => lastFingerId != -1;
     public virtual void Update()
     {
-        int i;
         UnityEngine.Rect rect;
         // Rect is a struct, so each edit goes to a copy that must be assigned back.
         rect = gui.pixelInset;
@@ -18,8 +17,7 @@ public class TouchStart : UnityEngine.MonoBehaviour
         rect.height = UnityEngine.Screen.height;
         gui.pixelInset = rect;
         defaultRect = gui.pixelInset;
-        i = UnityEngine.Input.touchCount;
-        if (!(i <= 0))
+        if (!(UnityEngine.Input.touchCount <= 0))
         {
             // Nothing resets this, so IsFingerDown stays true after the first touch.
             lastFingerId = 1;
