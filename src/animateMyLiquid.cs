@@ -16,7 +16,7 @@ public class animateMyLiquid : MonoBehaviour
 	{
 		// 0.0002 per fixed step, so with the default 0.02 s step the offset reaches 1 and wraps to
 		// 0 after about 100 seconds.
-		offset = offset += 0.0002f;
+		offset += 0.0002f;
 		if (offset >= 1f || offset <= -1f)
 		{
 			offset = 0;
