@@ -24,8 +24,7 @@ public class mainMenuButtons : MonoBehaviour
         {
             // The integer overload of Random.Range excludes the maximum, so this picks index 1 to
             // the last (4 of the usual five) and never index 0.
-            int i = UnityBuiltins.parseInt(UnityEngine.Random.Range(1, events.Length));
-            events[i].SetActive(true);
+            events[UnityEngine.Random.Range(1, events.Length)].SetActive(true);
         }
     }
     
@@ -41,12 +40,12 @@ public class mainMenuButtons : MonoBehaviour
         // Removes a level loader left over from an earlier session so that it does not persist
         // into the menu.
         networkLevelLoadOld = GameObject.Find("NetworkLevelLoad(Clone)");
-        if ((bool)networkLevelLoadOld)
+        if (networkLevelLoadOld)
             UnityEngine.Object.Destroy(networkLevelLoadOld.gameObject);
         buttonThud = GameObject.Find("ButtonThud");
-        GameObject tempADM = GameObject.Find("AdvertManager");
-        if ((bool)tempADM)
-            advertManager = (AdvertManager)tempADM.GetComponent(typeof(AdvertManager));
+        GameObject advertManagerObject = GameObject.Find("AdvertManager");
+        if (advertManagerObject)
+            advertManager = (AdvertManager)advertManagerObject.GetComponent(typeof(AdvertManager));
         // Adverts only go to rank 3 and above, and never to devs or admins. The count is 1 plus
         // each penalty counter.
         if ((bool)advertManager && staticV.rank >= 3 && !staticV.isDev && !staticV.isAdmin)
@@ -91,7 +90,7 @@ public class mainMenuButtons : MonoBehaviour
         // main Menu buttons
         if (GUI.Button(new Rect(5 * heightScale, 25 * heightScale, 100 * heightScale, 40 * heightScale), "Play"))
         {
-            if ((bool)buttonThud)
+            if (buttonThud)
                 buttonThud.GetComponent<AudioSource>().Play();
             // A player who has not customised, or who still has the placeholder name, must go to
             // Customise first.
@@ -105,19 +104,19 @@ public class mainMenuButtons : MonoBehaviour
         }
         if (GUI.Button(new Rect(5 * heightScale, 75 * heightScale, 100 * heightScale, 40 * heightScale), "Create"))
         {
-            if ((bool)buttonThud)
+            if (buttonThud)
                 buttonThud.GetComponent<AudioSource>().Play();
             Application.LoadLevel("Customise");
         }
         if (GUI.Button(new Rect(5 * heightScale, 125 * heightScale, 100 * heightScale, 40 * heightScale), "Bonus"))
         {
-            if ((bool)buttonThud)
+            if (buttonThud)
                 buttonThud.GetComponent<AudioSource>().Play();
             Application.LoadLevel("Bonus");
         }
         if (GUI.Button(new Rect(5 * heightScale, 175 * heightScale, 100 * heightScale, 40 * heightScale), "Scores"))
         {
-            if ((bool)buttonThud)
+            if (buttonThud)
                 buttonThud.GetComponent<AudioSource>().Play();
             Application.LoadLevel("Highscores");
         }
