@@ -105,9 +105,9 @@ public class NetworkLevelLoad : MonoBehaviour {
 			Network.RemoveRPCsInGroup(1);
 			Network.RemoveRPCsInGroup(2);
 			Network.RemoveRPCsInGroup(3);
-			int mapNo = int.Parse(Random.Range(1, 13).ToString());
+			int mapNo = Random.Range(1, 13);
 			if (mapNo == staticV.PreviousMapType)
-				mapNo = int.Parse(Random.Range(1, 13).ToString());
+				mapNo = Random.Range(1, 13);
 			staticV.PreviousMapType = mapNo;
 			if (mapNo == 1)
 				staticV.MapType = "Aftiki Beach";
