@@ -227,17 +227,17 @@ public class NetworkMasterServer : MonoBehaviour
             GUI.color = new Color(1f, 1f, 1f, 1f);
         }
 
-        GUI.Box(new Rect((float)(15 * widthScale), (float)(40 * heightScale), (float)(155 * widthScale), (float)(40 * heightScale)), "Name");
-        GUI.Box(new Rect((float)(170 * widthScale), (float)(40 * heightScale), (float)(155 * widthScale), (float)(40 * heightScale)), "Map");
-        GUI.Box(new Rect((float)(325 * widthScale), (float)(40 * heightScale), (float)(95 * widthScale), (float)(40 * heightScale)), "Players");
+        GUI.Box(new Rect(15 * widthScale, 40 * heightScale, 155 * widthScale, 40 * heightScale), "Name");
+        GUI.Box(new Rect(170 * widthScale, 40 * heightScale, 155 * widthScale, 40 * heightScale), "Map");
+        GUI.Box(new Rect(325 * widthScale, 40 * heightScale, 95 * widthScale, 40 * heightScale), "Players");
 
-        GUI.Label(new Rect((float)(135 * heightScale), (float)0, (float)(Screen.width - 180 * heightScale), (float)(40 * heightScale)), string.Empty, "pixelBox");
-        GUI.Label(new Rect((float)(135 * heightScale), (float)(10 * heightScale), (float)(Screen.width - 180 * heightScale), (float)(30 * heightScale)), textStatus, "label2");
+        GUI.Label(new Rect(135 * heightScale, 0, Screen.width - 180 * heightScale, 40 * heightScale), string.Empty, "pixelBox");
+        GUI.Label(new Rect(135 * heightScale, 10 * heightScale, Screen.width - 180 * heightScale, 30 * heightScale), textStatus, "label2");
 
         GUI.color = new Color(1f, 1f, 1f, 1f);
         // The content rect starts at 80 * heightScale to match the row positions, which are also
         // offset by 80.
-        scrollViewVector = GUI.BeginScrollView(new Rect((float)(0 * widthScale), (float)(80 * heightScale), (float)(490 * widthScale), (float)(245 * heightScale)), scrollViewVector, new Rect(0f, (float)(80 * heightScale), (float)(420 * widthScale), (float)((100 + windowSize) * heightScale)));
+        scrollViewVector = GUI.BeginScrollView(new Rect(0 * widthScale, 80 * heightScale, 490 * widthScale, 245 * heightScale), scrollViewVector, new Rect(0f, 80 * heightScale, 420 * widthScale, (100 + windowSize) * heightScale));
 
         if (!ready || showHelp)
         {
@@ -283,17 +283,17 @@ public class NetworkMasterServer : MonoBehaviour
                 }
                 else
                 {
-                    totalPlayers = totalPlayers += data.connectedPlayers;
+                    totalPlayers += data.connectedPlayers;
                     if (data.gameName.Contains("developer"))
                     {
-                        GUI.Box(new Rect((float)(10 * widthScale), (float)((80 + height) * heightScale), (float)(30 * heightScale), (float)(30 * heightScale)), string.Empty, "rosette");
+                        GUI.Box(new Rect(10 * widthScale, (80 + height) * heightScale, 30 * heightScale, 30 * heightScale), string.Empty, "rosette");
                     }
 
-                    GUI.Label(new Rect((float)(15 * widthScale), (float)((80 + height) * heightScale), (float)(155 * widthScale), (float)(30 * heightScale)), data.gameName, "label2");
-                    GUI.Label(new Rect((float)(170 * widthScale), (float)((80 + height) * heightScale), (float)(155 * widthScale), (float)(30 * heightScale)), data.comment, "label2");
+                    GUI.Label(new Rect(15 * widthScale, (80 + height) * heightScale, 155 * widthScale, 30 * heightScale), data.gameName, "label2");
+                    GUI.Label(new Rect(170 * widthScale, (80 + height) * heightScale, 155 * widthScale, 30 * heightScale), data.comment, "label2");
                     // The shown capacity is playerLimit - 1, so a host with a limit of 9 reads
                     // "3/8"; the full check below uses the same minus one.
-                    GUI.Label(new Rect((float)(325 * widthScale), (float)((80 + height) * heightScale), (float)(95 * widthScale), (float)(30 * heightScale)), data.connectedPlayers + "/" + (data.playerLimit - 1), "label2");
+                    GUI.Label(new Rect(325 * widthScale, (80 + height) * heightScale, 95 * widthScale, 30 * heightScale), data.connectedPlayers + "/" + (data.playerLimit - 1), "label2");
 
                     // GUI.Button is evaluated before waited, ban and ready, so the row button is
                     // still drawn while those fail; only a click in that state is ignored.
@@ -337,8 +337,8 @@ public class NetworkMasterServer : MonoBehaviour
         GUI.color = new Color(1f, 1f, 1f, 1f);
         GUI.EndScrollView();
 
-        GUI.Label(new Rect((float)0, (float)0, (float)(8 * heightScale), (float)Screen.height), string.Empty, "white");
-        GUI.Label(new Rect((float)0, (float)0, (float)Screen.width, (float)(8 * heightScale)), string.Empty, "white");
+        GUI.Label(new Rect(0, 0, 8 * heightScale, Screen.height), string.Empty, "white");
+        GUI.Label(new Rect(0, 0, Screen.width, 8 * heightScale), string.Empty, "white");
 
         if (!ready || showHelp)
         {
@@ -349,7 +349,7 @@ public class NetworkMasterServer : MonoBehaviour
             GUI.color = new Color(1f, 1f, 1f, 1f);
         }
 
-        if (GUI.Button(new Rect((float)(Screen.width - 40 * heightScale), (float)(0 * heightScale), (float)(40 * heightScale), (float)(40 * heightScale)), string.Empty, "arrowL") || Input.GetKeyDown(KeyCode.JoystickButton1))
+        if (GUI.Button(new Rect(Screen.width - 40 * heightScale, 0 * heightScale, 40 * heightScale, 40 * heightScale), string.Empty, "arrowL") || Input.GetKeyDown(KeyCode.JoystickButton1))
         {
             // Leaving is blocked until the host list is ready and help is closed; the joystick
             // shortcut obeys the same rule.
@@ -367,7 +367,7 @@ public class NetworkMasterServer : MonoBehaviour
             }
         }
 
-        if (GUI.Button(new Rect((float)0, (float)(0 * heightScale), (float)(40 * heightScale), (float)(40 * heightScale)), string.Empty, "help") && ready)
+        if (GUI.Button(new Rect(0, 0 * heightScale, 40 * heightScale, 40 * heightScale), string.Empty, "help") && ready)
         {
             GetComponent<AudioSource>().Play();
             if (showHelp)
@@ -384,7 +384,7 @@ public class NetworkMasterServer : MonoBehaviour
 
         // The filter button style name is built from filterStatus, giving "filterOn" or
         // "filterOff".
-        if (GUI.Button(new Rect((float)(45 * heightScale), (float)0, (float)(40 * heightScale), (float)(40 * heightScale)), string.Empty, "filter" + filterStatus) && ready && !showHelp)
+        if (GUI.Button(new Rect(45 * heightScale, 0, 40 * heightScale, 40 * heightScale), string.Empty, "filter" + filterStatus) && ready && !showHelp)
         {
             showHelp = false;
             GetComponent<AudioSource>().Play();
@@ -400,7 +400,7 @@ public class NetworkMasterServer : MonoBehaviour
             }
         }
 
-        if (GUI.Button(new Rect((float)(90 * heightScale), (float)0, (float)(40 * heightScale), (float)(40 * heightScale)), string.Empty, "host") && ready && !showHelp)
+        if (GUI.Button(new Rect(90 * heightScale, 0, 40 * heightScale, 40 * heightScale), string.Empty, "host") && ready && !showHelp)
         {
             showHelp = false;
             // Opening the host screen counts as an ad trigger with a fixed value of 5 for normal
@@ -419,7 +419,7 @@ public class NetworkMasterServer : MonoBehaviour
 
         if (showHelp)
         {
-            if (GUI.Button(new Rect((float)(30 * heightScale + (390 * widthScale / 2 - 120 * heightScale)), (float)(80 * heightScale), (float)(240 * heightScale), (float)(160 * heightScale)), string.Empty, "pixelBox") || Input.GetKeyDown(KeyCode.JoystickButton3))
+            if (GUI.Button(new Rect(30 * heightScale + (390 * widthScale / 2 - 120 * heightScale), 80 * heightScale, 240 * heightScale, 160 * heightScale), string.Empty, "pixelBox") || Input.GetKeyDown(KeyCode.JoystickButton3))
             {
                 if (buttonThud != null)
                 {
@@ -438,8 +438,8 @@ public class NetworkMasterServer : MonoBehaviour
                 }
             }
 
-            GUI.Label(new Rect((float)(30 * heightScale + (390 * widthScale / 2 - 110 * heightScale)), (float)(90 * heightScale), (float)(220 * heightScale), (float)(120 * heightScale)), "- Click a game from the list to join\n\n- Connecting time depends on yours and the other players internet connection\n\n- Filter button shows better\nquality / unblocked connections\n\n- host button to start your own server", "label2");
-            GUI.Label(new Rect((float)(30 * heightScale + (390 * widthScale / 2 - 10 * heightScale)), (float)(215 * heightScale), (float)(20 * heightScale), (float)(20 * heightScale)), string.Empty, "close");
+            GUI.Label(new Rect(30 * heightScale + (390 * widthScale / 2 - 110 * heightScale), 90 * heightScale, 220 * heightScale, 120 * heightScale), "- Click a game from the list to join\n\n- Connecting time depends on yours and the other players internet connection\n\n- Filter button shows better\nquality / unblocked connections\n\n- host button to start your own server", "label2");
+            GUI.Label(new Rect(30 * heightScale + (390 * widthScale / 2 - 10 * heightScale), 215 * heightScale, 20 * heightScale, 20 * heightScale), string.Empty, "close");
         }
     }
 
