@@ -11,7 +11,7 @@ public class NetworkMasterServer : MonoBehaviour
     public GameObject networkLevelLoad;
     private GameObject networkLevelLoadOld;
     private Vector2 scrollViewVector;
-    private string inputField;
+    private string hostConnectionType;
     public GUISkin customSkin;
     private int windowSize;
     private string filterStatus;
@@ -27,7 +27,7 @@ public class NetworkMasterServer : MonoBehaviour
     public NetworkMasterServer()
     {
         scrollViewVector = Vector2.zero;
-        inputField = string.Empty;
+        hostConnectionType = string.Empty;
         filterStatus = "Off";
         waited = true;
         textStatus = "Loading..";
@@ -260,24 +260,24 @@ public class NetworkMasterServer : MonoBehaviour
         {
             foreach (var data in hostData)
             {
-                inputField = data.comment;
-                inputField = inputField.Replace("Bone Yard", string.Empty);
-                inputField = inputField.Replace("Boss Arena", string.Empty);
-                inputField = inputField.Replace("Year 2032", string.Empty);
-                inputField = inputField.Replace("T-Rex City", string.Empty);
-                inputField = inputField.Replace("Aftiki Beach", string.Empty);
-                inputField = inputField.Replace("Hunters Den", string.Empty);
-                inputField = inputField.Replace("Spino Storm", string.Empty);
-                inputField = inputField.Replace("Chill out Spa", string.Empty);
-                inputField = inputField.Replace("Snow where to Hide", string.Empty);
-                inputField = inputField.Replace("Lava Pit", string.Empty);
-                inputField = inputField.Replace("Sandy Castle", string.Empty);
-                inputField = inputField.Replace("Spaced Out", string.Empty);
+                hostConnectionType = data.comment;
+                hostConnectionType = hostConnectionType.Replace("Bone Yard", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Boss Arena", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Year 2032", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("T-Rex City", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Aftiki Beach", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Hunters Den", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Spino Storm", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Chill out Spa", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Snow where to Hide", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Lava Pit", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Sandy Castle", string.Empty);
+                hostConnectionType = hostConnectionType.Replace("Spaced Out", string.Empty);
 
                 // After every known map name is stripped, a comment of exactly two spaces passes
                 // the filter test; with the filter on, such entries are skipped, not drawn and not
                 // counted in totalPlayers.
-                if (filterStatus == "On" && inputField == "  ")
+                if (filterStatus == "On" && hostConnectionType == "  ")
                 {
                     amount--;
                 }
