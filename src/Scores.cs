@@ -17,7 +17,7 @@ public class Scores : MonoBehaviour {
 	private string secretKey = "YOUR_SECRET_KEY";//must be same in server side file
 	private string ScoreUrl = "http://www.scores.example/highscores/ScoresROd.php?";
 	private string positions = string.Empty;
-	private int tempNo = 0;
+	private int positionCount = 0;
 	private int totalBossKills = staticV.BossesKilledAnk + staticV.BossesKilledCar + staticV.BossesKilledTri + staticV.BossesKilledSuff + staticV.BossesKilledTank + staticV.BossesKilledTrex + staticV.BossesKilledSpino;
 	private bool showHelp = false;
 	
@@ -64,9 +64,9 @@ public class Scores : MonoBehaviour {
 	
 	public virtual IEnumerator Positions () {//for assigning position numbers to the scores displayed in the scroll view
 	
-		while (tempNo < getLimitScore) {
-			tempNo = tempNo + 1;//increase number by one
-			positions = positions + tempNo +"\n";//add new position number
+		while (positionCount < getLimitScore) {
+			positionCount = positionCount + 1;//increase number by one
+			positions = positions + positionCount +"\n";//add new position number
 		yield return null;
 		}
 	
