@@ -26,8 +26,8 @@ public class Bonus : MonoBehaviour
 	{
 		GUI.skin = customSkin;
 		// Draws the white borders along the left and top edges, 8 reference pixels thick.
-		GUI.Label(new Rect(0, 0, 8 * heightScale, (float) Screen.height), string.Empty, "white");
-		GUI.Label(new Rect(0, 0, (float) Screen.width, 8 * heightScale), string.Empty, "white");
+		GUI.Label(new Rect(0, 0, 8 * heightScale, Screen.height), string.Empty, "white");
+		GUI.Label(new Rect(0, 0, Screen.width, 8 * heightScale), string.Empty, "white");
 		// The back arrow sits in the top-right corner; joystick button 1 also returns to the menu.
 		if (GUI.Button(new Rect(Screen.width - 40 * heightScale, 0 * heightScale, 40 * heightScale, 40 * heightScale), string.Empty, "arrowL") || Input.GetKeyDown(KeyCode.JoystickButton1))
 		{
