@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using UnityScript.Lang;
 
 [Serializable]
 public class RandomSoundRepeatable : MonoBehaviour
@@ -32,7 +31,7 @@ public class RandomSoundRepeatable : MonoBehaviour
         float pitch = UnityEngine.Random.Range(0.9f, 1.1f);
         GetComponent<AudioSource>().volume = volume;
         GetComponent<AudioSource>().pitch = pitch;
-        GetComponent<AudioSource>().clip = SoundsToUse[UnityEngine.Random.Range(0, Extensions.get_length(SoundsToUse))];
+        GetComponent<AudioSource>().clip = SoundsToUse[UnityEngine.Random.Range(0, SoundsToUse.Length)];
         StartCoroutine(PlayDelay());
     }
     

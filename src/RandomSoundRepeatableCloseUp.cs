@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class RandomSoundRepeatableCloseUp : MonoBehaviour
@@ -19,7 +18,7 @@ public class RandomSoundRepeatableCloseUp : MonoBehaviour
     
     public virtual void PlayRandom()
     {
-        GetComponent<AudioSource>().clip = SoundsToUse[UnityEngine.Random.Range(0, Extensions.get_length(SoundsToUse))];
+        GetComponent<AudioSource>().clip = SoundsToUse[UnityEngine.Random.Range(0, SoundsToUse.Length)];
         GetComponent<AudioSource>().Play();
     }
 }
