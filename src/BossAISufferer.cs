@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityScript.Lang;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class BossAISufferer : MonoBehaviour

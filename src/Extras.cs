@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityScript.Lang;
-using Array = UnityScript.Lang.Array;
 
 [System.Serializable]
 public class Extras : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// state is the pet index being shown, with 0 meaning none. It matches indices into pets and into

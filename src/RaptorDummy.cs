@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using UnityScript.Lang;
 
 /// <summary>
 /// Training dummy that takes damage from trigger tags and object names and regenerates over time.

@@ -1,7 +1,5 @@
-using UnityScript.Lang;
 using System;
 using System.Runtime;
-using Boo.Lang;
 using UnityEngine;
 
 [System.Serializable]

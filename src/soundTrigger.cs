@@ -1,9 +1,7 @@
-using UnityScript.Lang;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime;
-using Boo.Lang;
 using UnityEngine;
 
 [System.Serializable]
