@@ -31,23 +31,6 @@ namespace UnityScript.Lang {
 		}
 	}
 
-	public static class Extensions {
-		// The `length` extension property of built-in arrays.
-		public static int get_length(System.Array a) {
-			return a.Length;
-		}
-	}
-
-	public static class UnityBuiltins {
-		public static int parseInt(int value) {
-			return value;
-		}
-
-		public static float parseFloat(float value) {
-			return value;
-		}
-	}
-
 	public static class UnityRuntimeServices {
 		// A UnityScript foreach; over an Array the loop variable can be written back with Update.
 		public static IEnumerator GetEnumerator(object obj) {
@@ -92,25 +75,6 @@ namespace UnityScript.Lang {
 namespace Boo.Lang.Runtime {
 
 	public static class RuntimeServices {
-		// Boo's ==: null-safe, numbers compared by value.
-		public static bool EqualityOperator(object lhs, object rhs) {
-			if (ReferenceEquals(lhs, rhs)) return true;
-			if (lhs == null || rhs == null) return false;
-			if (IsNumber(lhs) && IsNumber(rhs)) return Convert.ToDouble(lhs) == Convert.ToDouble(rhs);
-			return lhs.Equals(rhs);
-		}
-
-		// Arrays compare by content.
-		public static bool op_Equality(System.Array lhs, System.Array rhs) {
-			if (ReferenceEquals(lhs, rhs)) return true;
-			if (lhs == null || rhs == null) return false;
-			if (lhs.Length != rhs.Length) return false;
-			for (int i = 0; i < lhs.Length; i++) {
-				if (!EqualityOperator(lhs.GetValue(i), rhs.GetValue(i))) return false;
-			}
-			return true;
-		}
-
 		public static string op_Addition(string lhs, object rhs) {
 			return lhs + Convert.ToString(rhs, CultureInfo.InvariantCulture);
 		}
@@ -118,16 +82,5 @@ namespace Boo.Lang.Runtime {
 		public static float UnboxSingle(object value) {
 			return Convert.ToSingle(value, CultureInfo.InvariantCulture);
 		}
-
-		static bool IsNumber(object o) {
-			return o is int || o is float || o is double || o is long || o is short || o is byte || o is uint || o is ulong || o is ushort || o is sbyte || o is decimal;
-		}
-	}
-}
-
-namespace Boo.Lang {
-
-	// Nothing here is used; the type only lets `using Boo.Lang;` compile.
-	internal static class Placeholder {
 	}
 }
