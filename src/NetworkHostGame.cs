@@ -274,32 +274,32 @@ public class NetworkHostGame : MonoBehaviour
         }
     }
 
-    public virtual void setMap(int status)
+    public virtual void setMap(int mapNumber)
     {
-        if (status <= 1)
+        if (mapNumber <= 1)
             staticV.MapType = "Aftiki Beach";
-        else if (status == 2)
+        else if (mapNumber == 2)
             staticV.MapType = "Bone Yard";
-        else if (status == 3)
+        else if (mapNumber == 3)
             staticV.MapType = "Boss Arena";
-        else if (status == 4)
+        else if (mapNumber == 4)
             staticV.MapType = "Chill out Spa";
-        else if (status == 5)
+        else if (mapNumber == 5)
             staticV.MapType = "Hunters Den";
-        else if (status == 6)
+        else if (mapNumber == 6)
             staticV.MapType = "Lava Pit";
-        else if (status == 7)
+        else if (mapNumber == 7)
             staticV.MapType = "Sandy Castle";
-        else if (status == 8)
+        else if (mapNumber == 8)
             staticV.MapType = "Snow where to Hide";
-        else if (status == 9)
+        else if (mapNumber == 9)
             staticV.MapType = "Spaced Out";
-        else if (status == 10)
+        else if (mapNumber == 10)
             staticV.MapType = "Spino Storm";
-        else if (status == 11)
+        else if (mapNumber == 11)
             staticV.MapType = "T-Rex City";
-        else if (status == 12)
+        else if (mapNumber == 12)
             staticV.MapType = "Year 2032";
-        mapNo = status;
+        mapNo = mapNumber;
     }
 }

@@ -842,50 +842,50 @@ public class OptionsMenu : MonoBehaviour
 		this.fov = this.defaultFov;
 	}
 
-	public virtual void setMap(int status)
+	public virtual void setMap(int mapNumber)
 	{
-		this.mapNo = status;
-		if (status <= 1)
+		this.mapNo = mapNumber;
+		if (mapNumber <= 1)
 			this.mapType = "Aftiki Beach";
 		else
 		{
-			if (status == 2)
+			if (mapNumber == 2)
 				this.mapType = "Bone Yard";
 			else
 			{
-				if (status == 3)
+				if (mapNumber == 3)
 					this.mapType = "Boss Arena";
 				else
 				{
-					if (status == 4)
+					if (mapNumber == 4)
 						this.mapType = "Chill out Spa";
 					else
 					{
-						if (status == 5)
+						if (mapNumber == 5)
 							this.mapType = "Hunters Den";
 						else
 						{
-							if (status == 6)
+							if (mapNumber == 6)
 								this.mapType = "Lava Pit";
 							else
 							{
-								if (status == 7)
+								if (mapNumber == 7)
 									this.mapType = "Sandy Castle";
 								else
 								{
-									if (status == 8)
+									if (mapNumber == 8)
 										this.mapType = "Snow where to Hide";
 									else
 									{
-										if (status == 9)
+										if (mapNumber == 9)
 											this.mapType = "Spaced Out";
 										else
 										{
-											if (status == 10)
+											if (mapNumber == 10)
 												this.mapType = "Spino Storm";
 											else
 											{
-												if (status == 11)
+												if (mapNumber == 11)
 													this.mapType = "T-Rex City";
 												else
 													this.mapType = "Year 2032";
