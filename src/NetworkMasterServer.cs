@@ -35,7 +35,6 @@ public class NetworkMasterServer : MonoBehaviour
 
     public virtual void Awake()
     {
-        bool flag = true;
         Network.Disconnect();
         MasterServer.UnregisterHost();
         staticV.joinedSpawned = 0;
@@ -66,7 +65,7 @@ public class NetworkMasterServer : MonoBehaviour
             {
                 textStatus = "You are banned";
             }
-            else if (staticV.playOffline == flag)
+            else if (staticV.playOffline)
             {
                 textStatus = "You are offline";
             }
